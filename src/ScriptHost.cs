@@ -1,0 +1,336 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Reflection;
+using System.Diagnostics;
+using System.Resources;
+using System.Windows.Forms;
+using Microsoft.CSharp;
+using Microsoft.VisualBasic;
+using System.IO;
+
+namespace IxreVio
+{
+    public class ScriptHost
+	{
+		CodeDomProvider theProvider;
+		CompilerParameters theParameters;
+		CompilerResults theCompilerResults;
+		System.Reflection.Assembly theCompiledAssembly;
+		String m_logFilePath = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "accidentlog.log";
+
+		object scriptobj = null;
+
+		string theSourceText = "";
+		string theCompilerInfo = "";
+		bool isCompiled = false;
+
+		public ScriptHost(String strLanguage, bool debugMode, String strAssemblyFileName)
+		{
+			createCompiler(strLanguage, debugMode, strAssemblyFileName);
+		}
+
+		void createCompiler(String strLanguage, bool debugMode, String strAssemblyFileName)
+		{
+			theParameters = new CompilerParameters();
+			if (!System.IO.Directory.Exists(System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "TempComplie\\"))
+                System.IO.Directory.CreateDirectory(System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "TempComplie\\");
+            theParameters.TempFiles = new TempFileCollection(System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "TempComplie\\", false);
+
+			theParameters.GenerateExecutable = false;
+			theParameters.GenerateInMemory = true;
+			if (debugMode)
+			{
+				theParameters.IncludeDebugInformation = true;
+				theParameters.CompilerOptions += "/define:TRACE=1 /define:DEBUG=1 ";
+			}
+			else
+			{
+				theParameters.IncludeDebugInformation = false;
+				theParameters.CompilerOptions += "/define:TRACE=1 ";
+			}
+
+			// Add default references.
+			AddReference("System.dll");
+			AddReference("System.Data.dll");
+			AddReference("System.Xml.dll");
+			AddReference(System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "FunScript.dll");
+			AddReference("System.windows.forms.dll");
+
+			strLanguage = strLanguage.ToLower();
+			if ("visualbasic" == strLanguage || "vb" == strLanguage)
+			{
+				theProvider = new Microsoft.VisualBasic.VBCodeProvider();
+				if (debugMode)
+					theParameters.CompilerOptions += "/debug:full /optimize- /optionexplicit+ /optionstrict+ /optioncompare:text /imports:Microsoft.VisualBasic,System,System.Collections,System.Diagnostics ";
+				else
+					theParameters.CompilerOptions += "/optimize /optionexplicit+ /optionstrict+ /optioncompare:text /imports:Microsoft.VisualBasic,System,System.Collections,System.Diagnostics ";
+				
+				AddReference("Microsoft.VisualBasic.dll");
+			}
+			else if ("jscript" == strLanguage || "js" == strLanguage)
+			{
+				AddReference("Microsoft.JScript.dll");
+			}
+			else if ("csharp" == strLanguage || "cs" == strLanguage || "c#" == strLanguage)
+			{
+				theProvider = new Microsoft.CSharp.CSharpCodeProvider();
+				if (!debugMode)
+					theParameters.CompilerOptions += "/optimize ";
+			}
+			else
+				throw new Exception("指定的脚本语言不被支持。");
+		}
+		/// <summary> AddReference is used to add custom compiler references during
+		/// compiling dynamically added code. In addition to the default
+		/// references. This method can be called multiple times to add
+		/// multiple references. Example "System.Data.dll"
+		public void AddReference(String __strAssemblyName) 
+		{
+			theParameters.ReferencedAssemblies.Add(__strAssemblyName);
+		}
+
+		public bool Compile()
+		{
+			theCompilerInfo = "";
+			isCompiled = false;
+			theCompiledAssembly = null;
+			try
+			{
+				theCompilerResults = theProvider.CompileAssemblyFromSource(theParameters, SourceText);
+				if (0 == theCompilerResults.NativeCompilerReturnValue)
+				{
+					isCompiled = true;
+					theCompiledAssembly = theCompilerResults.CompiledAssembly;
+				}
+				System.Text.StringBuilder theBuilder = new System.Text.StringBuilder();
+				foreach (CompilerError it in theCompilerResults.Errors)
+				{
+					theBuilder.Append(it.ToString());
+					theBuilder.Append("\r\n");
+				}
+				theCompilerInfo = theBuilder.ToString();
+			}
+			catch (Exception err)
+			{
+				writeLog(err.Message);
+			}
+			return isCompiled;
+		}
+
+		public bool IsCompiled
+		{
+			get
+			{
+				return isCompiled;
+			}
+		}
+
+		public string CompilerInfo
+		{
+			get
+			{
+				return theCompilerInfo;
+			}
+		}
+
+		public CompilerErrorCollection CompilerErrors
+		{
+			get
+			{
+				return theCompilerResults.Errors;
+			}
+		}
+		
+		/// <summary> pass the module name, method name and arguments
+		public object Invoke(string __strModule, string __strMethod, object[] __Arguments)
+		{
+			if (!IsCompiled || null == theCompiledAssembly)
+				throw new Exception("脚本还没有成功编译");
+
+			Type oModuleType = theCompiledAssembly.GetType(__strModule);
+			if (null == oModuleType)
+				throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+			
+			MethodInfo oMethodInfo = oModuleType.GetMethod(__strMethod);
+			if (null == oMethodInfo)
+				throw new Exception(string.Format("指定的方法 ({0}::{1}) 未定义。", __strModule, __strMethod));
+			
+			object oObj = Activator.CreateInstance(oModuleType);
+            try
+            {
+                return oMethodInfo.Invoke(oObj, __Arguments);
+            }
+            catch (TargetParameterCountException)
+            {
+                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。",__strModule,__strMethod));
+            }catch(Exception ex)
+            {
+                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", __strModule, __strMethod, ex.ToString()));
+                return null;
+            }
+		}       
+
+        public void Invoke(string __strModule)
+        {
+            if (!IsCompiled || null == theCompiledAssembly)
+                throw new Exception("脚本还没有成功编译");
+
+            Type oModuleType = theCompiledAssembly.GetType(__strModule);
+            if (null == oModuleType)
+                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+
+
+            scriptobj = Activator.CreateInstance(oModuleType);
+        }
+
+        public object InvokeMethod(string __strModule, string __strMethod, object[] __Arguments)
+        {
+            if (!IsCompiled || null == theCompiledAssembly)
+                throw new Exception("脚本还没有成功编译");
+
+            Type oModuleType = theCompiledAssembly.GetType(__strModule);
+            if (null == oModuleType)
+                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+
+            MethodInfo oMethodInfo = oModuleType.GetMethod(__strMethod);
+            if (null == oMethodInfo)
+                throw new Exception(string.Format("指定的方法 ({0}::{1}) 未定义。", __strModule, __strMethod));
+
+            try
+            {
+                return oMethodInfo.Invoke(scriptobj, __Arguments);
+            }
+            catch (TargetParameterCountException)
+            {
+                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。", __strModule, __strMethod));
+            }
+            catch (Exception ex)
+            {               
+                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", __strModule, __strMethod, ex.ToString()));
+                writeLog(string.Format("执行({0}:{1})错误: {2}", __strModule, __strMethod, ex.ToString()));
+                return null;
+            }
+        }
+        
+        public object InvokeField(string __strModule, string __strField)
+        {
+            if (!IsCompiled || null == theCompiledAssembly)
+                throw new Exception("脚本还没有成功编译");
+
+            Type oModuleType = theCompiledAssembly.GetType(__strModule);
+            if (null == oModuleType)
+                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+
+            FieldInfo olds = oModuleType.GetField(__strField);
+            if (null == olds)
+                throw new Exception(string.Format("指定的字段 ({0}::{1}) 未定义。", __strModule, __strField));
+
+            try
+            {
+                return olds.GetValue(scriptobj);
+            }
+            catch (TargetParameterCountException)
+            {
+                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。", __strModule, __strField));
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", __strModule, __strField, ex.ToString()));
+                return null;
+            }
+        }
+
+        public object InvokeProperty(string __strModule, string __strProperty,object[]__Arguments)
+        {
+            if (!IsCompiled || null == theCompiledAssembly)
+                throw new Exception("脚本还没有成功编译");
+
+            Type oModuleType = theCompiledAssembly.GetType(__strModule);
+            if (null == oModuleType)
+                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+
+            PropertyInfo olds = oModuleType.GetProperty(__strProperty);
+            if (null == olds)
+                throw new Exception(string.Format("指定的字段 ({0}::{1}) 未定义。", __strModule, __strProperty));
+
+            try
+            {
+                return olds.GetValue(scriptobj,__Arguments);
+            }
+            catch (TargetParameterCountException)
+            {
+                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。", __strModule, __strProperty));
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", __strModule, __strProperty, ex.ToString()));
+                return null;
+            }
+        }
+
+		public string SourceText
+		{
+			get
+			{
+				return theSourceText;
+			}
+			set
+			{
+				theSourceText = value;
+				isCompiled = false;
+			}
+		}
+
+		public string CompilerOptions
+		{
+			get 
+			{
+				return theParameters.CompilerOptions;
+			}
+			set 
+			{
+				theParameters.CompilerOptions = value;
+			}
+		}
+		/// <summary> Use GetTypes to get a type objects of all the types defined in
+		/// the comple assembly 
+		public Type[] GetTypes()
+		{
+			if (!IsCompiled || null == theCompiledAssembly)
+				throw new Exception("脚本还没有成功编译");
+
+			return theCompiledAssembly.GetTypes();
+		}
+
+		/// <summary>
+		/// Returns a reference to the assembly object(complied one) 
+		/// </summary>
+		/// <returns> Assembly object </returns>
+		public System.Reflection.Assembly GetAssembly()
+		{
+			if (!IsCompiled || null == theCompiledAssembly)
+				throw new Exception("脚本还没有成功编译");
+			return theCompiledAssembly;
+		}
+		public void CreateScriptItem()
+		{
+		}
+
+		private void writeLog(string strlog)
+		{
+			if(m_logFilePath == "")
+				return;
+			try
+			{
+				using(StreamWriter sw = new StreamWriter(m_logFilePath,true,System.Text.Encoding.GetEncoding("GB2312")))
+				{
+					DateTime dt = DateTime.Now;
+					strlog = "["+dt.ToString()+"]\t"+strlog+"\r\n";
+					sw.Write(strlog);
+					sw.Close();
+				}
+			}
+			catch{}
+		}
+    }
+}

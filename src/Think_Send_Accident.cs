@@ -1,0 +1,7 @@
+using System.Data;
+using System.Windows.Forms;
+
+namespace IxreVio
+{
+    public delegate void SendRunAccidentDelegate(DataSet data);
+}
