@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
 using System.Data;
-using SysFrame;
 namespace IxreVio
 {
     public class DESCryp

@@ -3,9 +3,6 @@ namespace IxreVio
     using System;
     using System.Collections.Generic;
 
-    public delegate void CPFInfoListChangedHandler(object sender, EventArgs e);
-    public delegate void CPFListSelectedChangedHandler(object sender, EventArgs e);
-    public delegate void CPFSelectedChangedHandler(object sender, EventArgs e);
     /// <summary>
     /// One process-step message, with its confirm state and selection flag.
     /// </summary>

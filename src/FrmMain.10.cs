@@ -14,7 +14,6 @@ using System.Web;
 using System.Runtime.InteropServices;
 
 using CGWindows;
-using LIB_SystemData;
 using NetWorkingLib;
 using System.ServiceProcess;
 

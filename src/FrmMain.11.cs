@@ -62,12 +62,12 @@ namespace IxreVio
         private Point m_PtMoveValue = new Point(-1, -1);
 
         public int m_brunmode = 0;
-        private IxreVio.CGWindows.RegCtrlWin rw1 = new CGWindows.RegCtrlWin();
-        private IxreVio.CGWindows.RegDinWin rw2 = new CGWindows.RegDinWin();
-        private IxreVio.CGWindows.RegDoutWin rw3 = new CGWindows.RegDoutWin();
-        private IxreVio.CGWindows.RegSmallDWin rw4 = new CGWindows.RegSmallDWin();
-        private IxreVio.CGWindows.RegSmallOnOFFWin rw5 = new CGWindows.RegSmallOnOFFWin();
-        private IxreVio.CGWindows.RegSmallOnOFFWin rw6 = new CGWindows.RegSmallOnOFFWin();
+        private CGWindows.RegCtrlWin rw1 = new CGWindows.RegCtrlWin();
+        private CGWindows.RegDinWin rw2 = new CGWindows.RegDinWin();
+        private CGWindows.RegDoutWin rw3 = new CGWindows.RegDoutWin();
+        private CGWindows.RegSmallDWin rw4 = new CGWindows.RegSmallDWin();
+        private CGWindows.RegSmallOnOFFWin rw5 = new CGWindows.RegSmallOnOFFWin();
+        private CGWindows.RegSmallOnOFFWin rw6 = new CGWindows.RegSmallOnOFFWin();
 
         public FrmCGWin()
         {

@@ -326,7 +326,8 @@ namespace IxreVio
       ///判断数据点库对象.
       if (m_pointlib != null)
       {
-        m_pointlib.PointIndex2(name, out index, out tail);
+        index = tail = -1;
+        m_pointlib.PointIndex2(name, ref index, ref tail);
       }
       else
       {
@@ -349,7 +350,7 @@ namespace IxreVio
       if (m_pointlib != null)
       {
         ///获得数据点值.
-        m_pointlib.POgs_getrealnew(point, -1, out result);
+        m_pointlib.POgs_getrealnew(point, -1, ref result);
       }
       // Returns 0 when no point library is loaded.
       return result;

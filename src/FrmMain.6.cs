@@ -8,8 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using IxreVio.MyKeyLib;
-using IxreVio.PFinfo;
 using IxreVio.Climbing;
 using System.IO;
 using System.Diagnostics;
@@ -22,9 +20,7 @@ using System.Configuration;
 using NetWorkingLib;
 using DLLWinLib;
 using IxreVio.History_Review;
-using IxreVio.Exercitations;
 using LIB_PointLIB_Plus;
-using LIB_AdditionalPoint_Plus;
 namespace IxreVio
 {
     public partial class FrmMain : Form
@@ -320,6 +316,8 @@ namespace IxreVio
         public FrmMain()
         {
             InitializeComponent();
+            this.ContextMenuStrip = Tool_Strip;
+            m_autokm = new AutoKM();
 
             m_curalamstring = "";
 
@@ -776,6 +774,7 @@ namespace IxreVio
             if(GlobalClass.RunTimeModel)
             {
                 FrmMain_Init();
+                LoadECFConfig();
                 DCSForm_Init(); 
             }
             

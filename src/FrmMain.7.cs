@@ -380,7 +380,7 @@ namespace IxreVio
             if(m_pointlib==null)
                 return;
             string alamString = null;
-            m_pointlib.ALAMGetCurrentAlam(ref alamString);
+            m_pointlib.ALAMGetCurrentAlam(out alamString);
 
             // Alarms are separated by '@' and fields by '|'. An empty alamString yields one empty
             // entry, which is skipped.

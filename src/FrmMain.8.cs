@@ -4,25 +4,7 @@ using System.Data;
 using System.IO;
 using System.Net;
 using NetWorkingLib;
-using TaskType;
 using VoiceChat;
-using CmdCenter;
-using SrDrawingBase;
-using CGLib;
-using WheelwindowLib;
-using CgDrawingBase;
-using PispDataExchange;
-using PetriSimLib;
-using DataParse;
-using ControlCenter;
-using LineSimTest;
-using AutoImagesLib;
-using pispGDE32;
-using SourceTxt;
-using ListManagerTool;
-using RichTextBoxExts;
-using FreightMonitor;
-using ExamPaper;
 namespace IxreVio
 {
     public partial class FrmMain : System.Windows.Forms.Form
@@ -834,9 +816,9 @@ namespace IxreVio
 
             for (int i = 1; i <= pnum; i++)
             {
-                string CommStr;
+                string CommStr = "";
 
-                m_pointlib.MathGetComm2(i, out CommStr);
+                m_pointlib.MathGetComm2(i, ref CommStr);
                 string[] sc = CommStr.Split('|');
                 if (sc.Length < 7) continue;
 
@@ -866,7 +848,7 @@ namespace IxreVio
             for (int i = 0; i < rowsnum; i++)
             {
                 pointname = m_ac_dataset.Tables["getinfo"].Rows[i][0].ToString();
-                m_pointlib.POgs_getrealnew(pointname, -1, out pointval);
+                m_pointlib.POgs_getrealnew(pointname, -1, ref pointval);
                 m_ac_dataset.Tables["getinfo"].Rows[i][1]=pointval;
             }
         }
@@ -1011,7 +993,7 @@ namespace IxreVio
                         {
                             hd = 3;
                             float cc = 0;
-                            m_pointlib.POgs_getrealnew(ss + ".PVALDB", -1, out cc);
+                            m_pointlib.POgs_getrealnew(ss + ".PVALDB", -1, ref cc);
                             if (cc < 1)
                             {
                                 hd = 1;

@@ -685,15 +685,15 @@ namespace IxreVio {
         }
 
         protected virtual void OnQuShi_Click(object obj, EventArgs e) {
-
-
+            show_Qushi(((ToolStripItem)obj).Tag.ToString());
         }
 
         protected virtual void OnKongZhiZu_Click(object obj, EventArgs e) {
-
+            ShowCGWin(m_strWorkPath, ((ToolStripItem)obj).Tag.ToString());
         }
 
         protected virtual void OnBaoJing_Click(object obj, EventArgs e) {
+            ShowFrmAlam();
         }
 
         protected virtual void OnFuZhu_Click(object obj, EventArgs e) {

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Net;
 using NetWorkingLib;
 using DLLWinLib;
-using NetServerMain.Lib;
 namespace IxreVio
 {
 	public partial class FrmMain : System.Windows.Forms.Form

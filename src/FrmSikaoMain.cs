@@ -2,14 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using CComClass;
 using CGWindows;
-using NetWorkingDLL;
-using PispInterface;
-using PispMisc;
-using PispSikao;
-using PispUserMgr;
-using vsdraw;
 
 namespace IxreVio
 {

@@ -4,8 +4,6 @@ using ATLIB32Lib;
 
 namespace IxreVio
 {
-    public delegate void CheckConfigureInfoDelegate();
-    public delegate void StartStateMonitorDelegate();
     public partial class FrmVMList : FrmParent
     {
         private System.ComponentModel.IContainer components = null;

@@ -679,9 +679,4 @@ namespace IxreVio
         }
         #endregion
     }
-	/// <summary>
-	/// The handler receives the whole RunAccident DataSet, whose info table holds one row per fault
-	/// that started.
-	/// </summary>
-	public delegate void SendRunAccidentDelegate(DataSet item);
 }

@@ -12,10 +12,8 @@ using System.Xml;
 using System.Data.SqlClient;
 
 using ATLIB32Lib;
-using CommonStruct;
 
 using CommunicationHardware;
-using AfxLicence;
 
 namespace IxreVio
 {

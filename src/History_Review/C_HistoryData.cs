@@ -84,7 +84,7 @@ namespace IxreVio.History_Review
 			DataTable table = HistoryDS.Tables[0];                   
 			foreach(DataColumn column in table.Columns)
 			{				
-                pointlib.PointIndex(column.ColumnName,out ID);
+                pointlib.PointIndex(column.ColumnName,ref ID);
 				IndexList.Add(ID);				
 			}
 

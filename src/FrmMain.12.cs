@@ -1,0 +1,374 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using ATLIB32Lib;
+using NetWorkingLib;
+
+namespace IxreVio
+{
+    /// <summary>
+    /// Members of the main window that the other parts call: designer fields, the point library
+    /// start-up, message routing, the display and window openers and the exam steps.
+    /// </summary>
+    public partial class FrmMain : System.Windows.Forms.Form
+    {
+        #region 设计器字段
+        private System.Windows.Forms.Timer mathtimer;
+        private System.Windows.Forms.Timer examtimer;
+        private System.Windows.Forms.Timer dogTimer;
+        private System.Windows.Forms.Timer CheckServerTimer;
+        private System.Windows.Forms.Timer timer_end;
+        private System.Windows.Forms.Timer timer_ESD;
+        private System.Windows.Forms.Timer Pay_Timer;
+        private System.Windows.Forms.Timer timer_PandaServer;
+        private System.Windows.Forms.Timer timer_ReLoadSerial;
+        private System.Windows.Forms.Timer timer_command_cache;
+        public AxEsCStudentLib.AxEsCStudent EsCStudent1;
+        private AxESPASSLICLib.AxESPassLic axESPassLic1;
+        private AxESGDENetViewLib.AxESGDENetView GlobalScript2;
+        private AxPandaServerAcxLib.AxPandaServerAcx axPandaServerAcx1;
+        private System.Windows.Forms.WebBrowser webSikaotiAll;
+        private System.Windows.Forms.SaveFileDialog saveFileDialog1;
+        private System.Windows.Forms.OpenFileDialog openFileDialog1;
+        #endregion
+
+        #region 其他字段
+        public string m_unionservername = "";
+        public string m_curalamstring = "";
+        private Type m_fortran_type = null;
+        private IntPtr m_pointbuf = IntPtr.Zero;
+        private string room_id = "";
+        #endregion
+
+        /// <summary>
+        /// Creates the point library, loads the training item's point file and model data from
+        /// the project's work folder, and builds the trend and accident data that the model tick
+        /// uses. Returns false when the point file is missing.
+        /// </summary>
+        public bool InitATLibObj(string projectPath, float shiBiao, string projectName, string shujuName, string mathName)
+        {
+            ReleaseATLib();
+            m_strWorkPath = projectPath + projectName;
+            m_curmathdt = shiBiao;
+            m_atlibclass = new ATLibClass();
+            m_pointlib = m_atlibclass;
+            // The training item's point file, as FrmSavePeixun writes it.
+            string pointfile = m_strWorkPath + "Data_1\\new\\cdt" + shujuName + "1.asc";
+            if (!File.Exists(pointfile))
+                return false;
+            m_pointlib.NM_LOAD_POINT_NEW(pointfile, PointRunMode);
+            if (File.Exists(pointfile + ".gds"))
+                m_pointlib.NM_MDC_READDATA(pointfile + ".gds");
+            InitLSQushi(m_strWorkPath);
+            m_ac_dataset = new DataSet();
+            m_ac_dataset.Tables.Add("getinfo").Columns.AddRange(new DataColumn[] { new DataColumn("name"), new DataColumn("value") });
+            m_ac_dataset.Tables.Add("setinfo").Columns.AddRange(new DataColumn[] { new DataColumn("name"), new DataColumn("value") });
+            m_ac_scrip = new ScriptEngine(m_ac_dataset, m_lmathtime);
+            m_ac_scrip.SendAccident = new SendRunAccidentDelegate(SendRunAccident);
+            Is_Load = true;
+            return true;
+        }
+
+        /// <summary>
+        /// Messages from the network thread and the child windows are handled on the UI thread.
+        /// </summary>
+        public int event_ReceiveMessage(object sender, ReceiveMessageEventArgs e)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MessageReceiveHandler(this.Main_RefreshHistory), sender, e);
+            }
+            else
+            {
+                Main_RefreshHistory(sender, e);
+            }
+            return e.Receiver_Station;
+        }
+
+        /// <summary>
+        /// Opens the display that a page command names, or runs a menu command word.
+        /// </summary>
+        public void OnCommand(string command)
+        {
+            if (!CanUserOpenWindows())
+                return;
+            string filename = IsExist(command);
+            if (filename == "")
+                return;
+            if (m_frmg == null || m_frmg.IsDisposed)
+            {
+                IsMdiContainer = true;
+                m_frmg = new FrmGDE1(filename);
+            }
+            Load_BigForm(filename, m_pointlib, command);
+        }
+
+        /// <summary>
+        /// Unloads the current display and the plug-in window.
+        /// </summary>
+        public virtual void Unload_MainFrm()
+        {
+            if (m_frmg != null && !m_frmg.IsDisposed)
+            {
+                m_frmg.UnloadFile();
+            }
+            if (m_dllwindow != null && !m_dllwindow.IsDisposed)
+            {
+                m_dllwindow.Close();
+                m_dllwindow = null;
+            }
+        }
+
+        protected void CloseAllMainFrm()
+        {
+            foreach (Form frm in this.MdiChildren)
+            {
+                frm.Close();
+            }
+        }
+
+        /// <summary>
+        /// Hands in the current question: the scores are sent and the window closes, so the start
+        /// opens the next question of the paper.
+        /// </summary>
+        public void GotoNextExam(bool byTeacher = false)
+        {
+            if (RunMode == 3)
+                SaveCurrentScores();
+            else if (RunMode == 4)
+                SaveCurrentScoresDirect();
+            m_bexamclose = true;
+            Close();
+        }
+
+        /// <summary>
+        /// Hands in the whole paper: no question is left after the current one.
+        /// </summary>
+        public void EndCurrentExam(string by = "")
+        {
+            if (m_exampaer != null && m_exampaer.PaperData != null)
+                m_exampaer.m_curexam = m_exampaer.PaperData.Tables[0].Rows.Count;
+            GotoNextExam(by == "teacher");
+        }
+
+        /// <summary>
+        /// Shifts the page history down one slot; slot 0 is then written by the caller.
+        /// </summary>
+        private void CopyPO(string[] order)
+        {
+            for (int i = order.Length - 1; i > 0; i--)
+            {
+                order[i] = order[i - 1];
+            }
+        }
+
+        public void ShowCGWin(string workPath, string group)
+        {
+            if (!CanUserOpenWindows())
+                return;
+            CloseFrm(m_frmcg);
+            m_frmcg = new FrmCGWin(workPath, group);
+            m_frmcg.m_pointlib = m_pointlib;
+            m_frmcg.m_brunmode = m_brunmode;
+            m_frmcg.Show();
+        }
+
+        /// <summary>
+        /// Opens the trend of a comma list of points.
+        /// </summary>
+        public void show_Qushi(string tag)
+        {
+            if (!CanUserOpenWindows())
+                return;
+            ShowQSWin(tag.Split(','));
+        }
+
+        /// <summary>
+        /// Opens the overview page; a bare name is a page of env\eso.
+        /// </summary>
+        public void showoverview(string esoPath)
+        {
+            if (!CanUserOpenWindows())
+                return;
+            if (!esoPath.Contains("\\"))
+                esoPath = m_strWorkPath + "env\\eso\\" + esoPath + ".eso";
+            CloseFrm(m_frmoverview);
+            m_frmoverview = new FrmOverview(esoPath);
+            m_frmoverview.ReceiveMessage += new MessageReceiveHandler(event_ReceiveMessage);
+            m_frmoverview.Show();
+        }
+
+        /// <summary>
+        /// Opens the loop faceplate of one point.
+        /// </summary>
+        public void ShowAD500PID(string point)
+        {
+            CloseFrm(fsi);
+            fsi = new FrmShowInstrument();
+            fsi.m_pointlib = m_pointlib;
+            fsi.m_PointName = point;
+            fsi.m_brunmode = m_brunmode;
+            fsi.Show();
+        }
+
+        public void ShowFrmAlam()
+        {
+            if (!CanUserOpenWindows())
+                return;
+            CloseFrm(m_frmalam);
+            m_frmalam = new FrmAlarm();
+            m_frmalam.m_pointlib = m_pointlib;
+            m_frmalam.Show();
+        }
+
+        public void ShowFrmXimu(string point)
+        {
+            if (!CanUserOpenWindows())
+                return;
+            CloseFrm(m_frmximu);
+            m_frmximu = new FrmXimu(new string[] { point }, m_lsdata);
+            m_frmximu.m_pointlib = m_pointlib;
+            m_frmximu.Show();
+        }
+
+        /// <summary>
+        /// Reopens a view of the page history ("message,kind").
+        /// </summary>
+        private void ShowPageOrder(string order)
+        {
+            if (order == null)
+                return;
+            int n = order.LastIndexOf(',');
+            string message = order.Substring(0, n);
+            switch (order.Substring(n + 1))
+            {
+                case "TEXT_CMD":
+                    OnCommand(message);
+                    break;
+                case "SHOW_GROUP":
+                    ShowCGWin(m_strWorkPath, message);
+                    break;
+                case "SHOW_QUSHI":
+                    show_Qushi(message);
+                    break;
+                case "SHOW_OVER":
+                    showoverview(message);
+                    break;
+            }
+        }
+
+        private int m_pageorderpos = 0;
+
+        /// <summary>
+        /// Moves one view forward in the page history, towards the newest.
+        /// </summary>
+        public void MoveToNextView()
+        {
+            if (m_pageorderpos > 0)
+            {
+                m_pageorderpos--;
+                ShowPageOrder(m_strPageOrder[m_pageorderpos]);
+            }
+        }
+
+        /// <summary>
+        /// Moves one view back in the page history.
+        /// </summary>
+        public void MoveToPreView()
+        {
+            if (m_pageorderpos < m_strPageOrder.Length - 1 && m_strPageOrder[m_pageorderpos + 1] != null)
+            {
+                m_pageorderpos++;
+                ShowPageOrder(m_strPageOrder[m_pageorderpos]);
+            }
+        }
+
+        /// <summary>
+        /// Goes back to the newest view of the page history.
+        /// </summary>
+        public void MoveToUpView()
+        {
+            m_pageorderpos = 0;
+            ShowPageOrder(m_strPageOrder[0]);
+        }
+
+        public void ShowFrmList()
+        {
+            if (!CanUserOpenWindows())
+                return;
+            CloseFrm(m_navigator);
+            m_navigator = new Navigator(m_strWorkPath);
+            m_navigator.SelectCommand += new CommandHandler(OnCommand);
+            m_navigator.Show();
+        }
+
+        public void ShowFrmInput()
+        {
+            if (!CanUserOpenWindows())
+                return;
+            CloseFrm(m_frminput);
+            m_frminput = new FrmInput(m_strWorkPath);
+            m_frminput.ReceiveMessage += new MessageReceiveHandler(event_ReceiveMessage);
+            m_frminput.Show();
+        }
+
+        public void ShowHelp()
+        {
+            CloseFrm(m_html);
+            m_html = new FrmHtml();
+            m_html.str_url = m_strWorkPath + "help\\index.htm";
+            m_html.Show();
+        }
+
+        public void SaveLSData(string file)
+        {
+            if (m_lsdata != null)
+                m_lsdata.WriteXml(file, XmlWriteMode.WriteSchema);
+        }
+
+        public void LoadLSData(string file)
+        {
+            if (m_lsdata == null)
+                return;
+            m_lsdata.Clear();
+            m_lsdata.ReadXml(file);
+        }
+
+        private void CloseFrm(Form frm)
+        {
+            if (frm != null && !frm.IsDisposed)
+            {
+                frm.Close();
+                frm.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Opens the variable monitor over the point library and the hardware panel checks.
+        /// </summary>
+        public void show_vmlist()
+        {
+            if (!CanUserOpenWindows())
+                return;
+            CloseFrm(m_frmvmlist);
+            m_frmvmlist = new FrmVMList();
+            m_frmvmlist.m_pointlib = m_pointlib;
+            m_frmvmlist.m_projectpath = m_strWorkPath;
+            m_frmvmlist.GongyiName = GongyiName;
+            m_frmvmlist.PeixunName = PeixunName;
+            m_frmvmlist.IniFileName = IniFileName;
+            m_frmvmlist.ShowHardWare = m_hasHandWare;
+            m_frmvmlist.PointRunMode = PointRunMode;
+            m_frmvmlist.m_bloadesd = m_bloadesd;
+            m_frmvmlist.CheckConfigure = new CheckConfigureInfoDelegate(CheckConfigureInfo);
+            m_frmvmlist.StartStateMonitor = new StartStateMonitorDelegate(StartStateMonitor);
+            m_frmvmlist.Show();
+        }
+
+        public void OnPFinfoChanged(object sender, EventArgs e)
+        {
+            PFStepSingleton.PFSingleton.OnPFlistChanged(sender, e);
+        }
+    }
+}
