@@ -48,7 +48,6 @@ namespace IxreVio
         /// </summary>
         public bool InitATLibObj(string projectPath, float shiBiao, string projectName, string shujuName, string mathName)
         {
-            ReleaseATLib();
             m_strWorkPath = projectPath + projectName;
             m_curmathdt = shiBiao;
             m_atlibclass = new ATLibClass();
@@ -208,6 +207,8 @@ namespace IxreVio
             fsi = new FrmShowInstrument();
             fsi.m_pointlib = m_pointlib;
             fsi.m_PointName = point;
+            m_pointlib.PointIndex(point, ref fsi.m_pointindex);
+            m_pointlib.PointType(fsi.m_pointindex, ref fsi.m_pointtype);
             fsi.m_brunmode = m_brunmode;
             fsi.Show();
         }

@@ -40,12 +40,10 @@ namespace IxreVio
         private FrmAlarm m_frmalam = null;
         private FrmInput m_frminput = null;
         protected Navigator m_navigator = null;
-        private FrmToolBar m_toolbarwin = null;
         private FrmSikaoti m_sikaotipanfen = null;
         private FrmHtml m_html = null;
 
         public FrmShowInstrument fsi = null;
-        private DCS_Pid dcs = null;
         public string RightBottomPicture = "";
 
         //信号窗口
@@ -366,6 +364,7 @@ namespace IxreVio
                     m_pointlib.PB_Clearbuf();
                     // Releases m_atlibclass, not m_pointlib; m_pointlib is only the interface used
                     // to reach the same library.
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(m_atlibclass))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(m_atlibclass);  //释放
                     m_pointlib = null;
                     m_atlibclass = null;

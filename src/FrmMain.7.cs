@@ -585,7 +585,7 @@ namespace IxreVio
             about.RunMode = this.RunMode;
             about.webRunMode = webRunMode;
             about.CopyrightName = this.CopyrightName;
-            about.Company_Name = this.CompanyName;
+            about.Company_Name = this.Company_Name;
             about.DescriptionName = this.DescriptionName;
             about.danyuan_ver =DanyuanVer;
             about.error_string = error_string;

@@ -154,7 +154,6 @@ namespace IxreVio
             this.Controls.Add(this.lvsteps);
             this.Controls.Add(this.lblscore);
             this.Name = "FrmPingfen";
-            this.ShowInTaskbar = false;
             this.Text = "评分";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmPingfen_FormClosing);
             this.ResumeLayout(false);

@@ -54,7 +54,7 @@ namespace IxreVio
 			AddReference("System.Data.dll");
 			AddReference("System.Xml.dll");
 			AddReference(System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "FunScript.dll");
-			AddReference("System.windows.forms.dll");
+			AddReference("System.Windows.Forms.dll");
 
 			strLanguage = strLanguage.ToLower();
 			if ("visualbasic" == strLanguage || "vb" == strLanguage)

@@ -29,7 +29,7 @@
 //   time|index|TAG|desc|value|type
 // time HH:mm:ss when the alarm came (or, for a vanished one, went), value the PV with PVFORMAT
 // decimals, type HH, HI, LO or LL. HH and LL win over HI and LO. A new alarm sets PVALDB to 0,
-// acknowledging sets it to 1. <TAG>.PVSRCOPT reads the alarm as 0 none, 1 HI, 2 LO, 3 HH, 4 LL.
+// acknowledging sets it to 1; an alarm standing in a loaded point file keeps its saved PVALDB. <TAG>.PVSRCOPT reads the alarm as 0 none, 1 HI, 2 LO, 3 HH, 4 LL.
 // The current list has the newest alarm first.
 //
 // Model data file (NM_MDC_READDATA / NM_MDC_SAVEDATA), plain text, one variable area a line:
@@ -461,9 +461,16 @@ namespace ATLIB32Lib
             {
                 m_pointnames[m_points[i].Tag] = i + 1;
             }
+            // Alarms standing in the file keep the acknowledged state (PVALDB) saved with them.
             m_curalarms.Clear();
             m_vanished.Length = 0;
-            UpdateAlarms();
+            foreach (ATPoint pt in m_points)
+            {
+                pt.AlarmCode = AlarmOf(pt);
+                pt.AlarmTime = DateTime.Now;
+                if (pt.AlarmCode != 0)
+                    m_curalarms.Add(pt);
+            }
         }
 
         public void NM_SAVE_POINT(string filename)

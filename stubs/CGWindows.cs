@@ -162,11 +162,11 @@ namespace CGWindows
             {
                 SendMessage(MSGTYPE.NW_MSG_MMDWR);
             }
-            else if (BottomRow(2).Contains(pt) || MiddleArea(4).Contains(pt))
+            else if (MiddleArea(4).Contains(pt))
             {
                 SendMessage(MSGTYPE.NW_MSG_MMSPUPDATE);
             }
-            else if (BottomRow(1).Contains(pt) || BottomRow(3).Contains(pt))
+            else if (BottomRow(1).Contains(pt) || BottomRow(2).Contains(pt) || BottomRow(3).Contains(pt))
             {
                 SendMessage(MSGTYPE.NW_MSG_MMINT);
             }

@@ -9,9 +9,7 @@ namespace Microsoft.DirectX.DirectSound
 {
     public enum CooperativeLevel
     {
-        Normal = 1,
-        Priority = 2,
-        WritePrimary = 3
+        Priority = 2
     }
 
     [Flags]
@@ -52,17 +50,17 @@ namespace Microsoft.DirectX.DirectSound
 
         public void Play(int priority, BufferPlayFlags flags)
         {
+            // SoundPlayer does not tell when a single play ends, so only a loop counts as playing.
             if ((flags & BufferPlayFlags.Looping) != 0)
             {
                 m_player.PlayLooping();
+                m_status.Playing = true;
                 m_status.Looping = true;
             }
             else
             {
                 m_player.Play();
-                m_status.Looping = false;
             }
-            m_status.Playing = true;
         }
 
         public void Stop()
