@@ -185,7 +185,7 @@ namespace IxreVio
 
         public ContextMenuStrip Tool_Strip = new ContextMenuStrip();
         public FrmGDE1 m_frmg = null;
-        protected FrmGDE m_frmg2 = null;
+        protected FrmGDE3 m_frmg2 = null;
         public FrmGDE3 m_frmg3 = null;
         protected FrmInfomation m_frminfo = null;
         protected FrmHotKeySelect m_hotkey = null;

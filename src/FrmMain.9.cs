@@ -105,7 +105,7 @@ namespace IxreVio {
                 m_frmg2.BeginClose();
             }
 
-            m_frmg2 = new FrmGDE(strfilename);
+            m_frmg2 = new FrmGDE3(strfilename);
 
             m_frmg2.SetATLLib(m_pointlib);
             m_frmg2.ReceiveMessage += new NetWorkingLib.MessageReceiveHandler(event_ReceiveMessage);
