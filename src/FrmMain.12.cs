@@ -369,6 +369,7 @@ namespace IxreVio
 
         public void OnPFinfoChanged(object sender, EventArgs e)
         {
+            PFStepSingleton.PFSingleton.m_PFlist = m_pfinfolist;
             PFStepSingleton.PFSingleton.OnPFlistChanged(sender, e);
         }
     }

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using IxreVio;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace IxreVio.Tests
 {
     public static class TestProject
