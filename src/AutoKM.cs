@@ -239,6 +239,9 @@ namespace IxreVio
                     File.Delete(tempfilename + ".gds.xml");
                     File.Delete(tempfilename + "_Esd.xml");
                     File.Delete(tempfilename + "Adv_Esd.xml");
+                    File.Delete(tempfilename + ".esd");
+                    File.Delete(tempfilename + ".dxm");
+                    File.Delete(tempfilename + ".Climbing.txt");
                     File.Delete(tempfilename + ".pf");
                     File.Delete(tempfilename + ".ls.xml");
                     File.Delete(tempfilename + ".xls");

@@ -14,7 +14,7 @@ namespace IxreVio
     /// </summary>
     public static class C_Esd_Xml
     {
-        public static XmlDocument _Xml_Doc = null;
+        public static XmlDocument _Xml_Doc = new XmlDocument();
         public static XmlDocument _Adv_Xml_Doc = null;
         public static IATLib m_pointlib = null;
 

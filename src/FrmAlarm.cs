@@ -83,7 +83,7 @@ namespace IxreVio
             // 
             this.panelBottom.Controls.Add(this.bu_confirm);
             this.panelBottom.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.panelBottom.Height = 40;
+            this.panelBottom.Size = new System.Drawing.Size(620, 40);
             this.panelBottom.Name = "panelBottom";
             // 
             // bu_confirm

@@ -573,6 +573,10 @@ namespace IxreVio
              * 当操作员站窗体关闭时FormClosing也调用。
             * （2）由当前窗体关闭自己，这时由is_main_close标志标识。
             */
+            // The station's own close asks its MDI pages first: that close goes through, and
+            // FrmMain_FormClosed unloads the page once the user has confirmed it.
+            if (e.CloseReason == CloseReason.MdiFormClosing)
+                return;
             if (!is_main_close)
             {
                 // Closing is refused unless the station itself is shutting down and has set

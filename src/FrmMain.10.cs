@@ -315,7 +315,7 @@ namespace IxreVio
 
 
             //>>单机自学
-            else if (RunMode == (int)1)
+            else if (RunMode == (int)1 || RunMode == 2)
             {
                 //初始化位号数据
                 if (!InitATLibObj(this.ProjectPath, this.ShiBiao, this.ProjectName, this.ShujuName, this.MathName))
@@ -518,6 +518,14 @@ namespace IxreVio
             {
                 examflag_temp = m_exampaer.m_examflag;
                 m_exampaer.m_examflag = m_exampaer.m_p3d_examflag;
+            }
+
+            //评分自动提示窗口，位于主窗口右上角
+            if (ShowTransForm)
+            {
+                TF = new TransForm.TransForm();
+                TF.Show();
+                FrmMain_ReSize(this, EventArgs.Empty);
             }
 
             InitToolStrip(this.Tool_Strip);

@@ -52,6 +52,9 @@ namespace IxreVio
             m_curmathdt = shiBiao;
             m_atlibclass = new ATLibClass();
             m_pointlib = m_atlibclass;
+            // A restart makes a new library; the scoring window reads the points from it.
+            if (m_pingfenfrm != null)
+                m_pingfenfrm.m_pointlib = m_pointlib;
             // The training item's point file, as FrmSavePeixun writes it.
             string pointfile = m_strWorkPath + "Data_1\\new\\cdt" + shujuName + "1.asc";
             if (!File.Exists(pointfile))
@@ -59,12 +62,20 @@ namespace IxreVio
             m_pointlib.NM_LOAD_POINT_NEW(pointfile, PointRunMode);
             if (File.Exists(pointfile + ".gds"))
                 m_pointlib.NM_MDC_READDATA(pointfile + ".gds");
+            // The ESD model is loaded when the training item has ESD data; snapshots and the
+            // variable monitor then save and read it too.
+            m_bloadesd = File.Exists(pointfile + ".esd");
+            if (m_bloadesd)
+                m_pointlib.NM_ESD_READDATA(pointfile + ".esd");
             InitLSQushi(m_strWorkPath);
             m_ac_dataset = new DataSet();
             m_ac_dataset.Tables.Add("getinfo").Columns.AddRange(new DataColumn[] { new DataColumn("name"), new DataColumn("value") });
             m_ac_dataset.Tables.Add("setinfo").Columns.AddRange(new DataColumn[] { new DataColumn("name"), new DataColumn("value") });
             m_ac_scrip = new ScriptEngine(m_ac_dataset, m_lmathtime);
             m_ac_scrip.SendAccident = new SendRunAccidentDelegate(SendRunAccident);
+            // A paper question brings its accidents (Program.NextExam); stand-alone has none.
+            if (AccidentData != null)
+                m_ac_scrip.AddList(AccidentData);
             Is_Load = true;
             return true;
         }
@@ -90,16 +101,24 @@ namespace IxreVio
         /// </summary>
         public void OnCommand(string command)
         {
+            // The menu words (item names of FrmRightMenu, also sent by the 3-D server) go to the menu.
+            switch (command.Substring(0, command.IndexOf('_') + 1))
+            {
+                case "gongyi_":
+                case "huamian_":
+                case "setting_":
+                case "tool_":
+                case "help_":
+                    OnMenuMessage(command);
+                    return;
+            }
             if (!CanUserOpenWindows())
                 return;
             string filename = IsExist(command);
             if (filename == "")
                 return;
             if (m_frmg == null || m_frmg.IsDisposed)
-            {
-                IsMdiContainer = true;
                 m_frmg = new FrmGDE1(filename);
-            }
             Load_BigForm(filename, m_pointlib, command);
         }
 
@@ -146,13 +165,15 @@ namespace IxreVio
         /// </summary>
         public void EndCurrentExam(string by = "")
         {
+            m_btiqianjiaojuan = true;
             if (m_exampaer != null && m_exampaer.PaperData != null)
                 m_exampaer.m_curexam = m_exampaer.PaperData.Tables[0].Rows.Count;
             GotoNextExam(by == "teacher");
         }
 
         /// <summary>
-        /// Shifts the page history down one slot; slot 0 is then written by the caller.
+        /// Shifts the page history down one slot; slot 0 is then written by the caller with the
+        /// new view, which becomes the current one.
         /// </summary>
         private void CopyPO(string[] order)
         {
@@ -160,6 +181,7 @@ namespace IxreVio
             {
                 order[i] = order[i - 1];
             }
+            m_pageorderpos = 0;
         }
 
         public void ShowCGWin(string workPath, string group)
@@ -199,13 +221,18 @@ namespace IxreVio
         }
 
         /// <summary>
-        /// Opens the loop faceplate of one point.
+        /// Opens the loop faceplate of one point: "TAG", or "TAG,SWITCH" for the switch faceplate
+        /// of a digital output.
         /// </summary>
         public void ShowAD500PID(string point)
         {
+            string[] s = point.Split(',');
+            point = s[0];
             CloseFrm(fsi);
             fsi = new FrmShowInstrument();
             fsi.m_pointlib = m_pointlib;
+            if (s.Length > 1)
+                fsi.m_spara = s[1];
             fsi.m_PointName = point;
             m_pointlib.PointIndex(point, ref fsi.m_pointindex);
             m_pointlib.PointType(fsi.m_pointindex, ref fsi.m_pointtype);
@@ -259,6 +286,10 @@ namespace IxreVio
             }
         }
 
+        /// <summary>
+        /// Slot of m_strPageOrder that the shown view came from: 0 after a new view, higher after
+        /// moving back.
+        /// </summary>
         private int m_pageorderpos = 0;
 
         /// <summary>
@@ -286,7 +317,7 @@ namespace IxreVio
         }
 
         /// <summary>
-        /// Goes back to the newest view of the page history.
+        /// Goes up to the top of the page history, the newest view.
         /// </summary>
         public void MoveToUpView()
         {
@@ -371,6 +402,8 @@ namespace IxreVio
         {
             PFStepSingleton.PFSingleton.m_PFlist = m_pfinfolist;
             PFStepSingleton.PFSingleton.OnPFlistChanged(sender, e);
+            // The list raises Changed with the new entry as sender; the hint window shows it too.
+            AddPengFengText(((CPFInfo)sender).strInform);
         }
     }
 }

@@ -167,6 +167,7 @@ namespace IxreVio
       this.Controls.Add(this.axESPassLic1);
       this.Controls.Add(this.webSikaotiAll);
       this.Controls.Add(this.EsCStudent1);
+      this.IsMdiContainer = true;
       this.Name = "FrmMain";
       this.Text = "FrmMain";
       this.Load += new System.EventHandler(this.FrmMain_Load);
@@ -573,14 +574,11 @@ namespace IxreVio
       DataSet data = new DataSet();
       ///读文件.
       data.ReadXml(filename + ".dxm");
-      ///判断是否读取成功.
-      if (data.Tables["datasetname"] == null)
-        return;
-      if (data.Tables["stringname"] == null)
-        return;
+      ///判断是否读取成功：WriteXml 不写空表，没有数据集或常量时只缺那一张表.
       if (data.Tables["floatname"] == null)
         return;
       ///载入数据集.
+      if (data.Tables["datasetname"] != null)
       {
         for (int i = 0; i < data.Tables["datasetname"].Rows.Count; i++)
         {
@@ -617,6 +615,7 @@ namespace IxreVio
         }
       }
       ///载入常量.
+      if (data.Tables["stringname"] != null)
       foreach (DataRow row in data.Tables["stringname"].Rows)
       {
         string name = row["Name"].ToString();

@@ -585,6 +585,11 @@ namespace IxreVio
                 dlg_ViewProjectInfo.m_peixun = "当前培训：" + PeixunName;
                 dlg_ViewProjectInfo.m_mode = "操作模式：未知模式";
             }
+            //当前成绩（评分窗口可显示时）
+            if (m_pingfenfrm != null && m_pingfenfrm.isvisible)
+            {
+                dlg_ViewProjectInfo.m_mode += "    当前得分：" + m_pingfenfrm.GetScore();
+            }
 
             dlg_ViewProjectInfo.Show();
         }
@@ -1012,28 +1017,14 @@ namespace IxreVio
 
             //保存最近变量值
             System.Configuration.Configuration config = System.Configuration.ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            AppConfig myconfig = new AppConfig();
-            myconfig.Name = this.StudentName;
-            config.Sections.Remove("StudentName");
-            config.Sections.Add("StudentName", myconfig);
-
-            
-            myconfig = new AppConfig();
-            myconfig.Name = this.StudentNumber;
-            config.Sections.Remove("StudentNumber");
-            config.Sections.Add("StudentNumber", myconfig);
-            myconfig = new AppConfig();
-            myconfig.Name = this.TeacherIP;
-            config.Sections.Remove("TeacherIP");
-            config.Sections.Add("TeacherIP", myconfig);
+            SaveSetting(config, "StudentName", this.StudentName);
+            SaveSetting(config, "StudentNumber", this.StudentNumber);
+            SaveSetting(config, "TeacherIP", this.TeacherIP);
 
             //保存当前单双窗口模式
-            myconfig = new AppConfig();
             // Written back under the same section name the constructor reads, so the window mode
             // chosen now is used at the next start.
-            myconfig.Name = m_busemultimode.ToString();
-            config.Sections.Remove("UseMuliPageMode");
-            config.Sections.Add("UseMuliPageMode", myconfig);
+            SaveSetting(config, "UseMuliPageMode", m_busemultimode.ToString());
             config.Save();
             config = null;
 
@@ -1046,6 +1037,20 @@ namespace IxreVio
             }
         }
 
+        /// <summary>
+        /// Sets the section of that name, adding it when the file has none yet (Mono keeps a
+        /// removed section's name, so a section is changed in place rather than removed and added).
+        /// </summary>
+        private static void SaveSetting(System.Configuration.Configuration config, string name, string value)
+        {
+            AppConfig myconfig = (AppConfig)config.Sections.Get(name);
+            if (myconfig == null)
+            {
+                myconfig = new AppConfig();
+                config.Sections.Add(name, myconfig);
+            }
+            myconfig.Name = value;
+        }
 
         //底层和拼音库的方法
 

@@ -358,6 +358,10 @@ namespace IxreVio
                 // One score sample is added per tick while scoring is valid. GetScore must return
                 // text that float.Parse accepts in the current culture.
                 IxreVio.Climbing.UC_Climbing.m_FenShuList.Add(float.Parse(m_pingfenfrm.GetScore()));
+                // New scoring messages (bNewFlag) bring up the step window where the scoring
+                // window may be shown.
+                if (m_pfinfolist.bNewFlag && m_pingfenfrm.isvisible)
+                    ShowPFStepInfo();
             }
 		}
 
@@ -394,10 +398,10 @@ namespace IxreVio
                     string tempstr = "";
                     tempstr = DateTime.Now.Date.ToString("yy-M-d");
                     tempstr += "    ";
-                    // Once any non-empty entry exists, the text is always built from the first
-                    // entry. The entry needs at least 6 fields for indexes 0, 2, 3 and 5. For
-                    // example "a|b|c|d|e|f" shows a, c, d and f after the date.
-                    string[] temps = alamStrs[0].Split('|');
+                    // The text is built from the first non-empty entry. The entry needs at least
+                    // 6 fields for indexes 0, 2, 3 and 5. For example "a|b|c|d|e|f" shows a, c, d
+                    // and f after the date.
+                    string[] temps = alamStrs[i].Split('|');
                     tempstr += temps[0];
                     tempstr += "    ";
                     tempstr += temps[2];

@@ -601,7 +601,7 @@ namespace IxreVio
             if (RunMode == 1 && tool_gongyi_strip!=null && tool_gongju_strip!=null)
             {
                 tool_gongyi_strip.DropDownItems["xiayiti"].Visible = false;
-                tool_gongyi_strip.DropDownItems["jiaoJuan"].Visible = false;
+                tool_gongyi_strip.DropDownItems["jiaojuan"].Visible = false;
                 tool_gongyi_strip.DropDownItems["restart"].Visible = true;
                 tool_gongyi_strip.DropDownItems["selectpeixun"].Visible = true;
                 tool_gongyi_strip.DropDownItems["selectgongyi"].Visible = true;
@@ -1050,7 +1050,7 @@ namespace IxreVio
 
                 if (m_client.BeNeedReLink(Dns.GetHostName()))
                 {
-
+                    RelinkServer();
                 }
             }
             catch(Exception ee)

@@ -247,7 +247,7 @@ namespace IxreVio {
             //´´½¨²Ëµ¥
             string[] tagname = new string[] { "zongLan", "restart", "selectpeixun", "selectgongyi",
                                               "savekm","readkm","block",
-                                              "xiayiti","jiaoJuan","exit" };
+                                              "xiayiti","jiaojuan","exit" };
 
             string[] text = new string[] { "当前信息总览", "重做当前任务", "培训项目选择", "切换工艺内容",
                                            "进度存盘","进度重演","系统冻结",
@@ -697,6 +697,11 @@ namespace IxreVio {
         }
 
         protected virtual void OnFuZhu_Click(object obj, EventArgs e) {
+            //辅助界面：成绩爬坡图
+            if (Frm_Climb == null || Frm_Climb.IsDisposed) {
+                Frm_Climb = new IxreVio.Climbing.Frm_Climbing();
+            }
+            Frm_Climb.Show();
         }
 
         //-----------------------------------------------------------

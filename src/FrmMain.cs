@@ -167,6 +167,10 @@ namespace IxreVio
             {
                 GotoNextExam(true);
             }
+            else if (e.MsgType == MSGTYPE.PAPERLOADDONE)
+            {
+                BeginExam();
+            }
             else if (e.MsgType == MSGTYPE.MSGTYPE_UP_VIEWSTUTIS)
             {
                 ChangeChosenMode(true);
@@ -249,6 +253,9 @@ namespace IxreVio
         }
         public void AutoSaveCurrentExamKM()
         {
+            // 考生学号_考题号.sav，教师站在 MSGTYPE_EXAM_PAPER 中以这个名字要回
+            Directory.CreateDirectory(ProjectPath + ProjectName + "savekm\\");
+            Exam_AutoSave_KM(StudentNumber + "_" + m_exampaer.m_curexam.ToString() + ".sav");
         }
         private static bool IsPathInsideFolder(string baseDir, string path)
         {

@@ -348,7 +348,7 @@ namespace IxreVio
                 if (m_dialog.ShowDialog() == DialogResult.OK)
                 {
                     string fname = m_dialog.FileName;
-                    if (System.IO.File.Exists(fname + ".esd") == true)
+                    if (System.IO.File.Exists(fname) == true)
                     {
                         m_pointlib.NM_ESD_READDATA(fname);
                     }

@@ -133,6 +133,7 @@ namespace IxreVio
 				{ }
 			}
 			string testsource=string.Empty;
+			cursource=string.Empty;
 			VSH = new ScriptHost("c#", false, "ClientScript");
 			VSH.SourceText = "using AccidentScript;using System.Windows.Forms;using System.Data;\r\n"+
 				"public class ClientScript:Script\r\n"+
@@ -142,12 +143,14 @@ namespace IxreVio
 				ScriptItem si = InitScriptItem(i);
 				if(AddScriptItem(Convert.ToInt32(i["ID"]),si))
 				{
-					// Each accepted item adds two methods to the one ClientScript class, script_ID
-					// and OnRemoveScript_ID; RunScriptList later calls them by those exact names.
+					// Each accepted item adds three methods to the one ClientScript class, script_ID,
+					// OnRemoveScript_ID and condition_ID; RunScriptList and ScriptItem call them by
+					// those exact names.
 					cursource=cursource+"public void script_"+si.ID.ToString()+"(){\r\n"+si.SScript+"\r\n}\r\n"+
-					"public void OnRemoveScript_"+si.ID.ToString()+"(){\r\n"+si.EndScript+"\r\n}\r\n";
+					"public void OnRemoveScript_"+si.ID.ToString()+"(){\r\n"+si.EndScript+"\r\n}\r\n"+
+					"public bool condition_"+si.ID.ToString()+"(){\r\n"+(si.SSpringCondition==string.Empty?"return true;":si.SSpringCondition)+"\r\n}\r\n";
 					g.AddScriptItem(si);
-					testsource=testsource+si.SScript+"\r\n";
+					testsource=testsource+si.SScript+"\r\n"+si.SSpringCondition+"\r\n";
 				}
 			}
 			// This table was already checked as non-empty above, so this branch is not reached.
@@ -213,8 +216,8 @@ namespace IxreVio
 			sri.RunType = Convert.ToInt32(data["执行类型"]);
 			sri.EndScript = data["结束时脚本"].ToString();
 			sri.FunStr = "public void script_"+sri.ID+"(){\r\n"+sri.SScript+"\r\n}\r\n";
-			// This copies the shared host as it was when the item was built; CreatScriptItems
-			// assigns a new ScriptHost after this call, so the reference is not updated.
+			// The host this load compiles into: CreatScriptItems assigns the new ScriptHost
+			// before it builds the items.
 			sri.VSH = VSH;
 			// RunType is remapped here. A value of 0 becomes 1 when there is no trigger condition
 			// and 2 when there is one. A value of 1 becomes 3, with an always-true condition if

@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 
 namespace IxreVio
 {
@@ -32,7 +31,7 @@ namespace IxreVio
 		/// </summary>
 		public bool Running = false;
 		/// <summary>
-		/// 已失效，执行线程随之结束
+		/// 已失效，循环执行随之停止
 		/// </summary>
 		public bool Removeflag = false;
 		/// <summary>
@@ -47,6 +46,10 @@ namespace IxreVio
 		/// 循环执行和等待条件的间隔（与模型步长相同）
 		/// </summary>
 		const int interval = 1000;
+		/// <summary>
+		/// 在界面线程上计时，脚本与模型的 get_value/set_value 不会同时读写点数据表
+		/// </summary>
+		System.Windows.Forms.Timer timer;
 
 		/// <summary>
 		/// 从这个仿真时刻开始计时
@@ -67,68 +70,62 @@ namespace IxreVio
 		/// </summary>
 		public void RunThread()
 		{
-			StartThread(new ThreadStart(RunScript));
+			if (VSH.IsCompiled) RunScript();
 		}
 		/// <summary>
 		/// 等到触发条件满足，执行一次脚本
 		/// </summary>
 		public void RunThreadCondition()
 		{
-			StartThread(new ThreadStart(RunCondition));
+			StartTimer(new EventHandler(RunCondition));
 		}
 		/// <summary>
 		/// 循环：每个间隔检查触发条件，满足即执行脚本，直到失效
 		/// </summary>
 		public void RunCirculationTread()
 		{
-			StartThread(new ThreadStart(RunCirculation));
+			StartTimer(new EventHandler(RunCirculation));
 		}
 
-		private void StartThread(ThreadStart start)
+		/// <summary>
+		/// 马上执行第一次，以后每个间隔一次；编译失败的那次加载的脚本不执行
+		/// </summary>
+		private void StartTimer(EventHandler tick)
 		{
-			Thread t = new Thread(start);
-			t.IsBackground = true;
-			t.Name = "script_" + ID.ToString();
-			t.Start();
+			if (!VSH.IsCompiled) return;
+			timer = new System.Windows.Forms.Timer();
+			timer.Interval = interval;
+			timer.Tick += tick;
+			timer.Start();
+			tick(timer, EventArgs.Empty);
 		}
 		private void RunScript()
 		{
-			// 所有脚本共用 VSH 中的一个 ClientScript 对象，一次只执行一个
-			lock (VSH)
-			{
-				VSH.InvokeMethod("ClientScript", "script_" + ID.ToString(), null);
-			}
+			VSH.InvokeMethod("ClientScript", "script_" + ID.ToString(), null);
 		}
 		private bool Condition()
 		{
 			if (SSpringCondition == string.Empty)
 				return true;
-			lock (VSH)
+			// 条件脚本出错时 InvokeMethod 返回 null，即不满足
+			return Convert.ToBoolean(VSH.InvokeMethod("ClientScript", "condition_" + ID.ToString(), null));
+		}
+		private void RunCondition(object sender, EventArgs e)
+		{
+			if (Removeflag)
+				timer.Stop();
+			else if (Condition())
 			{
-				// 条件脚本出错时 InvokeMethod 返回 null，即不满足
-				return Convert.ToBoolean(VSH.InvokeMethod("ClientScript", "condition_" + ID.ToString(), null));
+				timer.Stop();
+				RunScript();
 			}
 		}
-		private void RunCondition()
+		private void RunCirculation(object sender, EventArgs e)
 		{
-			while (!Removeflag)
-			{
-				if (Condition())
-				{
-					RunScript();
-					return;
-				}
-				Thread.Sleep(interval);
-			}
-		}
-		private void RunCirculation()
-		{
-			while (!Removeflag)
-			{
-				if (Condition())
-					RunScript();
-				Thread.Sleep(interval);
-			}
+			if (Removeflag)
+				timer.Stop();
+			else if (Condition())
+				RunScript();
 		}
 	}
 }

@@ -163,7 +163,7 @@ namespace IxreVio
                 label.ForeColor = color;
                 label.Font = new Font("宋体", 9f);
                 label.Location = new Point(4, 2 + 18 * i);
-                label.Size = new Size(620, 16);
+                label.Size = new Size(620, 18);
                 label.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
                 label.Tag = desc;
                 label.DoubleClick += new EventHandler(legend_DoubleClick);

@@ -802,7 +802,9 @@ namespace IxreVio
                     name[3] = null;
                     GetCurrentTable();
                     lbLeft4.Text = "0.00";
-                    conBtn4.Items.RemoveAt(6);
+                    // conBtn4 has five designer items (no separator), so its point-name item is
+                    // at index 5.
+                    conBtn4.Items.RemoveAt(5);
                     pen[3].Color = Color.FromArgb(255, 170, 85);
                     break;
                 case "  Hide Trend Pen 4":
@@ -1082,7 +1084,7 @@ namespace IxreVio
             }
             else
             {
-                if (conBtn4.Items.Count < 7)
+                if (conBtn4.Items.Count < 6)
                 {
                     conBtn4.Items.Add("  " + name[3]);
                 }

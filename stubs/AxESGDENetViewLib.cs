@@ -1,12 +1,11 @@
-// Stand-in for the AxESGDENetViewLib ActiveX wrapper (ESGDENetView, the renderer of the
-// GDE pages and of the global script page). The page files are not rendered: the control remembers the page it was
-// asked to load and shows its name, holds the point library it was handed, and reports no
-// trend panels on the page. Nothing raises Command.
+// Stand-in for the AxESGDENetViewLib ActiveX wrapper (ESGDENetView, the renderer of the GDE
+// pages and of the global script page). It is the plain renderer of AxESHGENetViewLib
+// (AxESHGENetViewLib.PlainDisplayView, display file format at the top of that file): it loads
+// the display file, draws its lines, raises Command when a command line is clicked, and shows
+// the newest value of each trend slot.
 using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
-using ATLIB32Lib;
+using AxESHGENetViewLib;
 
 namespace AxESGDENetViewLib
 {
@@ -22,100 +21,19 @@ namespace AxESGDENetViewLib
 
     public delegate void _DESGDENetViewEvents_CommandEventHandler(object sender, _DESGDENetViewEvents_CommandEvent e);
 
-    public class AxESGDENetView : Control, ISupportInitialize
+    public class AxESGDENetView : PlainDisplayView
     {
         public event _DESGDENetViewEvents_CommandEventHandler Command;
-
-        private IATLib m_pointlib = null;
-        private string m_filepath = "";
-        private string m_filename = "";
-        private short m_scalemode = 0;
-
-        public AxHost.State OcxState { get; set; }
-
-        public AxESGDENetView()
-        {
-            BackColor = Color.Black;
-            ForeColor = Color.White;
-            SetStyle(ControlStyles.ResizeRedraw, true);
-        }
-
-        public void BeginInit()
-        {
-        }
-
-        public void EndInit()
-        {
-        }
-
-        public void SetScaleMode(short mode)
-        {
-            m_scalemode = mode;
-        }
-
-        public void SetFilepath(string path)
-        {
-            m_filepath = path;
-        }
-
-        public void LoadFile(string filename)
-        {
-            m_filename = filename;
-            Invalidate();
-        }
-
-        public void UnLoadFile()
-        {
-            m_filename = "";
-            Invalidate();
-        }
-
-        public void BeginUnloadFile()
-        {
-            UnLoadFile();
-        }
-
-        public void GetATlib(IATLib pointlib)
-        {
-            m_pointlib = pointlib;
-        }
 
         public void SetVisibleMode(bool visible)
         {
             Visible = visible;
         }
 
-        public void SetConfirmAlarm()
+        protected override void OnDisplayCommand(string command)
         {
-        }
-
-        //页面上的趋势点：不解析页面，所以没有
-        public int GetLsPointNum()
-        {
-            return 0;
-        }
-
-        public int GetLsPointIndex(short lsindex)
-        {
-            return -1;
-        }
-
-        public void SetLsValue(short lsindex, int time, float value)
-        {
-        }
-
-        public void SetCurLsTime(int time)
-        {
-        }
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            if (m_filename == "") return;
-            using (Brush br = new SolidBrush(ForeColor))
-            {
-                e.Graphics.DrawString(m_filepath + m_filename, Font, br, 10, 10);
-            }
+            if (Command != null)
+                Command(this, new _DESGDENetViewEvents_CommandEvent(command));
         }
     }
 }

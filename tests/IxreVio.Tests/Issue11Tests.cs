@@ -1,0 +1,159 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using IxreVio;
+using NetWorkingLib;
+using Xunit;
+
+namespace IxreVio.Tests
+{
+    public class Issue11Tests
+    {
+        // The sample accidents: 1 holds FIC101.PV at 95 from its load on; 2 sets TI102.PV to 130
+        // once GetValue("FIC101.PV") is above 90.
+        static DataSet Accidents()
+        {
+            // The test host's application base has no trailing separator, and ScriptHost names
+            // the base class assembly "<base>FunScript.dll": put a copy where it looks.
+            string appbase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
+            if (!File.Exists(appbase + "FunScript.dll"))
+                File.Copy(Path.Combine(appbase, "FunScript.dll"), appbase + "FunScript.dll");
+            DataSet ds = new DataSet();
+            ds.ReadXml(Path.Combine(TestProject.Folder, "demo", "accident.xml"));
+            return ds;
+        }
+
+        static void Tick(FrmMain main)
+        {
+            typeof(FrmMain).GetMethod("mathtimer_Tick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(main, new object[] { null, EventArgs.Empty });
+        }
+
+        static float PV(FrmMain main, string tag)
+        {
+            float value = 0;
+            main.m_pointlib.POgs_getrealnew(tag + ".PV", -1, ref value);
+            return value;
+        }
+
+        static bool PumpUntil(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < end)
+                Application.DoEvents();
+            return done();
+        }
+
+        // Lets the scripts' one-second timers run once, then steps the model.
+        static void WaitAndTick(FrmMain main)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(1100);
+            while (DateTime.Now < end)
+                Application.DoEvents();
+            Tick(main);
+        }
+
+        [Fact]
+        public void AccidentFromTheTeacherFiresChangesItsPointAndIsReported()
+        {
+            TcpListener teacher = new TcpListener(IPAddress.Loopback, 0);
+            teacher.Start();
+            FrmMain main = TestProject.Start();
+            try
+            {
+                TestProject.Field<Timer>(main, "mathtimer").Stop();
+                NetClient client = new NetClient();
+                client.ReceiveMessage += new MessageReceiveHandler(main.event_ReceiveMessage);
+                client.ConnectString = "127.0.0.1:" + ((IPEndPoint)teacher.LocalEndpoint).Port;
+                main.m_client = client;
+                using (TcpClient link = teacher.AcceptTcpClient())
+                {
+                    StreamWriter writer = new StreamWriter(link.GetStream(), new UTF8Encoding(false));
+                    StreamReader reader = new StreamReader(link.GetStream(), new UTF8Encoding(false));
+                    StringWriter xml = new StringWriter();
+                    Accidents().WriteXml(xml, XmlWriteMode.WriteSchema);
+                    writer.Write("MSGTYPE_SENDREFTXTDATA||" + xml.ToString().Replace("\\", "\\\\").Replace("|", "\\|")
+                        .Replace("\n", "\\n").Replace("\r", "\\r") + "\n");
+                    writer.Flush();
+
+                    Assert.True(PumpUntil(() => link.Available > 0));
+                    string report = reader.ReadLine();
+                    Assert.StartsWith("MSGTYPE_EXECUTE_XIMU||", report);
+                    Assert.Contains("进料流量高", report);
+                    Assert.Contains("反应器超温", report);
+
+                    Assert.Equal(50f, PV(main, "FIC101"));
+                    Tick(main);
+                    Assert.Equal(95f, PV(main, "FIC101"));
+                }
+            }
+            finally
+            {
+                TestProject.Stop(main);
+                teacher.Stop();
+            }
+        }
+
+        [Fact]
+        public void ConditionedAccidentWaitsForItsConditionThenRepeats()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                TestProject.Field<Timer>(main, "mathtimer").Stop();
+                main.event_ReceiveMessage(null, new ReceiveMessageEventArgs { MsgType = MSGTYPE.MSGTYPE_SENDREFTXTDATA, Data = Accidents(), Receiver_Station = -1 });
+                Tick(main);
+                Assert.Equal(95f, PV(main, "FIC101"));
+                Assert.Equal(75f, PV(main, "TI102"));
+                // The condition reads FIC101.PV as the next tick brings it in; the script then sets
+                // TI102.PV, and keeps setting it after the trainee puts it back.
+                WaitAndTick(main);
+                WaitAndTick(main);
+                Assert.Equal(130f, PV(main, "TI102"));
+                main.m_pointlib.POgs_setreal("TI102.PV", 75f, -1);
+                WaitAndTick(main);
+                Assert.Equal(130f, PV(main, "TI102"));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void QuestionAccidentsRunWhenTheQuestionOpens()
+        {
+            // The teacher's paper: one question and, in table accident, its faults (ParentID).
+            DataSet paper = new DataSet();
+            DataTable questions = paper.Tables.Add("paper");
+            foreach (string c in new[] { "ID", "试卷ID", "试题类型", "运行风格", "工艺", "项目", "路径", "权重", "完成时间", "试题名称" })
+                questions.Columns.Add(c);
+            questions.Rows.Add("1", "1", "工艺题", "1", "demo", "startup", "", "100", "600", "第1题");
+            DataTable accident = Accidents().Tables["info"].Copy();
+            accident.TableName = "accident";
+            paper.Tables.Add(accident);
+            MainInit init = new MainInit();
+            init.m_client = new NetClient();
+            init.m_exampaer.PaperData = paper;
+            init.m_exampaer.m_curexam = 0;
+
+            FrmMain main = Program.NextExam(new[] { TestProject.Folder, "demo", "startup", "1" }, init);
+            main.Show();
+            try
+            {
+                TestProject.Field<Timer>(main, "mathtimer").Stop();
+                Tick(main);
+                Assert.Equal(95f, PV(main, "FIC101"));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+    }
+}

@@ -1,0 +1,184 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using IxreVio;
+using NetWorkingLib;
+using Xunit;
+
+namespace IxreVio.Tests
+{
+    public class Issue4Tests
+    {
+        private static object Call(object obj, string name, params object[] args)
+        {
+            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
+        }
+
+        private static void Send(FrmMain main, MSGTYPE type, string message)
+        {
+            ReceiveMessageEventArgs e = new ReceiveMessageEventArgs();
+            e.MsgType = type;
+            e.Message = message;
+            e.Receiver_Station = -1;
+            main.event_ReceiveMessage(null, e);
+        }
+
+        private static string Shown(FrmMain main)
+        {
+            return main.m_frmg.m_args.Substring(main.m_strWorkPath.Length);
+        }
+
+        [Fact]
+        public void OnCommandOpensTheNamedDisplayInTheMainWindowAndRunsMenuWords()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                main.OnCommand("main");
+                Assert.Equal("g\\main.sgd", Shown(main));
+                Assert.Same(main, main.m_frmg.MdiParent);
+                Assert.True(main.m_frmg.Visible);
+
+                main.OnCommand("tool_mokuaijianshi");
+                Assert.True(TestProject.Field<Form>(main, "m_frmvmlist").Visible);
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void AClickOnADisplayCommandOpensItsDisplayTheTrendIsFedAndTheMainWindowCloses()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                main.GetAllLsData();
+                main.OnCommand("main");
+                Control view = TestProject.Field<Control>(main.m_frmg, "GDEHuamian");
+                float[] values = (float[])typeof(AxESHGENetViewLib.PlainDisplayView).GetField("m_lsvalues", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                Assert.Equal(50f, values[0]);
+
+                // "CMD reactor" is the third line of g\main.sgd.
+                int y = 10 + 2 * (view.Font.Height + 4) + 2;
+                Call(view, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 20, y, 0));
+                Assert.Equal("g\\reactor.sgd", Shown(main));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+            Assert.True(main.IsDisposed);
+        }
+
+        [Fact]
+        public void OverviewPagesAndADoubleClickedCellOpensItsDisplay()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                Send(main, MSGTYPE.MSGTYPE_SHOW_OVERVIEW, "overview");
+                Form overview = TestProject.Field<Form>(main, "m_frmoverview");
+                Assert.Equal("overview.eso", overview.Text);
+
+                // Forward past the only page of bm.eso keeps that page.
+                Control turn = TestProject.Field<Control>(overview, "PBoxTurnOver");
+                Call(overview, "PBoxTurnOver_MouseDown", turn, new MouseEventArgs(MouseButtons.Left, 1, 450, 20, 0));
+                Assert.Equal("overview.eso", overview.Text);
+
+                // Cell 1 (column 0, row 1) is 反应器 -> reactor.
+                Cursor.Position = overview.PointToScreen(new Point(90, 107));
+                Call(overview, "Form1_DoubleClick", overview, EventArgs.Empty);
+                Assert.Equal("g\\reactor.sgd", Shown(main));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void DisplayByNameReachesEachKindOfDisplay()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                main.ShowFrmInput();
+                Form input = TestProject.Field<Form>(main, "m_frminput");
+                ComboBox box = TestProject.Field<ComboBox>(input, "comboBox1");
+
+                box.Text = "反应器";
+                Call(input, "ShowWindow");
+                Assert.Equal("g\\reactor.sgd", Shown(main));
+
+                box.Text = "main";
+                Call(input, "ShowWindow");
+                Assert.Equal("g\\main.sgd", Shown(main));
+
+                box.Text = "overview";
+                Call(input, "ShowWindow");
+                Assert.Equal("overview.eso", TestProject.Field<Form>(main, "m_frmoverview").Text);
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void NavigatorOpensTheChosenDisplay()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                main.ShowFrmList();
+                Navigator navigator = TestProject.Field<Navigator>(main, "m_navigator");
+                ListBox list = TestProject.Field<ListBox>(navigator, "listPages");
+                Assert.Equal(new object[] { "总貌流程", "反应器" }, new object[] { list.Items[0], list.Items[1] });
+
+                list.SelectedIndex = 1;
+                Call(navigator, "listPages_DoubleClick", list, EventArgs.Empty);
+                Assert.Equal("g\\reactor.sgd", Shown(main));
+                Assert.True(navigator.IsDisposed);
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void PageHistoryMovesBackAndForthAndANewViewStartsFromTheTop()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                Send(main, MSGTYPE.MSGTYPE_MENU_CMD, "main");
+                Send(main, MSGTYPE.MSGTYPE_SHOW_OVERVIEW, "overview");
+                Send(main, MSGTYPE.MSGTYPE_MENU_CMD, "reactor");
+
+                Send(main, MSGTYPE.MSGTYPE_GOTO_PREVIEW, "");
+                Send(main, MSGTYPE.MSGTYPE_GOTO_PREVIEW, "");
+                Assert.Equal("g\\main.sgd", Shown(main));
+                Form overview = TestProject.Field<Form>(main, "m_frmoverview");
+                Send(main, MSGTYPE.MSGTYPE_GOTO_NEXTVIEW, "");
+                Assert.NotSame(overview, TestProject.Field<Form>(main, "m_frmoverview"));
+                Send(main, MSGTYPE.MSGTYPE_GOTO_UPVIEW, "");
+                Assert.Equal("g\\reactor.sgd", Shown(main));
+
+                // Back to main, then a new view: the history starts again from it.
+                Send(main, MSGTYPE.MSGTYPE_GOTO_PREVIEW, "");
+                Send(main, MSGTYPE.MSGTYPE_GOTO_PREVIEW, "");
+                Send(main, MSGTYPE.MSGTYPE_MENU_CMD, "main");
+                Send(main, MSGTYPE.MSGTYPE_GOTO_PREVIEW, "");
+                Assert.Equal("g\\reactor.sgd", Shown(main));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+    }
+}

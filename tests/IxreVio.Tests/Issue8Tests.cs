@@ -1,0 +1,191 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using IxreVio;
+using IxreVio.Climbing;
+using Xunit;
+
+namespace IxreVio.Tests
+{
+    public class Issue8Tests
+    {
+        private static object Call(object obj, string method, params object[] args)
+        {
+            return obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
+        }
+
+        /// <summary>Sets a point attribute and lets the scoring window and the model tick once.</summary>
+        private static void Operate(FrmMain main, string point, float value)
+        {
+            main.m_pointlib.POgs_setreal(point, value, -1);
+            Call(main.m_pingfenfrm, "pftimer_Tick", null, EventArgs.Empty);
+            Call(main, "mathtimer_Tick", null, EventArgs.Empty);
+        }
+
+        private static ToolStripMenuItem MenuItem(FrmMain main, string menu, string item)
+        {
+            return (ToolStripMenuItem)((ToolStripMenuItem)main.Tool_Strip.Items[menu]).DropDownItems[item];
+        }
+
+        [Fact]
+        public void StepsOnThePointsScoreAndMissedStepsAreErrors()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                FrmPingfen pf = main.m_pingfenfrm;
+                Assert.Equal("no score", pf.GetScore());
+
+                // Frozen: no scoring.
+                pf.PausePF();
+                Operate(main, "XV103.OP", 1);
+                Assert.Equal("no score", pf.GetScore());
+                pf.ResumePF();
+                Operate(main, "XV103.OP", 1);
+                Assert.Equal("30", pf.GetScore());
+
+                // TI102 before FIC101: FIC101's step is missed.
+                Operate(main, "TI102.PV", 90);
+                Assert.Equal("70", pf.GetScore());
+                Assert.Equal(new[] { false, true, false }, main.m_pfinfolist.m_PFinfoList.Select(i => i.Err));
+                Assert.Contains("FIC101设定值提到50以上;0;30", pf.GetPFScores());
+                Assert.Contains("TI102温度升到80℃以上;40;40", pf.GetPFScores());
+            }
+            finally
+            {
+                PFStepSingleton.PFSingleton.Hide();
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void SnapshotKeepsTheScore()
+        {
+            FrmMain main = TestProject.Start();
+            string dir = Path.Combine(Path.GetTempPath(), "ixrevio-issue8-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Operate(main, "XV103.OP", 1);
+                string km = Path.Combine(dir, "km1");
+                main.Main_SaveKM2(km, false);
+                Operate(main, "TI102.PV", 90);
+                Assert.Equal("70", main.m_pingfenfrm.GetScore());
+
+                main.Main_ReadKM2(km);
+                Assert.Equal("30", main.m_pingfenfrm.GetScore());
+                // The loaded steps are scored on: FIC101 still counts.
+                Operate(main, "FIC101.SP", 60);
+                Assert.Equal("60", main.m_pingfenfrm.GetScore());
+            }
+            finally
+            {
+                PFStepSingleton.PFSingleton.Hide();
+                TestProject.Stop(main);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void StepMessagesShowInTheStepWindowWhoseKnowledgeButtonRunsOnCommand()
+        {
+            FrmMain main = TestProject.Start();
+            FrmPFStepInfo win = PFStepSingleton.PFSingleton;
+            try
+            {
+                Assert.False(win.Visible);
+                Operate(main, "XV103.OP", 1);
+                Assert.True(win.Visible);
+                Assert.False(main.m_pfinfolist.bNewFlag);
+                Assert.Equal("  完成：打开进料阀XV103（30分）", TestProject.Field<Label>(win, "label1").Text);
+
+                // The entry's knowledge command goes to the main window's OnCommand.
+                Control btncmd = TestProject.Field<Control>(win, "btncmd");
+                Assert.True(btncmd.Visible);
+                Assert.Equal("main", btncmd.Tag);
+                Assert.Same(main, win.handle.Target);
+                Assert.Equal("OnCommand", win.handle.Method.Name);
+
+                // A second message lands in the first row.
+                Operate(main, "FIC101.SP", 60);
+                Assert.Equal("  完成：FIC101设定值提到50以上（30分）", TestProject.Field<Label>(win, "label1").Text);
+                Assert.Equal("  完成：打开进料阀XV103（30分）", TestProject.Field<Label>(win, "label2").Text);
+            }
+            finally
+            {
+                win.Hide();
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void HintWindowSitsTopRightShowsTheMessagesAndTheToolsMenuTogglesIt()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                TransForm.TransForm tf = main.TF;
+                Assert.True(tf.Visible);
+                Assert.Equal(new Point(main.Location.X + main.Width - tf.Width - 10, main.Location.Y + 50), tf.Location);
+
+                Operate(main, "XV103.OP", 1);
+                Assert.Contains("完成：打开进料阀XV103", TestProject.Field<TextBox>(tf, "text_info").Text);
+
+                ToolStripMenuItem tishi = MenuItem(main, "gongju", "tishi");
+                tishi.PerformClick();
+                Assert.False(tf.Visible);
+                tishi.PerformClick();
+                Assert.True(tf.Visible);
+            }
+            finally
+            {
+                PFStepSingleton.PFSingleton.Hide();
+                TestProject.Stop(main);
+            }
+            Assert.Null(main.TF);
+        }
+
+        [Fact]
+        public void AuxiliaryDisplayOpensTheClimbingChartFedWithTheScore()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                MenuItem(main, "huamian", "fuzhu").PerformClick();
+                Assert.True(main.Frm_Climb.Visible);
+                Assert.True(main.Frm_Climb.uC_Climbing1.timer1.Enabled);
+
+                Operate(main, "XV103.OP", 1);
+                Assert.Equal(30f, UC_Climbing.m_FenShuList.Last());
+            }
+            finally
+            {
+                PFStepSingleton.PFSingleton.Hide();
+                TestProject.Stop(main);
+            }
+            Assert.Null(main.Frm_Climb);
+        }
+
+        [Fact]
+        public void CurrentInformationOverviewShowsTheScore()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                Operate(main, "XV103.OP", 1);
+                MenuItem(main, "gongyi", "zongLan").PerformClick();
+                Form dlg = TestProject.Field<Form>(main, "dlg_ViewProjectInfo");
+                Assert.Equal("操作模式：单机运行    当前得分：30", TestProject.Field<Label>(dlg, "label_mode").Text);
+                dlg.Close();
+            }
+            finally
+            {
+                PFStepSingleton.PFSingleton.Hide();
+                TestProject.Stop(main);
+            }
+        }
+    }
+}
