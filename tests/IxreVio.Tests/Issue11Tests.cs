@@ -142,6 +142,7 @@ namespace IxreVio.Tests
             init.m_exampaer.PaperData = paper;
             init.m_exampaer.m_curexam = 0;
 
+            GlobalClass.RunTimeModel = true;
             FrmMain main = Program.NextExam(new[] { TestProject.Folder, "demo", "startup", "1" }, init);
             main.Show();
             try

@@ -156,12 +156,12 @@ namespace IxreVio.Tests
         }
 
         /// <summary>Removes what the program writes into project/ during an exam.</summary>
-        private static void Clean()
+        private static void Clean(FrmMain main)
         {
             File.Delete(Path.Combine(TestProject.Folder, "currentexam.xml"));
             string savekm = Path.Combine(TestProject.Folder, "demo", "savekm");
             if (!Directory.Exists(savekm)) return;
-            foreach (string f in Directory.GetFiles(savekm, "_*")) File.Delete(f);
+            foreach (string f in Directory.GetFiles(savekm, main.StudentNumber + "_*")) File.Delete(f);
             if (Directory.GetFileSystemEntries(savekm).Length == 0) Directory.Delete(savekm);
         }
 
@@ -199,7 +199,7 @@ namespace IxreVio.Tests
                 Assert.Equal(1, second.m_nExamType);
                 second.Dispose();
                 Assert.Null(Program.NextExam(Args("3"), init));
-                Clean();
+                Clean(second);
             }
         }
 
@@ -219,7 +219,7 @@ namespace IxreVio.Tests
                     Assert.False(main.CanUserOpenWindows());
                     teacher.Send("MSGTYPE_DOWN_VIEWSTUTIS|");
                     teacher.Expect("MSG_PLCERRSTR|正常");
-                    Assert.True(examtimer.Enabled);
+                    Assert.True(examtimer.Enabled, "resumed");
 
                     main.OnMenuMessage("gongyi_viewinfo");
                     FrmViewExamInfo info = Application.OpenForms.OfType<FrmViewExamInfo>().Single();
@@ -228,16 +228,16 @@ namespace IxreVio.Tests
 
                     Tick(main, "examtimer_Tick");
                     Assert.InRange(main.m_exampaer.m_curlefttime, 118, 120);
-                    main.m_exampaer.m_begintime = DateTime.Now.AddSeconds(-126);
+                    main.m_exampaer.m_begintime = DateTime.Now.AddSeconds(-140);
                     Tick(main, "examtimer_Tick");
                     Tick(main, "examtimer_Tick");
                     Tick(main, "examtimer_Tick");
-                    Assert.True(main.IsDisposed);
+                    Assert.True(main.IsDisposed, "time up");
                 }
                 finally
                 {
                     Stop(main);
-                    Clean();
+                    Clean(main);
                 }
             }
         }
@@ -269,7 +269,7 @@ namespace IxreVio.Tests
                 finally
                 {
                     Stop(main);
-                    Clean();
+                    Clean(main);
                 }
             }
         }
@@ -308,9 +308,9 @@ namespace IxreVio.Tests
 
                     // The exam snapshot the teacher asks for comes back with the exam clock.
                     teacher.Send("MSGTYPE_SAVEEXAMPAPER|");
-                    Pump(() => File.Exists(Path.Combine(TestProject.Folder, "demo", "savekm", "_1.sav")));
+                    Pump(() => File.Exists(Path.Combine(TestProject.Folder, "demo", "savekm", main.StudentNumber + "_1.sav")));
                     main.m_pointlib.POgs_setreal("FIC101.SP", 70f, -1);
-                    teacher.Send("MSGTYPE_EXAM_PAPER|_1.sav,3725,5");
+                    teacher.Send("MSGTYPE_EXAM_PAPER|" + main.StudentNumber + "_1.sav,3725,5");
                     Pump(() => main.m_exampaer.m_pausesections == 5);
                     float sp = 0;
                     main.m_pointlib.POgs_getrealnew("FIC101.SP", -1, ref sp);
@@ -320,7 +320,7 @@ namespace IxreVio.Tests
                 finally
                 {
                     Stop(main);
-                    Clean();
+                    Clean(main);
                 }
             }
         }
@@ -364,7 +364,7 @@ namespace IxreVio.Tests
                 finally
                 {
                     Stop(main);
-                    Clean();
+                    Clean(main);
                 }
             }
         }
@@ -390,7 +390,7 @@ namespace IxreVio.Tests
                 finally
                 {
                     Stop(main);
-                    Clean();
+                    Clean(main);
                 }
             }
         }
