@@ -252,6 +252,8 @@ namespace IxreVio
                 examtimer.Enabled = false;
                 m_bwaittochangeexam = true;
                 m_bexamclose = true;
+                // Mono ignores Close on a disabled form.
+                this.Enabled = true;
                 Close();      
             }
 

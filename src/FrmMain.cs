@@ -254,8 +254,8 @@ namespace IxreVio
         public void AutoSaveCurrentExamKM()
         {
             // 考生学号_考题号.sav，教师站在 MSGTYPE_EXAM_PAPER 中以这个名字要回
-//DIAG            Directory.CreateDirectory(ProjectPath + ProjectName + "savekm\\");
-//DIAG            Exam_AutoSave_KM(StudentNumber + "_" + m_exampaer.m_curexam.ToString() + ".sav");
+            Directory.CreateDirectory(ProjectPath + ProjectName + "savekm\\");
+            Exam_AutoSave_KM(StudentNumber + "_" + m_exampaer.m_curexam.ToString() + ".sav");
         }
         private static bool IsPathInsideFolder(string baseDir, string path)
         {
