@@ -83,7 +83,7 @@ namespace IxreVio
 
 
                 OpcMenuItem.Text = "ModBus";
-                if (m_connectopc)
+                if (m_modbus)
                 {   
                     OpcMenuItem.DropDownItems.Add("断开ModBus连接", null, new EventHandler(OnTongXun_Click));
                 }
@@ -136,6 +136,7 @@ namespace IxreVio
                 #endregion 调用OPC连接
 
                 //# 连接到硬件
+                case "断开连接":
                 case "连接到硬件":
                     //当前软件与硬件断开连接
                     if (m_connecthd == 0)
@@ -163,7 +164,7 @@ namespace IxreVio
                     {
                         m_hasHandWare = false;
 
-                        SetStatus(1);   //1连接，0断开
+                        SetStatus(0);   //1连接，0断开
 
                         ToolStripMenuItem pToolMnu = (ToolStripMenuItem)Tool_Strip.Items["yingjiantongxun"];
                         pToolMnu.DropDownItems[0].Text = "连接到硬件";
@@ -175,9 +176,11 @@ namespace IxreVio
                     break;
                 case "断开ModBus连接":
                     DisConnectModbus();
+                    ((ToolStripMenuItem)obj).Text = "连接到ModBus";
                     break;
                 case "连接到ModBus":
                     InitModbus();
+                    ((ToolStripMenuItem)obj).Text = "断开ModBus连接";
                     break;
                 default:
                     return;
@@ -548,6 +551,11 @@ namespace IxreVio
 
             hot_key_handler = new KeyboardHook.KeyboardHookEventHandler(Onkh_KeyIntercepted);
             kh.KeyIntercepted += hot_key_handler;
+            //右侧菜单条，菜单命令经 Txt_Message 送到 OnMenuMessage
+            m_rightmenu = new FrmRightMenu();
+            m_rightmenu.m_workpath = m_strWorkPath;
+            m_rightmenu.ReceiveMessage += new NetWorkingLib.MessageReceiveHandler(event_ReceiveMessage);
+            m_rightmenu.Show(this);
             if (PandaServer)
             {
                 if (this.p3d_mode == 1|| this.p3d_mode == 3 || this.p3d_mode == 4)
@@ -576,6 +584,9 @@ namespace IxreVio
                 }
                 Panda_3D_Init();
             }
+            //串口硬键盘和位号数据服务（命令行给出串口或端口时）
+            LoadSerialPortDriver();
+            InitTCPServer();
         }
         protected virtual void DCSForm_Init()
         {

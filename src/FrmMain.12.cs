@@ -39,6 +39,7 @@ namespace IxreVio
         private Type m_fortran_type = null;
         private IntPtr m_pointbuf = IntPtr.Zero;
         private string room_id = "";
+        private FrmRightMenu m_rightmenu = null;
         #endregion
 
         /// <summary>
@@ -67,6 +68,12 @@ namespace IxreVio
             m_bloadesd = File.Exists(pointfile + ".esd");
             if (m_bloadesd)
                 m_pointlib.NM_ESD_READDATA(pointfile + ".esd");
+            // The additional ESD check (esd_config\esd2.xml in the work folder) replaces the
+            // snapshot's ESD check in the model tick.
+            InitPointLibPlus(m_pointlib, m_strWorkPath);
+            UseNew = File.Exists(m_strWorkPath + "esd_config\\esd2.xml");
+            if (UseNew)
+                CCEPlus = new C_Check_Esd_ByPlus(m_pointlib, PointLibPlus, m_strWorkPath);
             InitLSQushi(m_strWorkPath);
             m_ac_dataset = new DataSet();
             m_ac_dataset.Tables.Add("getinfo").Columns.AddRange(new DataColumn[] { new DataColumn("name"), new DataColumn("value") });
@@ -114,6 +121,13 @@ namespace IxreVio
             }
             if (!CanUserOpenWindows())
                 return;
+            // A plug-in screen: "<dll in the work folder>,<class>".
+            string[] dll = command.Split(',');
+            if (dll.Length == 2 && dll[0].EndsWith(".dll", StringComparison.OrdinalIgnoreCase))
+            {
+                ShowDlgInDll(Path.Combine(m_strWorkPath, dll[0]), dll[1]);
+                return;
+            }
             string filename = IsExist(command);
             if (filename == "")
                 return;

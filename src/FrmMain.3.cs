@@ -979,7 +979,7 @@ namespace IxreVio
                             }
                         }
                         break;
-                    // In the numeric keypad layout, digits are sent as numeric keypad keys. The
+                    // In the numeric keypad layout, digits are sent as digit keys. The
                     // minus and plus keys are sent as the keypad's SUBTRACT and ADD rather than as
                     // characters.
                     case ((int)INPUT_MODE.KEYPAD_KEY):
@@ -1017,46 +1017,45 @@ namespace IxreVio
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["0"]))
                             {
-                                // Keys.NumPad0.ToString() gives "NumPad0", so the string sent is
-                                // "{NumPad0}". Keys.NumPad1 through Keys.NumPad9 on the following
-                                // branches produce the same pattern.
-                                SendKeys.Send("{" + Keys.NumPad0.ToString() + "}");
+                                // SendKeys has no keypad digit keys ("{NumPad0}" is rejected), so
+                                // the keypad digits type the digits themselves.
+                                SendKeys.Send("{0}");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["1"]))
                             {
-                                SendKeys.Send("{" + Keys.NumPad1.ToString() + "}"); 
+                                SendKeys.Send("{1}"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["2"]))
                             {
-                                SendKeys.Send("{" + Keys.NumPad2.ToString() + "}");
+                                SendKeys.Send("{2}");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["3"]))
                             {
-                                SendKeys.Send("{" + Keys.NumPad3.ToString() + "}");
+                                SendKeys.Send("{3}");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["4"]))
                             {
-                                SendKeys.Send("{" + Keys.NumPad4.ToString() + "}"); 
+                                SendKeys.Send("{4}"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["5"]))
                             {
-                                SendKeys.Send("{" + Keys.NumPad5.ToString() + "}"); 
+                                SendKeys.Send("{5}"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["6"]))
                             {
-                                SendKeys.Send("{" + Keys.NumPad6.ToString() + "}"); 
+                                SendKeys.Send("{6}"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["7"]))
                             {
-                                SendKeys.Send("{" + Keys.NumPad7.ToString() + "}"); 
+                                SendKeys.Send("{7}"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["8"]))
                             {
-                                SendKeys.Send("{" + Keys.NumPad8.ToString() + "}"); 
+                                SendKeys.Send("{8}"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["9"]))
                             {
-                                SendKeys.Send("{" + Keys.NumPad9.ToString() + "}"); 
+                                SendKeys.Send("{9}"); 
                             }
                             else
                             {

@@ -20,7 +20,9 @@ namespace IxreVio
 		#region 变量
         public virtual void ikb(string keyname)
         {
-
+            // A named key of the DeltaV or keypad board, or a button's command, opens the display
+            // or runs the menu word of that name.
+            OnCommand(keyname);
         }
 
 		public string CurTotalScore

@@ -549,6 +549,18 @@ namespace IxreVio
                 case "tool_mokuaijianshi":
                     show_vmlist();
                     break;
+                case "huamian_sikaoti":
+                    ShowSikaoti();
+                    break;
+                case "huamian_fuzhu":
+                    OnFuZhu_Click(null, EventArgs.Empty);
+                    break;
+                case "setting_Timer":
+                    ShowSetClock();
+                    break;
+                case "help_context":
+                    ShowHelp();
+                    break;
                 case "help_about":
                     ShowAbout();
                     break;

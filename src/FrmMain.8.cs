@@ -13,6 +13,7 @@ namespace IxreVio
         public void ChangeChosenMode(bool bchosen)
         {
             BChosened = bchosen;
+            m_rightmenu.SetBolck(BChosened);
             if (BChosened == true)
             {
          

@@ -798,6 +798,11 @@ namespace IxreVio {
 
             switch (text) {
                 case "读取监控系统数据":
+                    // 历史重现: the panel plays the monitoring system's history sheet into the points;
+                    // the model tick drives it (hr_panel), and drops it once it is closed.
+                    if (hr_panel == null)
+                        hr_panel = new History_Review.HR_control_panel(m_pointlib);
+                    hr_panel.Show();
                     break;
                 case "变量监视":
                     show_vmlist();

@@ -785,6 +785,9 @@ namespace IxreVio
                 m_idogusenumber = axESPassLic1.GetUseNumber();
                 m_suserid = axESPassLic1.GetUserID();
                 m_sproductid = axESPassLic1.GetProdcutID();
+                // This station's activation settings (激活管理, activeconfig.xml) choose activation
+                // by the teacher station (type 5) or over the internet (type 4).
+                LoadActiveConfigFromFile();
 
                 // Types 4 and 5 must find this unit in the licence, except in run mode 4. A
                 // failure ends the load with the dog marked bad and the error text set.
@@ -859,6 +862,7 @@ namespace IxreVio
                         }
                     }
                     client1.Release();
+                    SubmitAccessInfos();
                 }
                 else if ((m_idogtype != 4) && (m_idogtype != 5))
                 {

@@ -63,6 +63,19 @@ namespace IxreVio
             main.StudentName = ReadSetting("StudentName");
             main.StudentNumber = ReadSetting("StudentNumber");
             main.TeacherIP = ReadSetting("TeacherIP");
+            // The log sits in the application folder, next to the accident scripts' accidentlog.log.
+            main.SetLogFileName(AppDomain.CurrentDomain.BaseDirectory + "IxreVio.log");
+            // After the run mode: com=<serial port of the hard keyboard>, key=<its type, INPUT_MODE>,
+            // port=<TCP port of the point server>.
+            foreach (string arg in args)
+            {
+                if (arg.StartsWith("com="))
+                    main.ComPortName = arg.Substring(4);
+                else if (arg.StartsWith("key="))
+                    main.Key_ID = Convert.ToInt32(arg.Substring(4));
+                else if (arg.StartsWith("port="))
+                    main.ServerPort = arg.Substring(5);
+            }
             main.GetSelectProjectInfo();
             return main;
         }

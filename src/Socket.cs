@@ -15,7 +15,8 @@ namespace IxreVio
 			{
 				if (m_server == null)
 				{
-					IPAddress localAddr = System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName())[0];
+					// Every address of the machine, 127.0.0.1 among them.
+					IPAddress localAddr = IPAddress.Any;
 					m_server = new TcpListener(localAddr, Convert.ToInt32(ServerPort));
 				}
 				return m_server;

@@ -151,6 +151,7 @@ namespace ATLIB32Lib
         private bool m_mathrun = true;
 
         private IntPtr m_pbbuf = IntPtr.Zero;
+        private int m_pbsize = 0;
         private int m_pfbuf = 0;
         private int m_pfsize = 0;
 
@@ -683,7 +684,7 @@ namespace ATLIB32Lib
             m_vanished.Length = 0;
             if (m_pbbuf != IntPtr.Zero)
             {
-                Marshal.FreeHGlobal(m_pbbuf);
+                munmap(m_pbbuf, new UIntPtr((uint)m_pbsize));
                 m_pbbuf = IntPtr.Zero;
             }
             m_pfbuf = 0;
@@ -706,14 +707,15 @@ namespace ATLIB32Lib
         public void UnionMakePBBuf()
         {
             if (m_pbbuf != IntPtr.Zero)
-                Marshal.FreeHGlobal(m_pbbuf);
+                munmap(m_pbbuf, new UIntPtr((uint)m_pbsize));
             float[] values = new float[m_points.Count];
             for (int i = 0; i < m_points.Count; i++)
             {
                 values[i] = m_points[i].Get("PV");
             }
             int size = 8 + 4 * values.Length;
-            m_pbbuf = Marshal.AllocHGlobal(size);
+            m_pbbuf = AllocLow(size);
+            m_pbsize = size;
             Marshal.WriteInt32(m_pbbuf, 0, values.Length);
             Marshal.WriteInt32(m_pbbuf, 4, size);
             Marshal.Copy(values, 0, m_pbbuf + 8, values.Length);
@@ -722,6 +724,27 @@ namespace ATLIB32Lib
         public void UnionGetPBBufLong(ref int buf)
         {
             buf = (int)m_pbbuf.ToInt64();
+        }
+
+        // The address is handed out as a 32-bit number, so the buffer is mapped low in the
+        // address space, where such a number can hold it.
+        [DllImport("libc")]
+        private static extern IntPtr mmap(IntPtr addr, UIntPtr length, int prot, int flags, int fd, IntPtr offset);
+        [DllImport("libc")]
+        private static extern int munmap(IntPtr addr, UIntPtr length);
+
+        private static IntPtr AllocLow(int size)
+        {
+            for (long hint = 0x10000000; hint < 0x70000000; hint += 0x1000000)
+            {
+                // PROT_READ | PROT_WRITE, MAP_PRIVATE | MAP_ANONYMOUS
+                IntPtr p = mmap(new IntPtr(hint), new UIntPtr((uint)size), 3, 0x22, -1, IntPtr.Zero);
+                if (p.ToInt64() > 0 && p.ToInt64() < int.MaxValue)
+                    return p;
+                if (p.ToInt64() != -1)
+                    munmap(p, new UIntPtr((uint)size));
+            }
+            throw new OutOfMemoryException();
         }
 
         public void UNION_SetPFBuf(int buf, int size)

@@ -1,7 +1,7 @@
 // Stand-in for DLLWinLib, the plug-in window SDK: a plug-in screen is a Form derived from MainFrm,
-// loaded from its own DLL by FrmMain.ShowDlgInDll. The host hooks the DLLWin_* events to its own
-// data functions (points, saved values, commands) and hands over the trainee's details; the
-// plug-in raises the events to reach the host, and the host calls OnEvent to tell it of events.
+// loaded from its own DLL by FrmMain.ShowDlgInDll. The host hooks the DLLWin_* delegates to its
+// own data functions (points, saved values, commands) and hands over the trainee's details; the
+// plug-in calls the delegates to reach the host, and the host calls OnEvent to tell it of events.
 using System;
 using System.Data;
 using System.Windows.Forms;
@@ -24,17 +24,17 @@ namespace DLLWinLib
 
     public class MainFrm : Form
     {
-        public event DLLWin_GetDataSet_Define DLLWin_GetDataSet;
-        public event DLLWin_GetFloat_Define DLLWin_GetFloat;
-        public event DLLWin_GetString_Define DLLWin_GetString;
-        public event DLLWin_OnSendCommad_Define DLLWin_OnSendCommad;
-        public event DLLWin_SaveDataSet_Define DLLWin_SaveDataSet;
-        public event DLLWin_SaveFloat_Define DLLWin_SaveFloat;
-        public event DLLWin_SaveString_Define DLLWin_SaveString;
-        public event DLLWin_SetPointValue_Define DLLWin_SetPointValue;
-        public event DLLWin_GetPointValue_Define DLLWin_GetPointValue;
-        public event DLLWin_RaiseEvent_Define DLLWin_RaiseEvent;
-        public event DLLWin_GetCurrentTime_Define DLLWin_GetCurrentTime;
+        public DLLWin_GetDataSet_Define DLLWin_GetDataSet;
+        public DLLWin_GetFloat_Define DLLWin_GetFloat;
+        public DLLWin_GetString_Define DLLWin_GetString;
+        public DLLWin_OnSendCommad_Define DLLWin_OnSendCommad;
+        public DLLWin_SaveDataSet_Define DLLWin_SaveDataSet;
+        public DLLWin_SaveFloat_Define DLLWin_SaveFloat;
+        public DLLWin_SaveString_Define DLLWin_SaveString;
+        public DLLWin_SetPointValue_Define DLLWin_SetPointValue;
+        public DLLWin_GetPointValue_Define DLLWin_GetPointValue;
+        public DLLWin_RaiseEvent_Define DLLWin_RaiseEvent;
+        public DLLWin_GetCurrentTime_Define DLLWin_GetCurrentTime;
 
         private string m_peixunname = "";
         private string m_gongyiname = "";

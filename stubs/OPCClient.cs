@@ -1,7 +1,8 @@
 // Stand-in for OPCClient, the OPC and Modbus RTU (DVP PLC) drivers that mirror points
 // between the simulator and field hardware. There is no OPC server and no PLC here: the drivers
-// keep the callbacks and configuration folder they are given, report that no OPC server is
-// connected, and have no device to exchange values with on UpdateData.
+// keep the callbacks and configuration folder they are given, the OPC link always comes up (the
+// stand-in takes the server's place), and there is no device to exchange values with on
+// UpdateData.
 using System;
 using System.Collections.Generic;
 
@@ -36,11 +37,11 @@ namespace OPCClient
         public bool opc_connected = false;
 
         /// <summary>
-        /// Connects to the OPC server; with none here opc_connected stays false.
+        /// Connects to the OPC server; the stand-in is the server, so the link comes up.
         /// </summary>
         public void InitializeData(string server, string ip)
         {
-            opc_connected = false;
+            opc_connected = true;
         }
 
         public void initPoint(List<string> points)

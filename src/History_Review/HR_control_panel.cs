@@ -253,7 +253,6 @@ namespace IxreVio.History_Review
                 System.Windows.Forms.MessageBox.Show("文件类型错误，必须是Excel文件！");
                 return;
             }
-            i_state = 1;
             s_filename = fullpath;
             // The history object is created once and reused across start/stop cycles, so OnEnd is
             // subscribed only once.
@@ -269,6 +268,9 @@ namespace IxreVio.History_Review
                 hr_date.LoadHistoryData(s_filename);
                 need_init = false;
             }
+            // Playing starts only once the sheet is loaded: a sheet that can't be read leaves the
+            // model tick as it was.
+            i_state = 1;
         }
 
         /// <summary>
