@@ -307,7 +307,14 @@ namespace IxreVio
 			this.timer2.Enabled = false;
 			text_history.AppendText(recive_string);
 			text_history.ScrollToCaret();
-			FlashWindow(this.Handle,true);
+			// Mono's user32 has no FlashWindow; there the text is shown without the flash.
+			try
+			{
+				FlashWindow(this.Handle,true);
+			}
+			catch(EntryPointNotFoundException)
+			{
+			}
 		}
 
 		public void init_this()

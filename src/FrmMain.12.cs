@@ -56,6 +56,8 @@ namespace IxreVio
             // A restart makes a new library; the scoring window reads the points from it.
             if (m_pingfenfrm != null)
                 m_pingfenfrm.m_pointlib = m_pointlib;
+            // The group peer sends and takes the model data of this library (ReleaseATLib unhooks it).
+            EsCStudent1.GetATLLib(m_pointlib);
             // The training item's point file, as FrmSavePeixun writes it.
             string pointfile = m_strWorkPath + "Data_1\\new\\cdt" + shujuName + "1.asc";
             if (!File.Exists(pointfile))

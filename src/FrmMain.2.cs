@@ -800,6 +800,7 @@ namespace IxreVio
           serialpor1.ReadExisting();
           ///附加事件.
           serialpor1.DataReceived += new SerialDataReceivedEventHandler(this.m_serialport_DataReceived);
+          serialpor1.ErrorReceived += new SerialErrorReceivedEventHandler(this.m_m_serialport_ErrorReceived);
 
           m_serialport.Add(serials[i], serialpor1);
         }

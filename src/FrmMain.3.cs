@@ -1018,44 +1018,44 @@ namespace IxreVio
                             else if (lkey == Convert.ToUInt64(m_keydefines["0"]))
                             {
                                 // SendKeys has no keypad digit keys ("{NumPad0}" is rejected), so
-                                // the keypad digits type the digits themselves.
-                                SendKeys.Send("{0}");
+                                // the keypad digits type the plain digits.
+                                SendKeys.Send("0");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["1"]))
                             {
-                                SendKeys.Send("{1}"); 
+                                SendKeys.Send("1"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["2"]))
                             {
-                                SendKeys.Send("{2}");
+                                SendKeys.Send("2");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["3"]))
                             {
-                                SendKeys.Send("{3}");
+                                SendKeys.Send("3");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["4"]))
                             {
-                                SendKeys.Send("{4}"); 
+                                SendKeys.Send("4"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["5"]))
                             {
-                                SendKeys.Send("{5}"); 
+                                SendKeys.Send("5"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["6"]))
                             {
-                                SendKeys.Send("{6}"); 
+                                SendKeys.Send("6"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["7"]))
                             {
-                                SendKeys.Send("{7}"); 
+                                SendKeys.Send("7"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["8"]))
                             {
-                                SendKeys.Send("{8}"); 
+                                SendKeys.Send("8"); 
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["9"]))
                             {
-                                SendKeys.Send("{9}"); 
+                                SendKeys.Send("9"); 
                             }
                             else
                             {

@@ -112,9 +112,7 @@ namespace IxreVio
 
 		public void InitUnionCtrl()
 		{
-			EsCStudent1.OnChangeToServer += new EventHandler(EsCStudent1_OnChangeToServer);
-			EsCStudent1.OnConnectionComplete += new EventHandler(EsCStudent1_OnConnectionComplete);
-			EsCStudent1.OnConnectionDrop += new EventHandler(EsCStudent1_OnConnectionDrop);
+			// OnChangeToServer, OnConnectionComplete and OnConnectionDrop are subscribed by the designer.
 			EsCStudent1.OnUserMsg += new _DEsCStudentEvents_OnUserMsgEventHandler(EsCStudent1_OnUserMsg);
 		}
 
@@ -872,6 +870,10 @@ namespace IxreVio
 			TkTest.Tk.OpenHtmlFile(filename);
             TkTest.Tk.s_TestState = TkTest.TEST_STATE.Test;
             webSikaotiAll.Navigate(filename);
+			// Without a browser engine (Mono) the page never completes; the answers are read, so
+			// the sheet counts as loaded once the message loop runs, as DocumentCompleted would.
+			if(webSikaotiAll.ReadyState==WebBrowserReadyState.Uninitialized)
+				BeginInvoke(new WebBrowserDocumentCompletedEventHandler(webSikaotiAll_DocumentCompleted),webSikaotiAll,null);
 			GetSiKaoTi();
 		}
 

@@ -778,6 +778,8 @@ namespace IxreVio
             if(GlobalClass.RunTimeModel)
             {
                 FrmMain_Init();
+                //工作目录下的思考题试卷（sikaoti\思考题.htm），有则读入
+                InitSikaoti();
                 LoadECFConfig();
                 DCSForm_Init(); 
             }

@@ -78,6 +78,11 @@ namespace IxreVio
                 //更改为联机模式
                 ChangeUnionMode(UNIONMODE.UNIONMODE_UNION, e.Message);
             }
+            else if (e.MsgType == MSGTYPE.UNIONSWITCH)
+            {
+                //成为操作组服务器
+                ChangeUnionMode(UNIONMODE.SERVER, e.Message);
+            }
             else if (e.MsgType == MSGTYPE.MSGTYPE_SHOWALARM)
             {
                 ShowFrmAlam();

@@ -353,7 +353,8 @@ namespace IxreVio
 
             // The image is loaded from disk on every paint and is never disposed, so each repaint
             // opens the file again.
-            Image img = Image.FromFile(filename);
+            // GDI+ opens the file by its own path, so the separators follow the system.
+            Image img = Image.FromFile(filename.Replace('\\', Path.DirectorySeparatorChar));
             e.Graphics.DrawImage(img, new Rectangle(0, 0, img.Size.Width, img.Size.Height));
             // The five menu boxes and their captions are drawn only in the wide mode; the narrow
             // strip shows just the image.

@@ -36,6 +36,11 @@ namespace IxreVio
 			Process.Start("mailto:support@vendor.example");
 		}
 
+		private void help_context_Click(object sender, System.EventArgs e)
+		{
+			ShowHelp();
+		}
+
 		private void help_about_Click(object sender, System.EventArgs e)
 		{
 			ShowAbout();
@@ -218,6 +223,7 @@ namespace IxreVio
 			this.help_context.Name = "help_context";
 			this.help_context.Size = new System.Drawing.Size(122, 22);
 			this.help_context.Text = "帮助主题";
+			this.help_context.Click += new System.EventHandler(this.help_context_Click);
 			// 
 			// bangzhu_fankui
 			// 

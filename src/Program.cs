@@ -66,7 +66,8 @@ namespace IxreVio
             // The log sits in the application folder, next to the accident scripts' accidentlog.log.
             main.SetLogFileName(AppDomain.CurrentDomain.BaseDirectory + "IxreVio.log");
             // After the run mode: com=<serial port of the hard keyboard>, key=<its type, INPUT_MODE>,
-            // port=<TCP port of the point server>.
+            // port=<TCP port of the point server>, p3d=<3-D mode 1-4>, panda=<type of the 3-D server,
+            // which then starts>, p3dini=<file whose text the 3-D scene gets as config\Project.ini>.
             foreach (string arg in args)
             {
                 if (arg.StartsWith("com="))
@@ -75,6 +76,15 @@ namespace IxreVio
                     main.Key_ID = Convert.ToInt32(arg.Substring(4));
                 else if (arg.StartsWith("port="))
                     main.ServerPort = arg.Substring(5);
+                else if (arg.StartsWith("p3d="))
+                    main.p3d_mode = Convert.ToInt32(arg.Substring(4));
+                else if (arg.StartsWith("panda="))
+                {
+                    main.PandaServer = true;
+                    main.PandaServer_Type = Convert.ToInt32(arg.Substring(6));
+                }
+                else if (arg.StartsWith("p3dini="))
+                    main.Project_ini = File.ReadAllText(arg.Substring(7));
             }
             main.GetSelectProjectInfo();
             return main;

@@ -360,13 +360,13 @@ namespace IxreVio
 
 		private void AutoCheck_Model_Threed()
 		{
-			while(true)
+			// The feeding ends with the main window.
+			while(!this.IsDisposed)
 			{
 				//设置水位 压力 温度等内存数据库数值
 				CommandHandler3 method1=new CommandHandler3(SetRamValuesForCheck);
 				// Invoke blocks this thread until the UI thread finishes the writes. The 10 second
-				// sleep therefore starts after each batch completes. The loop has no exit
-				// condition.
+				// sleep therefore starts after each batch completes.
 				this.Invoke(method1);
 				Thread.Sleep(10000);
 			}			
@@ -375,7 +375,7 @@ namespace IxreVio
 		private void AutoCheck_Windows_Threed()
 		{
 			// Screens are opened in this fixed order: graphics, control groups, detail windows,
-			// then trends.
+			// then trends. Each screen is opened on the UI thread.
 			AutoCheck_Graphy();			
 			AutoCheck_Control();			
 			AutoCheck_Ximu();			
@@ -406,7 +406,7 @@ namespace IxreVio
 							{
 								if(foldername!=string.Empty)
 								{
-									OnCommand(filename);
+									this.Invoke(new CommandHandler(OnCommand),filename);
 									Thread.Sleep(m_autocheckdelay);
 								}
 							}
@@ -434,7 +434,7 @@ namespace IxreVio
 					filename=XmlData.LocalName;
 					if(filename!=string.Empty)
 					{
-						ShowCGWin(m_strWorkPath,filename);
+						this.Invoke(new MethodInvoker(delegate { ShowCGWin(m_strWorkPath,filename); }));
                         System.Threading.Thread.Sleep(m_autocheckdelay);
 					}	
 				}
@@ -484,7 +484,7 @@ namespace IxreVio
 									if((strdata=reader.ReadLine())!=null)
 									{	
 										
-										ShowFrmXimu(strdata);
+										this.Invoke(new CommandHandler(ShowFrmXimu),strdata);
 										Thread.Sleep(m_autocheckdelay);
 									}
 								}
@@ -515,7 +515,7 @@ namespace IxreVio
 						{
 							if(foldername!=string.Empty)
 							{
-								show_Qushi(filename);
+								this.Invoke(new CommandHandler(show_Qushi),filename);
                                 System.Threading.Thread.Sleep(m_autocheckdelay);
 							}
 						}

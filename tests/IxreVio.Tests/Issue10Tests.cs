@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using IxreVio;
+using Xunit;
+
+namespace IxreVio.Tests
+{
+    public class Issue10Tests
+    {
+        private static string[] Args()
+        {
+            return new[] { TestProject.Folder, "demo", "startup", "3" };
+        }
+
+        /// <summary>
+        /// A teacher line with one thinking question (第1题, item xiangmu) and its question table:
+        /// question 1 wants A and C of four, question 2 wants B of three.
+        /// </summary>
+        private static string Paper(string kind, string xiangmu)
+        {
+            return kind + "||<NewDataSet><paper><ID>1</ID><试卷ID>1</试卷ID><试题类型>思考题</试题类型><运行风格>1</运行风格>"
+                + "<工艺>demo</工艺><项目>" + xiangmu + "</项目><路径></路径><权重>50</权重><完成时间>600</完成时间><试题名称>第1题</试题名称></paper>"
+                + "<第1题><id>1</id><question>下列哪些是流量回路的位号？</question><answer>AC</answer><selectcount>4</selectcount></第1题>"
+                + "<第1题><id>2</id><question>液位过高时应先做什么？</question><answer>B</answer><selectcount>3</selectcount></第1题>"
+                + "</NewDataSet>";
+        }
+
+        /// <summary>The start in exam mode 3 as Program.Main runs it: link, paper, the thinking question.</summary>
+        private static FrmMain OpenQuestion(Teacher teacher, string kind, string xiangmu)
+        {
+            GlobalClass.RunTimeModel = true;
+            FrmMain start = Program.CreateMain(Args());
+            start.TeacherIP = teacher.Address;
+            MainInit init = Program.Connect(start);
+            teacher.Accept();
+            teacher.Send(Paper(kind, xiangmu));
+            Issue9Tests.Pump(() => init.m_exampaer.m_bepaperok);
+            FrmMain main = Program.NextExam(Args(), init);
+            // 开始考试 on the FrmGotoExam dialog that the exam (考核) start opens.
+            Timer closer = new Timer();
+            closer.Interval = 100;
+            closer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    if (f is FrmGotoExam) f.Close();
+            };
+            closer.Start();
+            main.Show();
+            closer.Dispose();
+            return main;
+        }
+
+        private static void Stop(FrmMain main)
+        {
+            if (!main.IsDisposed) TestProject.Stop(main);
+            File.Delete(Path.Combine(TestProject.Folder, "currentexam.xml"));
+            string savekm = Path.Combine(TestProject.Folder, "demo", "savekm");
+            if (!Directory.Exists(savekm)) return;
+            foreach (string f in Directory.GetFiles(savekm, main.StudentNumber + "_*")) File.Delete(f);
+            if (Directory.GetFileSystemEntries(savekm).Length == 0) Directory.Delete(savekm);
+        }
+
+        private static void Call(object form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
+        private static void Check(CheckBox[] boxes, string letters)
+        {
+            foreach (CheckBox c in boxes) c.Checked = letters.Contains(c.Text);
+        }
+
+        /// <summary>The answer card of a FrmSikaoti: one row of check boxes per question shown.</summary>
+        private static List<CheckBox[]> Card(FrmSikaoti frm)
+        {
+            return TestProject.Field<List<CheckBox[]>>(frm, "m_boxes");
+        }
+
+        [Fact]
+        public void ThinkingQuestionOpensInItsOwnWindowWithItsMenu()
+        {
+            using (Teacher teacher = new Teacher())
+            {
+                FrmMain main = OpenQuestion(teacher, "EWPAPERDATA", "阀门思考");
+                try
+                {
+                    FrmSikaoMain sikao = Assert.IsType<FrmSikaoMain>(main);
+                    Assert.StartsWith("阀门思考", sikao.Text);
+                    Assert.True(TestProject.Field<ToolStripMenuItem>(sikao, "gongyi_xiayiti").Available);
+                    Assert.True(TestProject.Field<ToolStripMenuItem>(sikao, "gongyi_jiaojuan").Available);
+                    Assert.False(TestProject.Field<ToolStripMenuItem>(sikao, "gongyi_exit").Available);
+
+                    TestProject.Field<ToolStripMenuItem>(sikao, "help_context").PerformClick();
+                    FrmHtml help = Application.OpenForms.OfType<FrmHtml>().Single();
+                    help.Close();
+
+                    Assert.NotEmpty(sikao.MdiChildren);
+                    sikao.Unload_MainFrm();
+                    Issue9Tests.Pump(() => sikao.MdiChildren.Length == 0);
+                    Assert.Empty(sikao.MdiChildren);
+                }
+                finally
+                {
+                    Stop(main);
+                }
+            }
+        }
+
+        [Fact]
+        public void AnswersToTheQuestionTableGiveTheScoreSentToTheTeacher()
+        {
+            using (Teacher teacher = new Teacher())
+            {
+                FrmMain main = OpenQuestion(teacher, "EWPAPERDATA", "阀门思考");
+                try
+                {
+                    QuestionUC[] questions = main.m_examsikaoti.Controls.OfType<QuestionUC>().OrderBy(q => q.ID).ToArray();
+                    Assert.Equal(2, questions.Length);
+                    Assert.Equal(4, questions[0].Selections.Count);
+                    Assert.Equal(0f, main.GetCurrentScore());
+
+                    Check(questions[0].Selections.ToArray(), "AC");
+                    Check(questions[1].Selections.ToArray(), "A");
+                    Assert.Equal(50f, main.GetCurrentScore());
+
+                    main.GotoNextExam();
+                    Assert.Equal("SetStudentScore|思考题;阀门思考;50;1;50;25", teacher.Expect("SetStudentScore|"));
+                    Assert.Equal(@"SetStudentPFScore|1^思考题\r\n1;AC;AC;1\r\n2;A;B;0\r\n", teacher.Expect("SetStudentPFScore|"));
+                }
+                finally
+                {
+                    Stop(main);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheWorkFoldersSheetLoadsAndTheThinkingItemShowsItFullScreen()
+        {
+            using (Teacher teacher = new Teacher())
+            {
+                // A training (培训) paper loads the item's work folder, so its sheet is read too.
+                FrmMain main = OpenQuestion(teacher, "PAPERDATA", "startup");
+                try
+                {
+                    Issue9Tests.Pump(() => main.m_fullsikaoti != null);
+                    Assert.True(main.m_bCompleteDownSikaoti);
+                    Assert.EndsWith("demo\\sikaoti\\思考题.htm", main.m_sSikaotiUrl);
+                    Assert.Equal(2, main.m_sikaoti_pointdata.Tables[0].Rows.Count);
+                    Assert.Equal(new[] { main.m_fullsikaoti }, main.MdiChildren);
+                    Assert.Equal(FormWindowState.Maximized, main.m_fullsikaoti.WindowState);
+
+                    // The sheet's three questions from the .bin key: A+C of four, B of three, D of four.
+                    List<CheckBox[]> card = Card(main.m_fullsikaoti);
+                    Assert.Equal(new[] { 4, 3, 4 }, card.Select(r => r.Length));
+                    Check(card[0], "AC");
+                    Check(card[2], "D");
+                    Assert.Equal(200f / 3, main.GetCurrentScore(), 3);
+                }
+                finally
+                {
+                    Stop(main);
+                }
+            }
+        }
+
+        [Fact]
+        public void SingleQuestionsOfAnOrderAreGradedIntoTheScore()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                Issue9Tests.Pump(() => main.m_bCompleteDownSikaoti);
+                // Order 1 lists questions 1 and 3 (5 points each) for two uses; the second use
+                // takes the same list, a third finds it used up.
+                Assert.Equal(new[] { 1, 3 }, main.ParseOrder(1, 2));
+                Assert.Equal(new[] { 1, 3 }, main.ParseOrder(1, 2));
+                Assert.Null(main.ParseOrder(1, 2));
+                Assert.Equal(new[] { 2, 3 }, main.ParseOrder(2, 1));
+
+                main.ShowSikaoti(2);
+                FrmSikaoti first = Application.OpenForms.OfType<FrmSikaoti>().Single();
+                main.ShowSikaoti(new[] { 1, 3 });
+                Assert.True(first.IsDisposed);
+                FrmSikaoti frm = Application.OpenForms.OfType<FrmSikaoti>().Single();
+                List<CheckBox[]> card = Card(frm);
+                Check(card[0], "AC");
+                Check(card[1], "A");
+                Call(frm, "btnsubmit_Click");
+
+                DataRow[] rows = main.m_sikaoti_pointdata.Tables["SKTPINGFEN"].Select("OrderID='1'");
+                Assert.Equal(new[] { "5", "0" }, rows.Select(r => r["Value"].ToString()));
+                Assert.Contains("思考题1;5;5", main.m_pingfenfrm.GetPFScores());
+                frm.Close();
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void ToolMenuGradesTheWholeSheet()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                ToolStripMenuItem gongju = (ToolStripMenuItem)main.Tool_Strip.Items["gongju"];
+                gongju.DropDownItems["panfen"].PerformClick();
+                FrmSikaoti first = Application.OpenForms.OfType<FrmSikaoti>().Single();
+                gongju.DropDownItems["panfen"].PerformClick();
+                Assert.True(first.IsDisposed);
+
+                FrmSikaoti frm = Application.OpenForms.OfType<FrmSikaoti>().Single();
+                List<CheckBox[]> card = Card(frm);
+                Assert.Equal(3, card.Count);
+                Check(card[0], "AC");
+                Check(card[1], "B");
+                Call(frm, "btnsubmit_Click");
+                Label result = frm.Controls.Find("lblresult", true).OfType<Label>().Single();
+                Assert.Equal("答对 2 题，未做 1 题，共 3 题", result.Text);
+                frm.Close();
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+    }
+}
