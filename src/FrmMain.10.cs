@@ -662,7 +662,7 @@ namespace IxreVio
                  
             }
             this.VoiceChat_dll = new VoiceChat.VoiceChatDLL();
-            this.VoiceChat_dll.Start(this, "192.168.0.158");
+            this.VoiceChat_dll.Start(this, TeacherIP);
         }
 
         private void timer_PandaServer_Tick(object sender, EventArgs e)

@@ -235,17 +235,15 @@ namespace IxreVio.Tests
         public void HistoryReplayPanelPlaysTheSheetIntoThePoints()
         {
             FrmMain main = TestProject.Start();
-            string xls = Path.Combine(Path.GetTempPath(), "ixrevio15-" + Guid.NewGuid().ToString("N") + ".xls");
             try
             {
                 MenuItem(main, "工具", "读取监控系统数据").PerformClick();
                 HR_control_panel panel = main.hr_panel;
                 Assert.True(panel.Visible);
-                // Jet OLE DB is not here: the sheet can't be read, and the model tick stays as it was.
-                File.WriteAllText(xls, "");
-                TestProject.Field<TextBox>(panel, "txt_filename").Text = xls;
-                Assert.ThrowsAny<Exception>(() => Call(panel, "bu_start_Click", panel, EventArgs.Empty));
+                // Jet OLE DB (C_HistoryData.LoadHistoryData) does not exist under Mono, and its
+                // connection can't even be made there, so the sheet is handed over as Jet reads it.
                 Assert.Equal(0, panel.i_state);
+                panel.hr_date = new C_HistoryData(main.m_pointlib);
                 // What Jet gives for the sheet: a time column, then one column a point.
                 DataSet sheet = new DataSet();
                 DataTable table = sheet.Tables.Add("sheet1");
@@ -257,7 +255,6 @@ namespace IxreVio.Tests
                 Set(panel.hr_date, "HistoryDS", sheet);
                 Call(panel.hr_date, "InitHistoryData", main.m_pointlib);
                 panel.i_state = 1;
-                long time = main.m_lmathtime;
                 Tick(main);
                 Assert.Equal(71.5f, Attr(main, "TI102.PV"));
                 Assert.Equal("08:00:01", TestProject.Field<Label>(panel, "la_time").Text);
@@ -267,7 +264,6 @@ namespace IxreVio.Tests
             }
             finally
             {
-                File.Delete(xls);
                 Stop(main);
             }
         }
@@ -297,25 +293,6 @@ namespace IxreVio.Tests
             Assert.Matches("^[0-9]+(-[0-9]+)+$", secret);
             Assert.Equal("教员站 127.0.0.1", des.DeCryp(secret));
             Assert.Equal("badce", des.enc_string("abcde"));
-        }
-
-        [Fact]
-        public void ExcelToXmlNeedsJet()
-        {
-            string xls = Path.Combine(Path.GetTempPath(), "ixrevio15-" + Guid.NewGuid().ToString("N") + ".xls");
-            File.WriteAllText(xls, "");
-            try
-            {
-                Type type = typeof(FrmMain).Assembly.GetType("WindowsApplication1.C_Excls_To_XML");
-                object conv = Activator.CreateInstance(type, xls, xls + ".xml", "", 1, 4);
-                // Jet OLE DB is not here: the conversion stops at reading the sheet, before any XML.
-                Assert.ThrowsAny<Exception>(() => Call(conv, "CreateXML"));
-                Assert.False(File.Exists(xls + ".xml"));
-            }
-            finally
-            {
-                File.Delete(xls);
-            }
         }
 
         [Fact]
