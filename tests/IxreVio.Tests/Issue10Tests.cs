@@ -97,7 +97,8 @@ namespace IxreVio.Tests
                     Assert.False(TestProject.Field<ToolStripMenuItem>(sikao, "gongyi_exit").Available);
 
                     TestProject.Field<ToolStripMenuItem>(sikao, "help_context").PerformClick();
-                    FrmHtml help = Application.OpenForms.OfType<FrmHtml>().Single();
+                    FrmHtml help = (FrmHtml)typeof(FrmMain).GetField("m_html", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sikao);
+                    Assert.True(help.Visible);
                     help.Close();
 
                     Assert.NotEmpty(sikao.MdiChildren);
@@ -185,10 +186,10 @@ namespace IxreVio.Tests
                 Assert.Equal(new[] { 2, 3 }, main.ParseOrder(2, 1));
 
                 main.ShowSikaoti(2);
-                FrmSikaoti first = Application.OpenForms.OfType<FrmSikaoti>().Single();
+                FrmSikaoti first = TestProject.Field<FrmSikaoti>(main, "m_singlesikaoti");
                 main.ShowSikaoti(new[] { 1, 3 });
                 Assert.True(first.IsDisposed);
-                FrmSikaoti frm = Application.OpenForms.OfType<FrmSikaoti>().Single();
+                FrmSikaoti frm = TestProject.Field<FrmSikaoti>(main, "m_singlesikaoti");
                 List<CheckBox[]> card = Card(frm);
                 Check(card[0], "AC");
                 Check(card[1], "A");
@@ -213,11 +214,11 @@ namespace IxreVio.Tests
             {
                 ToolStripMenuItem gongju = (ToolStripMenuItem)main.Tool_Strip.Items["gongju"];
                 gongju.DropDownItems["panfen"].PerformClick();
-                FrmSikaoti first = Application.OpenForms.OfType<FrmSikaoti>().Single();
+                FrmSikaoti first = TestProject.Field<FrmSikaoti>(main, "m_sikaotipanfen");
                 gongju.DropDownItems["panfen"].PerformClick();
                 Assert.True(first.IsDisposed);
 
-                FrmSikaoti frm = Application.OpenForms.OfType<FrmSikaoti>().Single();
+                FrmSikaoti frm = TestProject.Field<FrmSikaoti>(main, "m_sikaotipanfen");
                 List<CheckBox[]> card = Card(frm);
                 Assert.Equal(3, card.Count);
                 Check(card[0], "AC");

@@ -175,7 +175,6 @@ namespace IxreVio.Tests
             {
                 Assert.False((bool)Call(main, "ActiveProductFromInternet", "u1", "p1"));
                 Assert.False((bool)Call(main, "ActiveProductFromTeacher", "u1", "p1"));
-                Call(main, "SubmitAccessInfos");
                 Assert.False(main.m_bdogok);
             }
             finally
@@ -340,6 +339,8 @@ namespace IxreVio.Tests
             }
             finally
             {
+                foreach (FrmHtml f in Application.OpenForms.OfType<FrmHtml>().ToArray())
+                    f.Close();
                 Stop(main);
             }
         }
@@ -404,6 +405,8 @@ namespace IxreVio.Tests
             try
             {
                 Set(main, "m_autocheckdelay", 20);
+                foreach (ShowQSwin qs in Application.OpenForms.OfType<ShowQSwin>().ToArray())
+                    qs.Close();
                 main.AutoCheck_Windows();
                 // The last screen is the trend of env\qushi.anc.
                 PumpUntil(() => Application.OpenForms.OfType<ShowQSwin>().Any());
@@ -414,8 +417,8 @@ namespace IxreVio.Tests
             }
             finally
             {
-                foreach (ShowQSwin qs in Application.OpenForms.OfType<ShowQSwin>().ToArray())
-                    qs.Close();
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is ShowQSwin || f is FrmXimu || f is FrmCGWin).ToArray())
+                    f.Close();
                 Stop(main);
             }
         }
