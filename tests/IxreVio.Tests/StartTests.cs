@@ -37,6 +37,9 @@ namespace IxreVio.Tests
         {
             main.m_bexamclose = true;
             main.Close();
+            // Windows the test opened outside the main window close with it.
+            foreach (Form frm in Application.OpenForms.Cast<Form>().ToList())
+                frm.Close();
         }
 
         public static T Field<T>(object obj, string name)
