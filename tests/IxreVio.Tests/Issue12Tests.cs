@@ -139,6 +139,24 @@ namespace IxreVio.Tests
 
         private static IxreVio.Message Ask(int port, string header, string body1, string body2)
         {
+            // The server listens for one connection at a time and stops its listener after it:
+            // a connection that lands just before that stop is reset, and is asked again.
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    return AskOnce(port, header, body1, body2);
+                }
+                catch (System.IO.IOException)
+                {
+                    if (i > 5)
+                        throw;
+                }
+            }
+        }
+
+        private static IxreVio.Message AskOnce(int port, string header, string body1, string body2)
+        {
             IxreVio.Message msg = new IxreVio.Message();
             msg.SetHeader(header);
             msg.SetBody1(body1);
