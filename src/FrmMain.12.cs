@@ -72,10 +72,12 @@ namespace IxreVio
                 m_pointlib.NM_ESD_READDATA(pointfile + ".esd");
             // The additional ESD check (esd_config\esd2.xml in the work folder) replaces the
             // snapshot's ESD check in the model tick.
-            InitPointLibPlus(m_pointlib, m_strWorkPath);
             UseNew = File.Exists(m_strWorkPath + "esd_config\\esd2.xml");
             if (UseNew)
+            {
+                InitPointLibPlus(m_pointlib, m_strWorkPath);
                 CCEPlus = new C_Check_Esd_ByPlus(m_pointlib, PointLibPlus, m_strWorkPath);
+            }
             InitLSQushi(m_strWorkPath);
             m_ac_dataset = new DataSet();
             m_ac_dataset.Tables.Add("getinfo").Columns.AddRange(new DataColumn[] { new DataColumn("name"), new DataColumn("value") });
