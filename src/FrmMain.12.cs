@@ -35,6 +35,9 @@ namespace IxreVio
 
         #region 其他字段
         public string m_unionservername = "";
+        // The thinking question's sheet and answers as the paper gives them (ExamInfo.sPath, sAnser).
+        public string m_sSikaotiPath = "";
+        public string m_sSikaotiAnswer = "";
         public string m_curalamstring = "";
         private Type m_fortran_type = null;
         private IntPtr m_pointbuf = IntPtr.Zero;
@@ -84,9 +87,16 @@ namespace IxreVio
             m_ac_dataset.Tables.Add("setinfo").Columns.AddRange(new DataColumn[] { new DataColumn("name"), new DataColumn("value") });
             m_ac_scrip = new ScriptEngine(m_ac_dataset, m_lmathtime);
             m_ac_scrip.SendAccident = new SendRunAccidentDelegate(SendRunAccident);
-            // A paper question brings its accidents (Program.NextExam); stand-alone has none.
+            // The run-accident reports name the question and the process with its training item.
+            m_ac_scrip.QuestionName = m_sShitiName;
+            m_ac_scrip.GongyiGongKuang = GongyiName + "-" + PeixunName;
+            // A paper question brings its accidents and its time, over which the random ones are
+            // spread (Program.NextExam); stand-alone has none.
             if (AccidentData != null)
+            {
+                m_ac_scrip.PeiXunTime = m_exampaer.m_curtimerequire;
                 m_ac_scrip.AddList(AccidentData);
+            }
             Is_Load = true;
             return true;
         }
@@ -185,7 +195,7 @@ namespace IxreVio
         {
             m_btiqianjiaojuan = true;
             if (m_exampaer != null && m_exampaer.PaperData != null)
-                m_exampaer.m_curexam = m_exampaer.PaperData.Tables[0].Rows.Count;
+                m_exampaer.m_curexam = GetTotalExamNumber();
             GotoNextExam(by == "teacher");
         }
 

@@ -57,7 +57,7 @@ namespace AccidentScript
             return Convert.ToSingle(rows[0][1]);
         }
 
-        public void SetValue(string name, float value)
+        public void SetValue(string name, double value)
         {
             m_pointdata.Tables["setinfo"].Rows.Add(new object[] { name, value });
         }
