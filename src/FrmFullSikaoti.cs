@@ -41,5 +41,29 @@ namespace IxreVio
             }
             return 100.0f * right / m_index.Length;
         }
+
+        /// <summary>
+        /// 各题成绩，同 FrmExamSikaoti："思考题" 一行，再每题一行 "题号;学员答案;正确答案;得分"，答案为选项字母
+        /// </summary>
+        public string GetPFScore()
+        {
+            string result = "思考题\r\n";
+            for (int k = 0; m_index != null && k < m_index.Length; k++)
+            {
+                result += m_index[k].ToString() + ";" + Letters(GetAnswer(k)) + ";"
+                    + Letters(TkTest.Tk.s_arrRightAnswer[m_index[k] - 1]) + ";" + (IsRight(k) ? "1" : "0") + "\r\n";
+            }
+            return result;
+        }
+
+        private static string Letters(string answer)
+        {
+            string letters = "";
+            for (int j = 0; j < answer.Length; j++)
+            {
+                if (answer[j] == '1') letters += ((char)(65 + j)).ToString();
+            }
+            return letters;
+        }
     }
 }

@@ -885,6 +885,8 @@ namespace IxreVio
 			TkTest.Tk.OpenHtmlFile(strUrl,strAnswer);
 			TkTest.Tk.s_TestState=TkTest.TEST_STATE.Test;
 			webSikaotiAll.Navigate(strUrl);
+			if(webSikaotiAll.ReadyState==WebBrowserReadyState.Uninitialized)
+				BeginInvoke(new WebBrowserDocumentCompletedEventHandler(webSikaotiAll_DocumentCompleted),webSikaotiAll,null);
 		}
 
 		public void ShowSikaoti()
@@ -997,6 +999,7 @@ namespace IxreVio
 				
 				sikaotifrm.m_strWorkPath=filename;
 				sikaotifrm.m_sikaoti=m_sikaoti_pointdata;
+				m_pingfenfrm.m_sikaoti_pointdata=m_sikaoti_pointdata;
 				sikaotifrm.InitForAD500();
 
 				// The MDI parent is set only when this form is an MDI container, even though the

@@ -778,8 +778,11 @@ namespace IxreVio
             if(GlobalClass.RunTimeModel)
             {
                 FrmMain_Init();
-                //工作目录下的思考题试卷（sikaoti\思考题.htm），有则读入
-                InitSikaoti();
+                //试卷给出思考题的路径和答案时读那一份，否则读工作目录下的思考题试卷（sikaoti\思考题.htm），有则读入
+                if (m_sSikaotiPath != "")
+                    InitSikaoti(m_sSikaotiPath, m_sSikaotiAnswer);
+                else
+                    InitSikaoti();
                 LoadECFConfig();
                 DCSForm_Init(); 
             }

@@ -336,6 +336,8 @@ namespace IxreVio
             }
             else
             {
+                // A thinking question loads no point library; its sheet is read from the work folder.
+                m_strWorkPath = ProjectPath + ProjectName;
                 mathtimer.Enabled = true;
             }
 

@@ -61,9 +61,18 @@ namespace IxreVio
         /// </summary>
         public bool isvisible = false;
         /// <summary>
-        /// 已有成绩：有步骤被判定后为 true；主窗口释放点库时置 false。
+        /// 已有成绩：有步骤被判定后为 true（主窗口释放点库时置 false），或思考题评分表 SKTPINGFEN 有题。
         /// </summary>
-        public bool Valid = false;
+        public bool Valid
+        {
+            get
+            {
+                return m_valid || (m_sikaoti_pointdata != null && m_sikaoti_pointdata.Tables.Contains("SKTPINGFEN")
+                    && m_sikaoti_pointdata.Tables["SKTPINGFEN"].Rows.Count > 0);
+            }
+            set { m_valid = value; }
+        }
+        private bool m_valid = false;
         /// <summary>
         /// 主窗口正在关闭；否则关闭本窗口只是最小化，评分继续。
         /// </summary>

@@ -117,11 +117,14 @@ namespace IxreVio
 				return 0.0f;
 		}
 		/// <summary>
-		/// Only an exam question has a graded score; otherwise an empty string is returned.
+		/// The per-question lines of the window the student answers in, the full sheet before
+		/// the question table; with neither an empty string is returned.
 		/// </summary>
 		public override string GetPFScore()
 		{
-			if(m_examsikaoti!=null)
+			if(m_fullsikaoti!=null)
+				return m_fullsikaoti.GetPFScore();
+			else if(m_examsikaoti!=null)
 				return m_examsikaoti.GetPFScore();
 			else
 				return string.Empty;

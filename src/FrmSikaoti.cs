@@ -244,6 +244,24 @@ namespace IxreVio
 
         private void btnsubmit_Click(object sender, EventArgs e)
         {
+            //出过的思考题（评分表 SKTPINGFEN 的行）记下得分，单题和全部题目都一样
+            int right = 0;
+            for (int k = 0; k < m_index.Length; k++)
+            {
+                bool ok = IsRight(k);
+                if (ok) right++;
+
+                if (m_sikaoti != null && m_sikaoti.Tables.Contains("SKTPINGFEN"))
+                {
+                    foreach (DataRow row in m_sikaoti.Tables["SKTPINGFEN"].Rows)
+                    {
+                        if (row["SKTID"].ToString() == m_index[k].ToString())
+                        {
+                            row["Value"] = ok ? row["PFPoints"] : 0;
+                        }
+                    }
+                }
+            }
             if (m_ball)
             {
                 //全部题目：交给 Tk 判分
@@ -252,30 +270,13 @@ namespace IxreVio
                 {
                     TkTest.Tk.s_arrUserAnswer[k] = GetAnswer(k);
                 }
-                int right = TkTest.Tk.Submit();
+                right = TkTest.Tk.Submit();
                 if (right < 0) return;
                 lblresult.Text = "答对 " + right.ToString() + " 题，未做 " + TkTest.Tk.Undoid.Count.ToString()
                     + " 题，共 " + TkTest.Tk.s_nNums.ToString() + " 题";
             }
             else
             {
-                int right = 0;
-                for (int k = 0; k < m_index.Length; k++)
-                {
-                    bool ok = IsRight(k);
-                    if (ok) right++;
-
-                    if (m_sikaoti != null && m_sikaoti.Tables.Contains("SKTPINGFEN"))
-                    {
-                        foreach (DataRow row in m_sikaoti.Tables["SKTPINGFEN"].Rows)
-                        {
-                            if (row["SKTID"].ToString() == m_index[k].ToString())
-                            {
-                                row["Value"] = ok ? row["PFPoints"] : 0;
-                            }
-                        }
-                    }
-                }
                 lblresult.Text = "答对 " + right.ToString() + " 题，共 " + m_index.Length.ToString() + " 题";
             }
             btnsubmit.Enabled = false;

@@ -130,6 +130,8 @@ namespace IxreVio
             main.m_sShitiName = exam.sShitiName;
             main.m_sSikaotiName = exam.sXiangmu;
             main.m_sikaotidata = exam.m_sikaotidata;
+            main.m_sSikaotiPath = exam.sPath;
+            main.m_sSikaotiAnswer = exam.sAnser;
             main.AccidentData = exam.m_accidentdata;
             return Join(main, init);
         }
