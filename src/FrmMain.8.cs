@@ -904,18 +904,31 @@ namespace IxreVio
 
         /// <summary>
         /// Trial-version limit: after max_dog_time ticks the timer stops and the form closes with
-        /// m_bexamclose set.
+        /// m_bexamclose set (after any open dialog).
         /// </summary>
         private void dogTimer_Tick(object sender, System.EventArgs e)
         {
 
             m_inodogtime++;
-            if (m_inodogtime >= max_dog_time)
+            if (m_inodogtime == max_dog_time)
             {
-                dogTimer.Enabled = false;
                 MessageBox.Show("本软件为演示版，系统即将中止！", "警告", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 m_bexamclose = true;
-                Close();
+            }
+            if (m_inodogtime >= max_dog_time)
+            {
+                // A dialog open at the limit holds this window in the dialog's own loop, where Mono
+                // closes the window without ending the program: the dialogs close first, and the
+                // window at the next tick, back in its own loop.
+                bool dialogs = false;
+                foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                {
+                    if (f.Modal) { f.Close(); dialogs = true; }
+                }
+                dogTimer.Interval = 100;
+                dogTimer.Enabled = dialogs;
+                if (!dialogs)
+                    Close();
             }
 
         }
