@@ -54,15 +54,19 @@ namespace IxreVio
         {
             m_strWorkPath = projectPath + projectName;
             m_curmathdt = shiBiao;
-            m_atlibclass = new ATLibClass();
+            // A restart reloads the library in place, so the windows left open keep showing and
+            // setting the running points; after a release a new one is made.
+            if (m_atlibclass == null)
+                m_atlibclass = new ATLibClass();
             m_pointlib = m_atlibclass;
-            // A restart makes a new library; the scoring window reads the points from it.
+            // After a release the library is new; the scoring window reads the points from it.
             if (m_pingfenfrm != null)
                 m_pingfenfrm.m_pointlib = m_pointlib;
             // The group peer sends and takes the model data of this library (ReleaseATLib unhooks it).
             EsCStudent1.GetATLLib(m_pointlib);
             // The training item's point file, as FrmSavePeixun writes it.
             string pointfile = m_strWorkPath + "Data_1\\new\\cdt" + shujuName + "1.asc";
+            m_strAscFile = pointfile;
             if (!File.Exists(pointfile))
                 return false;
             m_pointlib.NM_LOAD_POINT_NEW(pointfile, PointRunMode);

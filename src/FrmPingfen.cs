@@ -183,15 +183,17 @@ namespace IxreVio
                 {
                     if (line.Trim() == "") continue;
 
+                    // 读不懂的行（字段不足、条件没有 > 或 <、数值不是数）跳过，其余步骤照常评分
                     string[] items = line.Split(';');
+                    if (items.Length < 3) continue;
                     PFStep step = new PFStep();
                     step.text = items[0].Trim();
                     string cond = items[1].Trim();
                     int pos = cond.IndexOfAny(new char[] { '>', '<' });
+                    if (pos < 0 || !float.TryParse(cond.Substring(pos + 1).Trim(), out step.value)
+                        || !float.TryParse(items[2].Trim(), out step.score)) continue;
                     step.point = cond.Substring(0, pos).Trim();
                     step.op = cond[pos];
-                    step.value = float.Parse(cond.Substring(pos + 1).Trim());
-                    step.score = float.Parse(items[2].Trim());
                     step.knowledge = items.Length > 3 ? items[3].Trim() : "";
                     step.state = 0;
                     m_steps.Add(step);

@@ -333,6 +333,7 @@ namespace ATLIB32Lib
             ATPoint pt = FindByName(name, out attr);
             if (pt != null)
                 pt.Attrs[attr] = value;
+            FillPBBuf();
         }
 
         public void POss_real(short index, short tail, float value)
@@ -345,6 +346,7 @@ namespace ATLIB32Lib
             ATPoint pt = GetPoint(index);
             if (pt != null)
                 pt.Attrs[attr] = value;
+            FillPBBuf();
         }
 
         public void POss_realOP(short index, float value) { SetAttr(index, "OP", value); }
@@ -472,6 +474,7 @@ namespace ATLIB32Lib
                 if (pt.AlarmCode != 0)
                     m_curalarms.Add(pt);
             }
+            FillPBBuf();
         }
 
         public void NM_SAVE_POINT(string filename)
@@ -704,20 +707,29 @@ namespace ATLIB32Lib
 
         // The point buffer: int point count, int buffer size in bytes, then the PV of every point
         // as a float.
+        // It holds the current PVs: every write and load fills it again, in place, so the address
+        // handed out stays good (a reloaded table of more points fills only what it has room for).
         public void UnionMakePBBuf()
         {
             if (m_pbbuf != IntPtr.Zero)
                 munmap(m_pbbuf, new UIntPtr((uint)m_pbsize));
-            float[] values = new float[m_points.Count];
-            for (int i = 0; i < m_points.Count; i++)
+            int size = 8 + 4 * m_points.Count;
+            m_pbbuf = AllocLow(size);
+            m_pbsize = size;
+            FillPBBuf();
+        }
+
+        private void FillPBBuf()
+        {
+            if (m_pbbuf == IntPtr.Zero)
+                return;
+            float[] values = new float[Math.Min(m_points.Count, (m_pbsize - 8) / 4)];
+            for (int i = 0; i < values.Length; i++)
             {
                 values[i] = m_points[i].Get("PV");
             }
-            int size = 8 + 4 * values.Length;
-            m_pbbuf = AllocLow(size);
-            m_pbsize = size;
             Marshal.WriteInt32(m_pbbuf, 0, values.Length);
-            Marshal.WriteInt32(m_pbbuf, 4, size);
+            Marshal.WriteInt32(m_pbbuf, 4, m_pbsize);
             Marshal.Copy(values, 0, m_pbbuf + 8, values.Length);
         }
 
