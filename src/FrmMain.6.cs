@@ -585,11 +585,6 @@ namespace IxreVio
                 dlg_ViewProjectInfo.m_peixun = "当前培训：" + PeixunName;
                 dlg_ViewProjectInfo.m_mode = "操作模式：未知模式";
             }
-            //当前成绩（评分窗口可显示时）
-            if (m_pingfenfrm != null && m_pingfenfrm.isvisible)
-            {
-                dlg_ViewProjectInfo.m_mode += "    当前得分：" + m_pingfenfrm.GetScore();
-            }
 
             dlg_ViewProjectInfo.Show();
         }

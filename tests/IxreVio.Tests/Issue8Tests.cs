@@ -168,24 +168,5 @@ namespace IxreVio.Tests
             }
             Assert.Null(main.Frm_Climb);
         }
-
-        [Fact]
-        public void CurrentInformationOverviewShowsTheScore()
-        {
-            FrmMain main = TestProject.Start();
-            try
-            {
-                Operate(main, "XV103.OP", 1);
-                MenuItem(main, "gongyi", "zongLan").PerformClick();
-                Form dlg = TestProject.Field<Form>(main, "dlg_ViewProjectInfo");
-                Assert.Equal("操作模式：单机运行    当前得分：30", TestProject.Field<Label>(dlg, "label_mode").Text);
-                dlg.Close();
-            }
-            finally
-            {
-                PFStepSingleton.PFSingleton.Hide();
-                TestProject.Stop(main);
-            }
-        }
     }
 }
