@@ -14,6 +14,8 @@
 //                       SetStudentPFScoreDirect, SetStudentName, SetStudentNumber,
 //                       SetStudentMachineid, SetStudentIPStr:   <method name>|<text>
 // ConnectString is "host" or "host:port"; the port defaults to NetClient.DefaultPort.
+// The account the teacher station reports (sWT_* and sWt_* fields) is the demo account:
+// sWt_IsDemo "TRUE", pay type "0", no user hours; only a caller that sets the fields changes it.
 //
 // MSGTYPE: where the program raises a message under one name and its only handler tests another,
 // the names share one value (one line below per message), so each sender reaches its handler.
@@ -137,7 +139,7 @@ namespace NetWorkingLib
         public string sWT_UserID = "";
         public string sWT_PayType = "0";
         public string sWT_DeleteScore = "";
-        public string sWt_IsDemo = "";
+        public string sWt_IsDemo = "TRUE";
         public string sWt_UserHours = "";
         public string sWt_CheckUnit = "";
         public string sWt_CheckInfo = "";

@@ -375,8 +375,7 @@ namespace IxreVio.Tests
             using (Teacher teacher = new Teacher())
             {
                 MainInit init;
-                FrmMain main = OpenFirst(teacher, "4", Paper("PAPERDATA", "demo,startup,600,工艺题"), out init,
-                    i => i.m_client.sWt_IsDemo = "TRUE");
+                FrmMain main = OpenFirst(teacher, "4", Paper("PAPERDATA", "demo,startup,600,工艺题"), out init);
                 try
                 {
                     Assert.Equal("0", main.m_client.sWT_PayType);
