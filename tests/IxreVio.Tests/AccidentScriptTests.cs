@@ -3,16 +3,16 @@ using System.Data;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using IxreVio;
 using NetWorkingLib;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue11Tests
+    public class AccidentScriptTests
     {
         // The sample accidents: 1 holds FIC101.PV at 95 from its load on; 2 sets TI102.PV to 130
         // once GetValue("FIC101.PV") is above 90.
@@ -26,27 +26,6 @@ namespace IxreVio.Tests
             DataSet ds = new DataSet();
             ds.ReadXml(Path.Combine(TestProject.Folder, "demo", "accident.xml"));
             return ds;
-        }
-
-        static void Tick(FrmMain main)
-        {
-            typeof(FrmMain).GetMethod("mathtimer_Tick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(main, new object[] { null, EventArgs.Empty });
-        }
-
-        static float PV(FrmMain main, string tag)
-        {
-            float value = 0;
-            main.m_pointlib.POgs_getrealnew(tag + ".PV", -1, ref value);
-            return value;
-        }
-
-        static bool PumpUntil(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!done() && DateTime.Now < end)
-                Application.DoEvents();
-            return done();
         }
 
         // Lets the scripts' one-second timers run once, then steps the model.
@@ -81,15 +60,15 @@ namespace IxreVio.Tests
                         .Replace("\n", "\\n").Replace("\r", "\\r") + "\n");
                     writer.Flush();
 
-                    Assert.True(PumpUntil(() => link.Available > 0));
+                    Assert.True(Pump(() => link.Available > 0));
                     string report = reader.ReadLine();
                     Assert.StartsWith("MSGTYPE_EXECUTE_XIMU||", report);
                     Assert.Contains("进料流量高", report);
                     Assert.Contains("反应器超温", report);
 
-                    Assert.Equal(50f, PV(main, "FIC101"));
+                    Assert.Equal(50f, Value(main, "FIC101.PV"));
                     Tick(main);
-                    Assert.Equal(95f, PV(main, "FIC101"));
+                    Assert.Equal(95f, Value(main, "FIC101.PV"));
                 }
             }
             finally
@@ -108,16 +87,16 @@ namespace IxreVio.Tests
                 TestProject.Field<Timer>(main, "mathtimer").Stop();
                 main.event_ReceiveMessage(null, new ReceiveMessageEventArgs { MsgType = MSGTYPE.MSGTYPE_SENDREFTXTDATA, Data = Accidents(), Receiver_Station = -1 });
                 Tick(main);
-                Assert.Equal(95f, PV(main, "FIC101"));
-                Assert.Equal(75f, PV(main, "TI102"));
+                Assert.Equal(95f, Value(main, "FIC101.PV"));
+                Assert.Equal(75f, Value(main, "TI102.PV"));
                 // The condition reads FIC101.PV as the next tick brings it in; the script then sets
                 // TI102.PV, and keeps setting it after the trainee puts it back.
                 WaitAndTick(main);
                 WaitAndTick(main);
-                Assert.Equal(130f, PV(main, "TI102"));
+                Assert.Equal(130f, Value(main, "TI102.PV"));
                 main.m_pointlib.POgs_setreal("TI102.PV", 75f, -1);
                 WaitAndTick(main);
-                Assert.Equal(130f, PV(main, "TI102"));
+                Assert.Equal(130f, Value(main, "TI102.PV"));
             }
             finally
             {
@@ -149,7 +128,7 @@ namespace IxreVio.Tests
             {
                 TestProject.Field<Timer>(main, "mathtimer").Stop();
                 Tick(main);
-                Assert.Equal(95f, PV(main, "FIC101"));
+                Assert.Equal(95f, Value(main, "FIC101.PV"));
             }
             finally
             {

@@ -5,25 +5,12 @@ using System.Windows.Forms;
 using IxreVio;
 using NetWorkingLib;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue4Tests
+    public class DisplayTests
     {
-        private static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
-        private static void Send(FrmMain main, MSGTYPE type, string message)
-        {
-            ReceiveMessageEventArgs e = new ReceiveMessageEventArgs();
-            e.MsgType = type;
-            e.Message = message;
-            e.Receiver_Station = -1;
-            main.event_ReceiveMessage(null, e);
-        }
-
         private static string Shown(FrmMain main)
         {
             return main.m_frmg.m_args.Substring(main.m_strWorkPath.Length);

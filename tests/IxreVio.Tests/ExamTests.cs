@@ -1,100 +1,25 @@
 using System;
-using System.Collections.Concurrent;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using IxreVio;
 using NetWorkingLib;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    /// <summary>The teacher station: a TcpListener on 127.0.0.1 that reads what the student sends.</summary>
-    public sealed class Teacher : IDisposable
+    public class ExamTests : IDisposable
     {
-        private readonly TcpListener m_listener = new TcpListener(IPAddress.Loopback, 0);
-        private TcpClient m_client;
-        private StreamWriter m_writer;
-        private readonly ConcurrentQueue<string> m_lines = new ConcurrentQueue<string>();
-
-        public Teacher()
-        {
-            m_listener.Start();
-        }
-
-        public string Address
-        {
-            get { return "127.0.0.1:" + ((IPEndPoint)m_listener.LocalEndpoint).Port; }
-        }
-
-        public void Accept()
-        {
-            m_client = m_listener.AcceptTcpClient();
-            m_writer = new StreamWriter(m_client.GetStream(), new UTF8Encoding(false));
-            m_writer.NewLine = "\n";
-            m_writer.AutoFlush = true;
-            StreamReader reader = new StreamReader(m_client.GetStream(), new UTF8Encoding(false));
-            Thread t = new Thread(() =>
-            {
-                try
-                {
-                    string line;
-                    while ((line = reader.ReadLine()) != null) m_lines.Enqueue(line);
-                }
-                catch (Exception) { }
-            });
-            t.IsBackground = true;
-            t.Start();
-        }
-
-        public void Drop()
-        {
-            m_client.Close();
-        }
-
-        public void Send(string line)
-        {
-            m_writer.WriteLine(line);
-        }
-
-        /// <summary>The next line the student sent that starts with prefix (earlier lines are skipped).</summary>
-        public string Expect(string prefix)
-        {
-            string found = null;
-            Issue9Tests.Pump(() =>
-            {
-                string line;
-                while (found == null && m_lines.TryDequeue(out line))
-                    if (line.StartsWith(prefix)) found = line;
-                return found != null;
-            });
-            Assert.True(found != null, "teacher did not get " + prefix);
-            return found;
-        }
+        // The exam writes the paper and its snapshots into the project: each test works on a copy.
+        private readonly string m_folder = TestProject.Copy();
 
         public void Dispose()
         {
-            if (m_client != null) m_client.Close();
-            m_listener.Stop();
-        }
-    }
-
-    public class Issue9Tests
-    {
-        public static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
+            Directory.Delete(m_folder, true);
         }
 
         /// <summary>A teacher line that carries a paper; each question is "工艺,项目,秒,类型".</summary>
@@ -112,62 +37,9 @@ namespace IxreVio.Tests
             return kind + "||" + xml;
         }
 
-        private static string[] Args(string mode)
+        private string[] Args(string mode)
         {
-            return new[] { TestProject.Folder, "demo", "startup", mode };
-        }
-
-        /// <summary>The start as Program.Main runs it in an exam mode: link, paper, first question.</summary>
-        private static FrmMain OpenFirst(Teacher teacher, string mode, string paper, out MainInit init, Action<MainInit> beforeShow = null)
-        {
-            GlobalClass.RunTimeModel = true;
-            FrmMain start = Program.CreateMain(Args(mode));
-            start.TeacherIP = teacher.Address;
-            init = Program.Connect(start);
-            teacher.Accept();
-            teacher.Send(paper);
-            MainInit i = init;
-            Pump(() => i.m_exampaer.m_bepaperok);
-            FrmMain main = Program.NextExam(Args(mode), init);
-            if (beforeShow != null) beforeShow(init);
-            Show(main);
-            return main;
-        }
-
-        /// <summary>Shows a question window, pressing 开始考试 on the FrmGotoExam dialog it may open.</summary>
-        private static void Show(FrmMain main)
-        {
-            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
-            closer.Interval = 100;
-            closer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f is FrmGotoExam) f.Close();
-            };
-            closer.Start();
-            main.Show();
-            closer.Dispose();
-        }
-
-        private static void Tick(object form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .Invoke(form, new object[] { null, EventArgs.Empty });
-        }
-
-        /// <summary>Removes what the program writes into project/ during an exam.</summary>
-        private static void Clean(FrmMain main)
-        {
-            File.Delete(Path.Combine(TestProject.Folder, "currentexam.xml"));
-            string savekm = Path.Combine(TestProject.Folder, "demo", "savekm");
-            if (!Directory.Exists(savekm)) return;
-            foreach (string f in Directory.GetFiles(savekm, main.StudentNumber + "_*")) File.Delete(f);
-            if (Directory.GetFileSystemEntries(savekm).Length == 0) Directory.Delete(savekm);
-        }
-
-        private static void Stop(FrmMain main)
-        {
-            if (!main.IsDisposed) TestProject.Stop(main);
+            return TestProject.Args(m_folder, mode);
         }
 
         [Fact]
@@ -176,7 +48,7 @@ namespace IxreVio.Tests
             using (Teacher teacher = new Teacher())
             {
                 MainInit init;
-                FrmMain main = OpenFirst(teacher, "3", Paper("EWPAPERDATA", "demo,startup,120,工艺题", "demo,startup,60,思考题"), out init);
+                FrmMain main = teacher.Open(Args("3"), Paper("EWPAPERDATA", "demo,startup,120,工艺题", "demo,startup,60,思考题"), out init);
                 try
                 {
                     Assert.Same(init.m_exampaer, main.m_exampaer);
@@ -199,7 +71,6 @@ namespace IxreVio.Tests
                 Assert.Equal(1, second.m_nExamType);
                 second.Dispose();
                 Assert.Null(Program.NextExam(Args("3"), init));
-                Clean(second);
             }
         }
 
@@ -209,7 +80,7 @@ namespace IxreVio.Tests
             using (Teacher teacher = new Teacher())
             {
                 MainInit init;
-                FrmMain main = OpenFirst(teacher, "3", Paper("EWPAPERDATA", "demo,startup,120,工艺题"), out init);
+                FrmMain main = teacher.Open(Args("3"), Paper("EWPAPERDATA", "demo,startup,120,工艺题"), out init);
                 try
                 {
                     System.Windows.Forms.Timer examtimer = TestProject.Field<System.Windows.Forms.Timer>(main, "examtimer");
@@ -237,7 +108,6 @@ namespace IxreVio.Tests
                 finally
                 {
                     Stop(main);
-                    Clean(main);
                 }
             }
         }
@@ -248,7 +118,7 @@ namespace IxreVio.Tests
             using (Teacher teacher = new Teacher())
             {
                 MainInit init;
-                FrmMain main = OpenFirst(teacher, "3", Paper("EWPAPERDATA", "demo,startup,120,工艺题", "demo,startup,60,工艺题"), out init);
+                FrmMain main = teacher.Open(Args("3"), Paper("EWPAPERDATA", "demo,startup,120,工艺题", "demo,startup,60,工艺题"), out init);
                 try
                 {
                     teacher.Send("911|");
@@ -257,7 +127,7 @@ namespace IxreVio.Tests
                     teacher.Expect("SetStudentPFScore|1^");
 
                     main = Program.NextExam(Args("3"), init);
-                    Show(main);
+                    ShowQuestion(main);
                     Assert.Equal(2, main.m_exampaer.m_curexam);
                     teacher.Send("MSGTYPE_APP_EXIT|");
                     Pump(() => main.IsDisposed);
@@ -269,7 +139,6 @@ namespace IxreVio.Tests
                 finally
                 {
                     Stop(main);
-                    Clean(main);
                 }
             }
         }
@@ -280,7 +149,7 @@ namespace IxreVio.Tests
             using (Teacher teacher = new Teacher())
             {
                 MainInit init;
-                FrmMain main = OpenFirst(teacher, "3", Paper("PAPERDATA", "demo,startup,600,工艺题"), out init);
+                FrmMain main = teacher.Open(Args("3"), Paper("PAPERDATA", "demo,startup,600,工艺题"), out init);
                 try
                 {
                     teacher.Send("MSGTYPE_GOTO_SENDSHIBIAO|2");
@@ -308,7 +177,7 @@ namespace IxreVio.Tests
 
                     // The exam snapshot the teacher asks for comes back with the exam clock.
                     teacher.Send("MSGTYPE_SAVEEXAMPAPER|");
-                    Pump(() => File.Exists(Path.Combine(TestProject.Folder, "demo", "savekm", main.StudentNumber + "_1.sav")));
+                    Pump(() => File.Exists(Path.Combine(m_folder, "demo", "savekm", main.StudentNumber + "_1.sav")));
                     main.m_pointlib.POgs_setreal("FIC101.SP", 70f, -1);
                     teacher.Send("MSGTYPE_EXAM_PAPER|" + main.StudentNumber + "_1.sav,3725,5");
                     Pump(() => main.m_exampaer.m_pausesections == 5);
@@ -320,7 +189,6 @@ namespace IxreVio.Tests
                 finally
                 {
                     Stop(main);
-                    Clean(main);
                 }
             }
         }
@@ -331,7 +199,7 @@ namespace IxreVio.Tests
             using (Teacher teacher = new Teacher())
             {
                 MainInit init;
-                FrmMain main = OpenFirst(teacher, "3", Paper("EWPAPERDATA", "demo,startup,120,工艺题", "demo,startup,60,工艺题"), out init);
+                FrmMain main = teacher.Open(Args("3"), Paper("EWPAPERDATA", "demo,startup,120,工艺题", "demo,startup,60,工艺题"), out init);
                 try
                 {
                     teacher.Expect("SetStudentName|");
@@ -353,7 +221,7 @@ namespace IxreVio.Tests
                     // The teacher station drops the link; the server check links again and the
                     // details and scores are sent once more.
                     main = Program.NextExam(Args("3"), init);
-                    Show(main);
+                    ShowQuestion(main);
                     teacher.Drop();
                     Thread.Sleep(200);
                     Tick(main, "CheckServerTimer_Tick");
@@ -364,7 +232,6 @@ namespace IxreVio.Tests
                 finally
                 {
                     Stop(main);
-                    Clean(main);
                 }
             }
         }
@@ -375,7 +242,7 @@ namespace IxreVio.Tests
             using (Teacher teacher = new Teacher())
             {
                 MainInit init;
-                FrmMain main = OpenFirst(teacher, "4", Paper("PAPERDATA", "demo,startup,600,工艺题"), out init);
+                FrmMain main = teacher.Open(Args("4"), Paper("PAPERDATA", "demo,startup,600,工艺题"), out init);
                 try
                 {
                     Assert.Equal("0", main.m_client.sWT_PayType);
@@ -389,7 +256,6 @@ namespace IxreVio.Tests
                 finally
                 {
                     Stop(main);
-                    Clean(main);
                 }
             }
         }

@@ -11,17 +11,12 @@ using AxEsCStudentLib;
 using IxreVio;
 using NetWorkingLib;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue13Tests
+    public class GroupOperationTests
     {
-        private static void Tick(object form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .Invoke(form, new object[] { null, EventArgs.Empty });
-        }
-
         /// <summary>Opens 联合操作模式 through its text command and presses 确定 with the given choice.</summary>
         private static void Choose(FrmMain main, string choice, string name)
         {
@@ -94,22 +89,19 @@ namespace IxreVio.Tests
         [Fact]
         public void GroupPaperJoinsTheGroupAtStartWithOneHandlerPerEvent()
         {
-            string[] args = { TestProject.Folder, "demo", "startup", "3" };
+            // The exam writes the paper into the project: the test works on a copy.
+            string dir = TestProject.Copy();
             using (Teacher teacher = new Teacher())
             {
-                GlobalClass.RunTimeModel = true;
-                FrmMain start = Program.CreateMain(args);
-                start.TeacherIP = teacher.Address;
-                MainInit init = Program.Connect(start);
-                teacher.Accept();
-                teacher.Send("PFPAPERDATA||<NewDataSet><paper><ID>1</ID><试卷ID>1</试卷ID><试题类型>工艺题</试题类型><运行风格>1</运行风格>"
-                    + "<工艺>demo</工艺><项目>startup</项目><路径></路径><权重>100</权重><完成时间>600</完成时间><试题名称>第1题</试题名称></paper></NewDataSet>");
-                Issue9Tests.Pump(() => init.m_exampaer.m_bepaperok);
-                FrmMain main = Program.NextExam(args, init);
-                teacher.Send("MSGTYPE_SENDGROUPSERVERNAME|组一");
-                teacher.Send("MSGTYPE_SENDGROUPMODE|FALSE");
-                Issue9Tests.Pump(() => main.m_unionmode == UNIONMODE.CLIENT);
-                main.Show();
+                MainInit init;
+                FrmMain main = teacher.Open(TestProject.Args(dir, "3"), "PFPAPERDATA||<NewDataSet><paper><ID>1</ID><试卷ID>1</试卷ID><试题类型>工艺题</试题类型><运行风格>1</运行风格>"
+                    + "<工艺>demo</工艺><项目>startup</项目><路径></路径><权重>100</权重><完成时间>600</完成时间><试题名称>第1题</试题名称></paper></NewDataSet>", out init,
+                    question =>
+                    {
+                        teacher.Send("MSGTYPE_SENDGROUPSERVERNAME|组一");
+                        teacher.Send("MSGTYPE_SENDGROUPMODE|FALSE");
+                        Pump(() => question.m_unionmode == UNIONMODE.CLIENT);
+                    });
                 try
                 {
                     AxEsCStudent peer = TestProject.Field<AxEsCStudent>(main, "EsCStudent1");
@@ -121,25 +113,15 @@ namespace IxreVio.Tests
                 finally
                 {
                     TestProject.Stop(main);
-                    File.Delete(Path.Combine(TestProject.Folder, "currentexam.xml"));
+                    Directory.Delete(dir, true);
                 }
             }
-        }
-
-        private static void CopyDir(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string f in Directory.GetFiles(from))
-                File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
-            foreach (string d in Directory.GetDirectories(from))
-                CopyDir(d, Path.Combine(to, Path.GetFileName(d)));
         }
 
         [Fact]
         public void ThreeDServerExchangesPointsCommandsAndChat()
         {
-            string root = Path.Combine(Path.GetTempPath(), "ixrevio13_" + Guid.NewGuid().ToString("N"));
-            CopyDir(TestProject.Folder, root);
+            string root = TestProject.Copy();
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -150,9 +132,7 @@ namespace IxreVio.Tests
             File.WriteAllText(Path.Combine(root, "scene.ini"), "[project]\nname=demo\n");
             string ids = Path.Combine(Application.StartupPath, "p3d_id.txt");
             File.WriteAllText(ids, "现场操作员\r\n", Encoding.GetEncoding("GB2312"));
-            GlobalClass.RunTimeModel = true;
-            FrmMain main = Program.CreateMain(new[] { root, "demo", "startup", "1", "p3d=3", "panda=0", "p3dini=" + Path.Combine(root, "scene.ini") });
-            main.Show();
+            FrmMain main = StartOn(root, "1", "p3d=3", "panda=0", "p3dini=" + Path.Combine(root, "scene.ini"));
             try
             {
                 Assert.Equal("[project]\nname=demo\n", File.ReadAllText(Path.Combine(g3d, "config", "Project.ini")));
@@ -170,7 +150,7 @@ namespace IxreVio.Tests
                         return line;
                     };
                     object panda = TestProject.Field<object>(main, "axPandaServerAcx1");
-                    Issue9Tests.Pump(() => TestProject.Field<StreamWriter>(panda, "m_writer") != null);
+                    Pump(() => TestProject.Field<StreamWriter>(panda, "m_writer") != null);
 
                     // DCS -> scene: every scene point goes out once, then on change.
                     float pv = 0;
@@ -180,14 +160,14 @@ namespace IxreVio.Tests
 
                     // scene -> DCS: the value goes into the point library on the next tick.
                     to.WriteLine("POINT|FIC101.PV|42.5");
-                    Issue9Tests.Pump(() => main.m_PandaServer_Point["FIC101.PV"].value == 42.5f);
+                    Pump(() => main.m_PandaServer_Point["FIC101.PV"].value == 42.5f);
                     Tick(main, "timer_PandaServer_Tick");
                     main.m_pointlib.POgs_getrealnew("FIC101.PV", -1, ref pv);
                     Assert.Equal(42.5f, pv);
 
                     // A scene command reaches OnCommand: the freeze is told back to the scene.
                     to.WriteLine("CMD|0|gongyi_block");
-                    Issue9Tests.Pump(() => !TestProject.Field<Timer>(main, "mathtimer").Enabled);
+                    Pump(() => !TestProject.Field<Timer>(main, "mathtimer").Enabled);
                     Assert.Equal("CMD|0|1||gongyi_block", next("CMD|"));
 
                     // Chat both ways through Frm3DMessage, to the recipient of p3d_id.txt.
@@ -197,7 +177,7 @@ namespace IxreVio.Tests
                     Assert.Equal("MSG|中控室操作员|现场操作员|收到", next("MSG|"));
                     to.WriteLine("MSG|现场操作员|中控室操作员|阀门已开");
                     TextBox history = TestProject.Field<TextBox>(chat, "text_history");
-                    Issue9Tests.Pump(() => history.Text.Contains("现场操作员->中控室操作员：阀门已开"));
+                    Pump(() => history.Text.Contains("现场操作员->中控室操作员：阀门已开"));
                     Assert.Contains("现场操作员->中控室操作员：阀门已开", history.Text);
                 }
             }

@@ -4,45 +4,22 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using IxreVio;
 using Microsoft.CSharp;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue12Tests
+    public class HardwareTests
     {
-        private static FrmMain Start(params string[] options)
-        {
-            GlobalClass.RunTimeModel = true;
-            string[] args = new string[4 + options.Length];
-            new[] { TestProject.Folder, "demo", "startup", "1" }.CopyTo(args, 0);
-            options.CopyTo(args, 4);
-            FrmMain main = Program.CreateMain(args);
-            main.Show();
-            return main;
-        }
-
-        private static float Value(FrmMain main, string name)
-        {
-            float value = 0;
-            main.m_pointlib.POgs_getrealnew(name, -1, ref value);
-            return value;
-        }
-
-        private static void Call(object obj, string method, params object[] args)
-        {
-            typeof(FrmMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
         [Fact]
         public void SerialKeyboardFromTheCommandLineAcknowledgesOnBeepAndRunsItsButtonCommand()
         {
-            FrmMain main = Start("com=ttyIX0", "key=1");
+            FrmMain main = Start("1", "com=ttyIX0", "key=1");
             try
             {
                 // keydefines-cs3000.xml is loaded at start; codes are frame bytes 4-5.
@@ -63,7 +40,7 @@ namespace IxreVio.Tests
         [Fact]
         public void KeypadDigitIsAKeySendKeysTakes()
         {
-            FrmMain main = Start("com=ttyIX0", "key=3");
+            FrmMain main = Start("1", "com=ttyIX0", "key=3");
             try
             {
                 // keydefines-ia.xml: "5" of the keypad.
@@ -117,8 +94,10 @@ namespace IxreVio.Tests
         [Fact]
         public void OperationReportListsTheOperatedPointsWithTheirValues()
         {
-            FrmMain main = Start();
-            string rpt = Path.Combine(TestProject.Folder, "PISPReport.rpt");
+            // The report is written into the project: the test works on a copy.
+            string dir = TestProject.Copy();
+            FrmMain main = StartOn(dir, "1");
+            string rpt = Path.Combine(dir, "PISPReport.rpt");
             try
             {
                 ToolStripMenuItem menu = (ToolStripMenuItem)main.Tool_Strip.Items["yingjiantongxun"];
@@ -133,7 +112,7 @@ namespace IxreVio.Tests
             finally
             {
                 TestProject.Stop(main);
-                File.Delete(rpt);
+                Directory.Delete(dir, true);
             }
         }
 
@@ -206,7 +185,7 @@ namespace IxreVio.Tests
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            FrmMain main = Start("port=" + port);
+            FrmMain main = Start("1", "port=" + port);
             try
             {
                 IxreVio.Message reply = Ask(port, "GETVALUE", "FIC101", "");
@@ -240,7 +219,7 @@ namespace IxreVio.Tests
         [Fact]
         public void PluginScreenNamedByACommandOpensWithTheHostCallbacksAndUnloads()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "ix12-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "ixrevio-plugin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string dll = Path.Combine(dir, "Plugin.dll");
             CompilerParameters options = new CompilerParameters(new[] {

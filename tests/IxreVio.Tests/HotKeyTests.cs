@@ -1,21 +1,14 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using IxreVio;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue14Tests
+    public class HotKeyTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        static void Call(object obj, string name, params object[] args)
-        {
-            obj.GetType().GetMethod(name, Any).Invoke(obj, args);
-        }
-
         /// <summary>The hot key handler as the key hook raises it, one key per re-arming tick.</summary>
         static void Key(FrmMain main, string keyname)
         {

@@ -2,32 +2,22 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using IxreVio;
 using IxreVio.Climbing;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue8Tests
+    public class ScoringTests
     {
-        private static object Call(object obj, string method, params object[] args)
-        {
-            return obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
         /// <summary>Sets a point attribute and lets the scoring window and the model tick once.</summary>
         private static void Operate(FrmMain main, string point, float value)
         {
             main.m_pointlib.POgs_setreal(point, value, -1);
             Call(main.m_pingfenfrm, "pftimer_Tick", null, EventArgs.Empty);
             Call(main, "mathtimer_Tick", null, EventArgs.Empty);
-        }
-
-        private static ToolStripMenuItem MenuItem(FrmMain main, string menu, string item)
-        {
-            return (ToolStripMenuItem)((ToolStripMenuItem)main.Tool_Strip.Items[menu]).DropDownItems[item];
         }
 
         [Fact]
@@ -65,7 +55,7 @@ namespace IxreVio.Tests
         public void SnapshotKeepsTheScore()
         {
             FrmMain main = TestProject.Start();
-            string dir = Path.Combine(Path.GetTempPath(), "ixrevio-issue8-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "ixrevio-score-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {

@@ -2,30 +2,20 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ATLIB32Lib;
 using IxreVio;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
     /// <summary>
-    /// Issue 3: the running simulation (point library, model tick, alarms, freeze, clock,
+    /// The running simulation (point library, model tick, alarms, freeze, clock,
     /// restart, exit, status, about and help), driven through the main window's own code.
     /// </summary>
-    public class Issue3Tests
+    public class SimulationTests
     {
-        private static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
-        private static ToolStripMenuItem MenuItem(FrmMain main, string menu, string item)
-        {
-            return (ToolStripMenuItem)((ToolStripMenuItem)main.Tool_Strip.Items[menu]).DropDownItems[item];
-        }
-
         // Runs on the modal dialog's own message loop: drives the open dialog of type T.
         private static void WhenShown<T>(FrmMain main, Action<T> drive) where T : Form
         {
@@ -259,6 +249,57 @@ namespace IxreVio.Tests
             finally
             {
                 TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void AudioLoopsAWaveAndStops()
+        {
+            string wav = Path.Combine(Path.GetTempPath(), "ixrevio-sound-" + Guid.NewGuid().ToString("N") + ".wav");
+            using (BinaryWriter w = new BinaryWriter(File.Create(wav)))
+            {
+                // 0.1 s of silence, 8 kHz mono 8-bit PCM.
+                w.Write(System.Text.Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + 800);
+                w.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt ")); w.Write(16);
+                w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
+                w.Write(System.Text.Encoding.ASCII.GetBytes("data")); w.Write(800);
+                w.Write(Enumerable.Repeat((byte)128, 800).ToArray());
+            }
+            Form owner = new Form();
+            try
+            {
+                Audio audio = new Audio(owner);
+                audio.Play(wav);
+                object buffer = TestProject.Field<object>(audio, "ApplicationBuffer");
+                Assert.NotNull(buffer);
+                audio.Play(wav);
+                Assert.Same(buffer, TestProject.Field<object>(audio, "ApplicationBuffer"));
+                audio.Stop();
+                Assert.False(((Microsoft.DirectX.DirectSound.SecondaryBuffer)buffer).Status.Looping);
+            }
+            finally
+            {
+                owner.Dispose();
+                File.Delete(wav);
+            }
+        }
+
+        [Fact]
+        public void HelpOpensTheHtmlPage()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                MenuItem(main, "bangzhu", "zhuti").PerformClick();
+                FrmHtml html = TestProject.Field<FrmHtml>(main, "m_html");
+                Assert.True(html.Visible);
+                Assert.Equal(main.m_strWorkPath + "help\\index.htm", html.str_url);
+            }
+            finally
+            {
+                foreach (FrmHtml f in Application.OpenForms.OfType<FrmHtml>().ToArray())
+                    f.Close();
+                Stop(main);
             }
         }
     }

@@ -3,25 +3,18 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using IxreVio;
 using NetWorkingLib;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue7Tests
+    public class SnapshotTests
     {
-        private static short Index(FrmMain main, string tag)
-        {
-            short index = -1;
-            main.m_pointlib.PointIndex(tag, ref index);
-            return index;
-        }
-
         private static float OP(FrmMain main, string tag)
         {
             float op = 0;
@@ -29,16 +22,11 @@ namespace IxreVio.Tests
             return op;
         }
 
-        private static void Call(object obj, string method, params object[] args)
-        {
-            obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
         [Fact]
         public void SavedSnapshotWritesItsFileSetAndLoadBringsThePointValueBack()
         {
             FrmMain main = TestProject.Start();
-            string dir = Path.Combine(Path.GetTempPath(), "ix7-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "ixrevio-snapshot-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {
@@ -144,7 +132,7 @@ namespace IxreVio.Tests
         public void PlugInFloatsComeBackFromADxmWithoutDatasetsOrStrings()
         {
             FrmMain main = TestProject.Start();
-            string file = Path.Combine(Path.GetTempPath(), "ix7-" + Guid.NewGuid().ToString("N") + ".sav");
+            string file = Path.Combine(Path.GetTempPath(), "ixrevio-snapshot-" + Guid.NewGuid().ToString("N") + ".sav");
             try
             {
                 main.DLLWin_SaveFloat(2.5f, "level");
@@ -193,7 +181,7 @@ namespace IxreVio.Tests
         public void TrainingFileIsWrittenForTheChosenTrainingItem()
         {
             FrmMain main = TestProject.Start();
-            string dir = Path.Combine(Path.GetTempPath(), "ix7-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            string dir = Path.Combine(Path.GetTempPath(), "ixrevio-snapshot-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             FrmSavePeixun frm = new FrmSavePeixun();
             try
             {

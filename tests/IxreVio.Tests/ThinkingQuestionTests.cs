@@ -7,14 +7,18 @@ using System.Reflection;
 using System.Windows.Forms;
 using IxreVio;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue10Tests
+    public class ThinkingQuestionTests : IDisposable
     {
-        private static string[] Args()
+        // The exam writes the paper into the project: each test works on a copy.
+        private readonly string m_folder = TestProject.Copy();
+
+        public void Dispose()
         {
-            return new[] { TestProject.Folder, "demo", "startup", "3" };
+            Directory.Delete(m_folder, true);
         }
 
         /// <summary>
@@ -31,44 +35,10 @@ namespace IxreVio.Tests
         }
 
         /// <summary>The start in exam mode 3 as Program.Main runs it: link, paper, the thinking question.</summary>
-        private static FrmMain OpenQuestion(Teacher teacher, string kind, string xiangmu)
+        private FrmMain OpenQuestion(Teacher teacher, string kind, string xiangmu)
         {
-            GlobalClass.RunTimeModel = true;
-            FrmMain start = Program.CreateMain(Args());
-            start.TeacherIP = teacher.Address;
-            MainInit init = Program.Connect(start);
-            teacher.Accept();
-            teacher.Send(Paper(kind, xiangmu));
-            Issue9Tests.Pump(() => init.m_exampaer.m_bepaperok);
-            FrmMain main = Program.NextExam(Args(), init);
-            // 开始考试 on the FrmGotoExam dialog that the exam (考核) start opens.
-            Timer closer = new Timer();
-            closer.Interval = 100;
-            closer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f is FrmGotoExam) f.Close();
-            };
-            closer.Start();
-            main.Show();
-            closer.Dispose();
-            return main;
-        }
-
-        private static void Stop(FrmMain main)
-        {
-            if (!main.IsDisposed) TestProject.Stop(main);
-            File.Delete(Path.Combine(TestProject.Folder, "currentexam.xml"));
-            string savekm = Path.Combine(TestProject.Folder, "demo", "savekm");
-            if (!Directory.Exists(savekm)) return;
-            foreach (string f in Directory.GetFiles(savekm, main.StudentNumber + "_*")) File.Delete(f);
-            if (Directory.GetFileSystemEntries(savekm).Length == 0) Directory.Delete(savekm);
-        }
-
-        private static void Call(object form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(form, new object[] { null, EventArgs.Empty });
+            MainInit init;
+            return teacher.Open(TestProject.Args(m_folder, "3"), Paper(kind, xiangmu), out init);
         }
 
         private static void Check(CheckBox[] boxes, string letters)
@@ -103,7 +73,7 @@ namespace IxreVio.Tests
 
                     Assert.NotEmpty(sikao.MdiChildren);
                     sikao.Unload_MainFrm();
-                    Issue9Tests.Pump(() => sikao.MdiChildren.Length == 0);
+                    Pump(() => sikao.MdiChildren.Length == 0);
                     Assert.Empty(sikao.MdiChildren);
                 }
                 finally
@@ -150,7 +120,7 @@ namespace IxreVio.Tests
                 FrmMain main = OpenQuestion(teacher, "PAPERDATA", "startup");
                 try
                 {
-                    Issue9Tests.Pump(() => main.m_fullsikaoti != null);
+                    Pump(() => main.m_fullsikaoti != null);
                     Assert.True(main.m_bCompleteDownSikaoti);
                     Assert.EndsWith("demo\\sikaoti\\思考题.htm", main.m_sSikaotiUrl);
                     Assert.Equal(2, main.m_sikaoti_pointdata.Tables[0].Rows.Count);
@@ -177,7 +147,7 @@ namespace IxreVio.Tests
             FrmMain main = TestProject.Start();
             try
             {
-                Issue9Tests.Pump(() => main.m_bCompleteDownSikaoti);
+                Pump(() => main.m_bCompleteDownSikaoti);
                 // Order 1 lists questions 1 and 3 (5 points each) for two uses; the second use
                 // takes the same list, a third finds it used up.
                 Assert.Equal(new[] { 1, 3 }, main.ParseOrder(1, 2));
@@ -193,7 +163,7 @@ namespace IxreVio.Tests
                 List<CheckBox[]> card = Card(frm);
                 Check(card[0], "AC");
                 Check(card[1], "A");
-                Call(frm, "btnsubmit_Click");
+                Call(frm, "btnsubmit_Click", null, EventArgs.Empty);
 
                 DataRow[] rows = main.m_sikaoti_pointdata.Tables["SKTPINGFEN"].Select("OrderID='1'");
                 Assert.Equal(new[] { "5", "0" }, rows.Select(r => r["Value"].ToString()));
@@ -223,7 +193,7 @@ namespace IxreVio.Tests
                 Assert.Equal(3, card.Count);
                 Check(card[0], "AC");
                 Check(card[1], "B");
-                Call(frm, "btnsubmit_Click");
+                Call(frm, "btnsubmit_Click", null, EventArgs.Empty);
                 Label result = frm.Controls.Find("lblresult", true).OfType<Label>().Single();
                 Assert.Equal("答对 2 题，未做 1 题，共 3 题", result.Text);
                 frm.Close();

@@ -9,16 +9,12 @@ using System.Windows.Forms;
 using IxreVio;
 using IxreVio.Funcion;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue6Tests
+    public class TrendTests
     {
-        private static object Call(object obj, string method, params object[] args)
-        {
-            return obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
         /// <summary>Paints a control's Paint handler into a bitmap, as a repaint of the window does.</summary>
         private static void Paint(object form, string handler, Control panel)
         {
@@ -27,13 +23,6 @@ namespace IxreVio.Tests
             {
                 Call(form, handler, panel, new PaintEventArgs(g, panel.ClientRectangle));
             }
-        }
-
-        private static short Index(FrmMain main, string point)
-        {
-            short index = -1;
-            main.m_pointlib.PointIndex(point, ref index);
-            return index;
         }
 
         [Fact]
@@ -84,7 +73,7 @@ namespace IxreVio.Tests
         public void SnapshotSavesAndLoadsTheTrendHistory()
         {
             FrmMain main = TestProject.Start();
-            string dir = Path.Combine(Path.GetTempPath(), "issue6_" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "trend-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {
