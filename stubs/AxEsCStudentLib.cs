@@ -1,7 +1,7 @@
 // Stand-in for the AxEsCStudentLib ActiveX wrapper (EsCStudent, the group-operation peer that
 // links student stations into one operating group and records the run). There is no group
-// network here: the control only remembers the server it was told to start or join and the
-// point library, sends nothing, and raises none of its events.
+// network here: the control takes the point library, starts and joins no group, sends nothing,
+// and raises none of its events.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -23,8 +23,6 @@ namespace AxEsCStudentLib
         public event _DEsCStudentEvents_OnUserMsgEventHandler OnUserMsg;
 
         private IATLib m_pointlib = null;
-        private string m_servername = "";
-        private bool m_bmigratehost = false;
 
         public AxHost.State OcxState { get; set; }
 
@@ -39,18 +37,15 @@ namespace AxEsCStudentLib
         //作为操作组服务器
         public void StartServer(string servername)
         {
-            m_servername = servername;
         }
 
         //连接操作组服务器
         public void ConnectServer(string servername)
         {
-            m_servername = servername;
         }
 
         public void SetMigrateHostMode(bool mode)
         {
-            m_bmigratehost = mode;
         }
 
         public void GetATLLib(IATLib pointlib)

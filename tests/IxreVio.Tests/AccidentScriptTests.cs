@@ -38,7 +38,7 @@ namespace IxreVio.Tests
         }
 
         [Fact]
-        public void AccidentFromTheTeacherFiresChangesItsPointAndIsReported()
+        public void AccidentsFromTheTeacherAreReportedAndFireAtOnceOrOnTheirCondition()
         {
             TcpListener teacher = new TcpListener(IPAddress.Loopback, 0);
             teacher.Start();
@@ -69,38 +69,21 @@ namespace IxreVio.Tests
                     Assert.Equal(50f, Value(main, "FIC101.PV"));
                     Tick(main);
                     Assert.Equal(95f, Value(main, "FIC101.PV"));
+                    Assert.Equal(75f, Value(main, "TI102.PV"));
+                    // The condition reads FIC101.PV as the next tick brings it in; the script then sets
+                    // TI102.PV, and keeps setting it after the trainee puts it back.
+                    WaitAndTick(main);
+                    WaitAndTick(main);
+                    Assert.Equal(130f, Value(main, "TI102.PV"));
+                    main.m_pointlib.POgs_setreal("TI102.PV", 75f, -1);
+                    WaitAndTick(main);
+                    Assert.Equal(130f, Value(main, "TI102.PV"));
                 }
             }
             finally
             {
                 TestProject.Stop(main);
                 teacher.Stop();
-            }
-        }
-
-        [Fact]
-        public void ConditionedAccidentWaitsForItsConditionThenRepeats()
-        {
-            FrmMain main = TestProject.Start();
-            try
-            {
-                TestProject.Field<Timer>(main, "mathtimer").Stop();
-                main.event_ReceiveMessage(null, new ReceiveMessageEventArgs { MsgType = MSGTYPE.MSGTYPE_SENDREFTXTDATA, Data = Accidents(), Receiver_Station = -1 });
-                Tick(main);
-                Assert.Equal(95f, Value(main, "FIC101.PV"));
-                Assert.Equal(75f, Value(main, "TI102.PV"));
-                // The condition reads FIC101.PV as the next tick brings it in; the script then sets
-                // TI102.PV, and keeps setting it after the trainee puts it back.
-                WaitAndTick(main);
-                WaitAndTick(main);
-                Assert.Equal(130f, Value(main, "TI102.PV"));
-                main.m_pointlib.POgs_setreal("TI102.PV", 75f, -1);
-                WaitAndTick(main);
-                Assert.Equal(130f, Value(main, "TI102.PV"));
-            }
-            finally
-            {
-                TestProject.Stop(main);
             }
         }
 

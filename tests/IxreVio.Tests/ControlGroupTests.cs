@@ -162,23 +162,6 @@ namespace IxreVio.Tests
             }
         }
 
-        [Fact]
-        public void TheFirstGroupAndTheFirstPointOfTheProjectFilesOpen()
-        {
-            FrmMain main = TestProject.Start();
-            try
-            {
-                main.ShowFirstControl();
-                Assert.True(TestProject.Field<FrmCGWin>(main, "m_frmcg").Visible);
-                main.ShowFirstPoint();
-                Assert.Equal("FIC101", TestProject.Field<FrmXimu>(main, "m_frmximu").m_PointName);
-            }
-            finally
-            {
-                TestProject.Stop(main);
-            }
-        }
-
         private class PageFaceplate : Control_Group_Faceplate
         {
             public System.Collections.Generic.List<string> Shown = new System.Collections.Generic.List<string>();

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using IxreVio;
 using NetWorkingLib;
@@ -44,9 +43,13 @@ namespace IxreVio.Tests
             {
                 main.GetAllLsData();
                 main.OnCommand("main");
+                // The page's trend slot (LS FIC101) takes FIC101's column of the samples; a new
+                // sample goes to the page on the window's next tick.
+                Assert.Equal("FIC101", TestProject.Field<string[]>(main.m_frmg, "m_lspointinlsbase")[0]);
+                main.GetAllLsData();
+                Tick(main.m_frmg, "timer1_Tick");
+                Assert.Equal(1, TestProject.Field<int>(main.m_frmg, "m_curlsflag"));
                 Control view = TestProject.Field<Control>(main.m_frmg, "GDEHuamian");
-                float[] values = (float[])typeof(AxESHGENetViewLib.PlainDisplayView).GetField("m_lsvalues", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
-                Assert.Equal(50f, values[0]);
 
                 // "CMD reactor" is the third line of g\main.sgd.
                 int y = 10 + 2 * (view.Font.Height + 4) + 2;

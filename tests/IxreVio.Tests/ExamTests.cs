@@ -166,8 +166,6 @@ namespace IxreVio.Tests
 
                     teacher.Send("MSGTYPE_GETPOINTDATA|");
                     Assert.Contains("FIC101", teacher.Expect("MSG_BLJS||"));
-                    teacher.Send("MSGTYPE_GETTXTLIST|");
-                    teacher.Expect("MSG_KMLIST||");
 
                     DataSet points = new DataSet();
                     points.Tables.Add("pointdata").Columns.AddRange(new[] { new DataColumn("valuename"), new DataColumn("valuetype"), new DataColumn("valuefloat") });

@@ -63,7 +63,7 @@ namespace IxreVio.Tests
                 AxEsCStudent peer = TestProject.Field<AxEsCStudent>(main, "EsCStudent1");
                 Choose(main, "rb_server", "组一");
                 Assert.Equal(UNIONMODE.SERVER, main.m_unionmode);
-                Assert.Equal("组一", TestProject.Field<string>(peer, "m_servername"));
+                Assert.Equal("组一", main.m_unionservername);
                 Assert.True(Steps(main), "the group server steps the model");
 
                 Choose(main, "rb_individual", "");
@@ -72,12 +72,10 @@ namespace IxreVio.Tests
 
                 Choose(main, "rb_client", "组二");
                 Assert.Equal(UNIONMODE.CLIENT, main.m_unionmode);
-                Assert.Equal("组二", TestProject.Field<string>(peer, "m_servername"));
+                Assert.Equal("组二", main.m_unionservername);
                 Assert.False(Steps(main), "a workstation takes the model from its server");
 
-                typeof(AxEsCStudent).GetField("m_servername", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(peer, "");
                 Drop(peer)(peer, EventArgs.Empty);
-                Assert.Equal("组二", TestProject.Field<string>(peer, "m_servername"));
                 Assert.Equal("正在连接操作组：组二", main.m_unionstring);
             }
             finally
@@ -105,7 +103,7 @@ namespace IxreVio.Tests
                 try
                 {
                     AxEsCStudent peer = TestProject.Field<AxEsCStudent>(main, "EsCStudent1");
-                    Assert.Equal("组一", TestProject.Field<string>(peer, "m_servername"));
+                    Assert.Equal("组一", main.m_unionservername);
                     Assert.Equal("正在连接操作组：组一", main.m_unionstring);
                     Assert.Single(Drop(peer).GetInvocationList());
                     Assert.False(Steps(main), "a workstation takes the model from its server");

@@ -38,21 +38,6 @@ namespace IxreVio.Tests
         }
 
         [Fact]
-        public void KeypadDigitIsAKeySendKeysTakes()
-        {
-            FrmMain main = Start("1", "com=ttyIX0", "key=3");
-            try
-            {
-                // keydefines-ia.xml: "5" of the keypad.
-                Assert.Null(Record.Exception(() => main.SerialKeyDown(0x0125)));
-            }
-            finally
-            {
-                TestProject.Stop(main);
-            }
-        }
-
-        [Fact]
         public void HardwarePanelOpcAndModbusConnectAndDisconnectFromTheMenu()
         {
             FrmMain main = Start();

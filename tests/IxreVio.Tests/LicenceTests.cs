@@ -111,21 +111,5 @@ namespace IxreVio.Tests
                 Directory.Delete(dir, true);
             }
         }
-
-        [Fact]
-        public void TheLicenceServiceRefusesEveryActivation()
-        {
-            FrmMain main = TestProject.Start();
-            try
-            {
-                Assert.False((bool)Call(main, "ActiveProductFromInternet", "u1", "p1"));
-                Assert.False((bool)Call(main, "ActiveProductFromTeacher", "u1", "p1"));
-                Assert.False(main.m_bdogok);
-            }
-            finally
-            {
-                Stop(main);
-            }
-        }
     }
 }

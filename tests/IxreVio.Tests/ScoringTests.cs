@@ -12,14 +12,6 @@ namespace IxreVio.Tests
 {
     public class ScoringTests
     {
-        /// <summary>Sets a point attribute and lets the scoring window and the model tick once.</summary>
-        private static void Operate(FrmMain main, string point, float value)
-        {
-            main.m_pointlib.POgs_setreal(point, value, -1);
-            Call(main.m_pingfenfrm, "pftimer_Tick", null, EventArgs.Empty);
-            Call(main, "mathtimer_Tick", null, EventArgs.Empty);
-        }
-
         [Fact]
         public void StepsOnThePointsScoreAndMissedStepsAreErrors()
         {
@@ -48,34 +40,6 @@ namespace IxreVio.Tests
             {
                 PFStepSingleton.PFSingleton.Hide();
                 TestProject.Stop(main);
-            }
-        }
-
-        [Fact]
-        public void SnapshotKeepsTheScore()
-        {
-            FrmMain main = TestProject.Start();
-            string dir = Path.Combine(Path.GetTempPath(), "ixrevio-score-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                Operate(main, "XV103.OP", 1);
-                string km = Path.Combine(dir, "km1");
-                main.Main_SaveKM2(km, false);
-                Operate(main, "TI102.PV", 90);
-                Assert.Equal("70", main.m_pingfenfrm.GetScore());
-
-                main.Main_ReadKM2(km);
-                Assert.Equal("30", main.m_pingfenfrm.GetScore());
-                // The loaded steps are scored on: FIC101 still counts.
-                Operate(main, "FIC101.SP", 60);
-                Assert.Equal("60", main.m_pingfenfrm.GetScore());
-            }
-            finally
-            {
-                PFStepSingleton.PFSingleton.Hide();
-                TestProject.Stop(main);
-                Directory.Delete(dir, true);
             }
         }
 

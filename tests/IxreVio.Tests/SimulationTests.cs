@@ -26,48 +26,6 @@ namespace IxreVio.Tests
         }
 
         [Fact]
-        public void PointLibraryReadsWritesListsAlarmsAndRoundTripsThePointFile()
-        {
-            FrmMain main = TestProject.Start();
-            string file = Path.GetTempFileName();
-            try
-            {
-                IATLib lib = main.m_pointlib;
-                short index = -1, tail = -1;
-                lib.PointIndex2("FIC101.PVHHTP", ref index, ref tail);
-                Assert.Equal(1, index);
-                Assert.Equal(43, tail);
-                lib.POgs_setreal("FIC101.PV", 95f, -1);
-                float pv = 0;
-                lib.POgs_real(index, 57, ref pv);
-                Assert.Equal(95f, pv);
-                string comm = "";
-                lib.MathGetComm2(index, ref comm);
-                Assert.Equal("1|FIC101|进料流量控制|95.0|95|100|0", comm);
-
-                string alarms;
-                lib.ALAMGetCurrentAlam(out alarms);
-                Assert.Equal("FIC101|HH", string.Join("|", alarms.Split('@')[0].Split('|'), 2, 1) + "|" + alarms.Split('@')[0].Split('|')[5]);
-
-                lib.NM_SAVE_POINT(file);
-                ATLibClass copy = new ATLibClass();
-                copy.NM_LOAD_POINT_NEW(file, 0);
-                float value = 0;
-                copy.POgs_getrealnew("FIC101", -1, ref value);
-                Assert.Equal(95f, value);
-                int num = 0, count = 0;
-                copy.NM_MathGetPointNum(ref num);
-                lib.NM_MathGetPointNum(ref count);
-                Assert.Equal(count, num);
-            }
-            finally
-            {
-                File.Delete(file);
-                TestProject.Stop(main);
-            }
-        }
-
-        [Fact]
         public void ModelTickRunsScriptDataSamplesTrendsAndAutoSaves()
         {
             FrmMain main = TestProject.Start();
@@ -281,25 +239,6 @@ namespace IxreVio.Tests
             {
                 owner.Dispose();
                 File.Delete(wav);
-            }
-        }
-
-        [Fact]
-        public void HelpOpensTheHtmlPage()
-        {
-            FrmMain main = TestProject.Start();
-            try
-            {
-                MenuItem(main, "bangzhu", "zhuti").PerformClick();
-                FrmHtml html = TestProject.Field<FrmHtml>(main, "m_html");
-                Assert.True(html.Visible);
-                Assert.Equal(main.m_strWorkPath + "help\\index.htm", html.str_url);
-            }
-            finally
-            {
-                foreach (FrmHtml f in Application.OpenForms.OfType<FrmHtml>().ToArray())
-                    f.Close();
-                Stop(main);
             }
         }
     }

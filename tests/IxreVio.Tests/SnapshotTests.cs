@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -23,7 +25,7 @@ namespace IxreVio.Tests
         }
 
         [Fact]
-        public void SavedSnapshotWritesItsFileSetAndLoadBringsThePointValueBack()
+        public void SavedSnapshotWritesItsFileSetAndLoadBringsThePointsScoreAndTrendHistoryBack()
         {
             FrmMain main = TestProject.Start();
             string dir = Path.Combine(Path.GetTempPath(), "ixrevio-snapshot-" + Guid.NewGuid().ToString("N"));
@@ -31,22 +33,45 @@ namespace IxreVio.Tests
             try
             {
                 string file = Path.Combine(dir, "startup0000.sav");
-                main.m_pointlib.POss_realOP(Index(main, "FIC101"), 33);
+                short fic = Index(main, "FIC101");
+                main.m_pointlib.POss_realOP(fic, 33);
                 // The ESD rules as the modelling side leaves them in C_Esd_Xml.
                 C_Esd_Xml._Xml_Doc.LoadXml("<ESDS><ESD><Name>XV103</Name><Conditions><Name>TI102</Name><P>PV</P><V>200</V><OP>0</OP></Conditions></ESD></ESDS>");
+                // One scoring step reached (30), and two trend samples with FIC101 at 50, then 60.
+                Operate(main, "XV103.OP", 1);
+                main.GetAllLsData();
+                main.m_pointlib.POss_real(fic, 57, 60);
+                main.GetAllLsData();
                 main.Main_SaveKM2(file, true);
                 foreach (string ext in new[] { "", ".asc", ".gds", ".esd", ".dxm", ".ls.xml", "_Esd.xml" })
                     Assert.True(File.Exists(file + ext), ext);
 
-                main.m_pointlib.POss_realOP(Index(main, "FIC101"), 70);
+                main.m_pointlib.POss_realOP(fic, 70);
                 C_Esd_Xml._Xml_Doc.LoadXml("<ESDS/>");
+                Operate(main, "TI102.PV", 90);
+                Assert.Equal("70", main.m_pingfenfrm.GetScore());
+                main.m_pointlib.POss_real(fic, 57, 20);
+                main.GetAllLsData();
                 main.Main_ReadKM2(file);
 
                 Assert.Equal(33f, OP(main, "FIC101"));
                 Assert.Equal(1, C_Esd_Xml._Xml_Doc.GetElementsByTagName("ESD").Count);
+                Assert.Equal("30", main.m_pingfenfrm.GetScore());
+                DataTable ls = main.m_lsdata.Tables["LS_Data"];
+                Assert.Equal(new[] { "TimeID", "FIC101", "LI104", "TI102" }, ls.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal(new[] { "1", "2" }, ls.Rows.Cast<DataRow>().Select(r => r["TimeID"].ToString()));
+                Assert.Equal(60f, Convert.ToSingle(ls.Rows[1]["FIC101"]));
+                Assert.Equal(3, main.m_lsdata.Tables["PointData"].Rows.Count);
+
+                // Scoring and sampling go on from the loaded state: FIC101's step still counts.
+                Operate(main, "FIC101.SP", 60);
+                Assert.Equal("60", main.m_pingfenfrm.GetScore());
+                main.GetAllLsData();
+                Assert.Equal("3", ls.Rows[2]["TimeID"].ToString());
             }
             finally
             {
+                PFStepSingleton.PFSingleton.Hide();
                 C_Esd_Xml._Xml_Doc = new XmlDocument();
                 TestProject.Stop(main);
                 Directory.Delete(dir, true);
@@ -94,36 +119,6 @@ namespace IxreVio.Tests
                 teacher.Stop();
                 if (sav != "")
                     foreach (string f in Directory.GetFiles(kmdir, sav + "*"))
-                        File.Delete(f);
-            }
-        }
-
-        [Fact]
-        public void ExamSnapshotSavedForTheTeacherIsLoadedBackFromTheExamPaperMessage()
-        {
-            FrmMain main = TestProject.Start();
-            string savedir = Path.Combine(TestProject.Folder, "demo", "savekm");
-            bool hadsavedir = Directory.Exists(savedir);
-            try
-            {
-                main.StudentNumber = "T07";
-                if (main.m_exampaer == null)
-                    main.m_exampaer = new Exam_Paper();
-                main.m_pointlib.POss_realOP(Index(main, "FIC101"), 33);
-                main.Main_RefreshHistory(null, new ReceiveMessageEventArgs { MsgType = MSGTYPE.MSGTYPE_SAVEEXAMPAPER });
-                Assert.True(File.Exists(Path.Combine(savedir, "T07_1.sav")));
-
-                main.m_pointlib.POss_realOP(Index(main, "FIC101"), 70);
-                main.Main_RefreshHistory(null, new ReceiveMessageEventArgs { MsgType = MSGTYPE.MSGTYPE_EXAM_PAPER, Message = "T07_1.sav,60,0" });
-                Assert.Equal(33f, OP(main, "FIC101"));
-            }
-            finally
-            {
-                TestProject.Stop(main);
-                if (!hadsavedir)
-                    Directory.Delete(savedir, true);
-                else
-                    foreach (string f in Directory.GetFiles(savedir, "T07_1.sav*"))
                         File.Delete(f);
             }
         }

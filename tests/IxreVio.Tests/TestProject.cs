@@ -137,6 +137,14 @@ namespace IxreVio.Tests
             return value;
         }
 
+        /// <summary>Sets a point attribute and lets the scoring window and the model tick once.</summary>
+        public static void Operate(FrmMain main, string point, float value)
+        {
+            main.m_pointlib.POgs_setreal(point, value, -1);
+            Tick(main.m_pingfenfrm, "pftimer_Tick");
+            Tick(main);
+        }
+
         public static short Index(FrmMain main, string tag)
         {
             short index = -1;

@@ -69,43 +69,6 @@ namespace IxreVio.Tests
             }
         }
 
-        [Fact]
-        public void SnapshotSavesAndLoadsTheTrendHistory()
-        {
-            FrmMain main = TestProject.Start();
-            string dir = Path.Combine(Path.GetTempPath(), "trend-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                short fic = Index(main, "FIC101");
-                main.GetAllLsData();
-                main.m_pointlib.POss_real(fic, 57, 60);
-                main.GetAllLsData();
-                string file = Path.Combine(dir, "km1");
-                main.Main_SaveKM2(file, true);
-                Assert.True(File.Exists(file + ".ls.xml"));
-
-                main.m_pointlib.POss_real(fic, 57, 20);
-                main.GetAllLsData();
-                main.Main_ReadKM2(file);
-
-                DataTable ls = main.m_lsdata.Tables["LS_Data"];
-                Assert.Equal(new[] { "TimeID", "FIC101", "LI104", "TI102" }, ls.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-                Assert.Equal(new[] { "1", "2" }, ls.Rows.Cast<DataRow>().Select(r => r["TimeID"].ToString()));
-                Assert.Equal(60f, Convert.ToSingle(ls.Rows[1]["FIC101"]));
-                Assert.Equal(3, main.m_lsdata.Tables["PointData"].Rows.Count);
-
-                // Sampling goes on after the loaded history.
-                main.GetAllLsData();
-                Assert.Equal("3", ls.Rows[2]["TimeID"].ToString());
-            }
-            finally
-            {
-                TestProject.Stop(main);
-                Directory.Delete(dir, true);
-            }
-        }
-
         private static void Click(Control button)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
