@@ -53,7 +53,8 @@ namespace IxreVio
 			AddReference("System.dll");
 			AddReference("System.Data.dll");
 			AddReference("System.Xml.dll");
-			AddReference(System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "FunScript.dll");
+			// The base class assembly sits next to the program, whether or not the application base ends in a separator.
+			AddReference(Path.Combine(System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "FunScript.dll"));
 			AddReference("System.Windows.Forms.dll");
 
 			strLanguage = strLanguage.ToLower();

@@ -18,11 +18,6 @@ namespace IxreVio.Tests
         // once GetValue("FIC101.PV") is above 90.
         static DataSet Accidents()
         {
-            // The test host's application base has no trailing separator, and ScriptHost names
-            // the base class assembly "<base>FunScript.dll": put a copy where it looks.
-            string appbase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-            if (!File.Exists(appbase + "FunScript.dll"))
-                File.Copy(Path.Combine(appbase, "FunScript.dll"), appbase + "FunScript.dll");
             DataSet ds = new DataSet();
             ds.ReadXml(Path.Combine(TestProject.Folder, "demo", "accident.xml"));
             return ds;
