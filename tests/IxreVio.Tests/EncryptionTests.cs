@@ -1,7 +1,5 @@
-using System;
 using IxreVio;
 using Xunit;
-using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {

@@ -1,4 +1,3 @@
-using System;
 using System.Xml;
 using IxreVio;
 using Xunit;

@@ -11,8 +11,8 @@ using static IxreVio.Tests.TestProject;
 namespace IxreVio.Tests
 {
     /// <summary>
-    /// The running simulation (point library, model tick, alarms, freeze, clock,
-    /// restart, exit, status, about and help), driven through the main window's own code.
+    /// The running simulation (model tick, alarms, freeze, clock, restart, exit, status, about,
+    /// help and the sound player), driven through the main window's own code.
     /// </summary>
     public class SimulationTests
     {
