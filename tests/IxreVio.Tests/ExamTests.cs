@@ -12,16 +12,10 @@ using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class ExamTests : IDisposable
+    /// <summary>The teacher station, the network modes and the exams; an exam writes the paper
+    /// and its snapshots into the project.</summary>
+    public class ExamTests : OnProjectCopy
     {
-        // The exam writes the paper and its snapshots into the project: each test works on a copy.
-        private readonly string m_folder = TestProject.Copy();
-
-        public void Dispose()
-        {
-            Directory.Delete(m_folder, true);
-        }
-
         /// <summary>A teacher line that carries a paper; each question is "工艺,项目,秒,类型".</summary>
         private static string Paper(string kind, params string[] questions)
         {

@@ -168,6 +168,18 @@ namespace IxreVio.Tests
         }
     }
 
+    /// <summary>A test class whose program writes into the project: each test works on its own copy
+    /// of the sample project, deleted after it.</summary>
+    public abstract class OnProjectCopy : IDisposable
+    {
+        protected readonly string m_folder = TestProject.Copy();
+
+        public void Dispose()
+        {
+            Directory.Delete(m_folder, true);
+        }
+    }
+
     /// <summary>The teacher station: a TcpListener on 127.0.0.1 that reads what the student sends.</summary>
     public sealed class Teacher : IDisposable
     {

@@ -11,16 +11,9 @@ using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class ThinkingQuestionTests : IDisposable
+    /// <summary>The thinking questions; an exam writes the paper into the project.</summary>
+    public class ThinkingQuestionTests : OnProjectCopy
     {
-        // The exam writes the paper into the project: each test works on a copy.
-        private readonly string m_folder = TestProject.Copy();
-
-        public void Dispose()
-        {
-            Directory.Delete(m_folder, true);
-        }
-
         /// <summary>
         /// A teacher line with one thinking question (第1题, item xiangmu) and its question table:
         /// question 1 wants A and C of four, question 2 wants B of three.
