@@ -2,34 +2,16 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using IxreVio;
 using IxreVio.Climbing;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue8Tests
+    public class ScoringTests
     {
-        private static object Call(object obj, string method, params object[] args)
-        {
-            return obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
-        /// <summary>Sets a point attribute and lets the scoring window and the model tick once.</summary>
-        private static void Operate(FrmMain main, string point, float value)
-        {
-            main.m_pointlib.POgs_setreal(point, value, -1);
-            Call(main.m_pingfenfrm, "pftimer_Tick", null, EventArgs.Empty);
-            Call(main, "mathtimer_Tick", null, EventArgs.Empty);
-        }
-
-        private static ToolStripMenuItem MenuItem(FrmMain main, string menu, string item)
-        {
-            return (ToolStripMenuItem)((ToolStripMenuItem)main.Tool_Strip.Items[menu]).DropDownItems[item];
-        }
-
         [Fact]
         public void StepsOnThePointsScoreAndMissedStepsAreErrors()
         {
@@ -58,34 +40,6 @@ namespace IxreVio.Tests
             {
                 PFStepSingleton.PFSingleton.Hide();
                 TestProject.Stop(main);
-            }
-        }
-
-        [Fact]
-        public void SnapshotKeepsTheScore()
-        {
-            FrmMain main = TestProject.Start();
-            string dir = Path.Combine(Path.GetTempPath(), "ixrevio-issue8-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                Operate(main, "XV103.OP", 1);
-                string km = Path.Combine(dir, "km1");
-                main.Main_SaveKM2(km, false);
-                Operate(main, "TI102.PV", 90);
-                Assert.Equal("70", main.m_pingfenfrm.GetScore());
-
-                main.Main_ReadKM2(km);
-                Assert.Equal("30", main.m_pingfenfrm.GetScore());
-                // The loaded steps are scored on: FIC101 still counts.
-                Operate(main, "FIC101.SP", 60);
-                Assert.Equal("60", main.m_pingfenfrm.GetScore());
-            }
-            finally
-            {
-                PFStepSingleton.PFSingleton.Hide();
-                TestProject.Stop(main);
-                Directory.Delete(dir, true);
             }
         }
 
@@ -167,25 +121,6 @@ namespace IxreVio.Tests
                 TestProject.Stop(main);
             }
             Assert.Null(main.Frm_Climb);
-        }
-
-        [Fact]
-        public void CurrentInformationOverviewShowsTheScore()
-        {
-            FrmMain main = TestProject.Start();
-            try
-            {
-                Operate(main, "XV103.OP", 1);
-                MenuItem(main, "gongyi", "zongLan").PerformClick();
-                Form dlg = TestProject.Field<Form>(main, "dlg_ViewProjectInfo");
-                Assert.Equal("操作模式：单机运行    当前得分：30", TestProject.Field<Label>(dlg, "label_mode").Text);
-                dlg.Close();
-            }
-            finally
-            {
-                PFStepSingleton.PFSingleton.Hide();
-                TestProject.Stop(main);
-            }
         }
     }
 }

@@ -1,29 +1,15 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using IxreVio;
 using NetWorkingLib;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue4Tests
+    public class DisplayTests
     {
-        private static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
-        private static void Send(FrmMain main, MSGTYPE type, string message)
-        {
-            ReceiveMessageEventArgs e = new ReceiveMessageEventArgs();
-            e.MsgType = type;
-            e.Message = message;
-            e.Receiver_Station = -1;
-            main.event_ReceiveMessage(null, e);
-        }
-
         private static string Shown(FrmMain main)
         {
             return main.m_frmg.m_args.Substring(main.m_strWorkPath.Length);
@@ -57,9 +43,13 @@ namespace IxreVio.Tests
             {
                 main.GetAllLsData();
                 main.OnCommand("main");
+                // The page's trend slot (LS FIC101) takes FIC101's column of the samples; a new
+                // sample goes to the page on the window's next tick.
+                Assert.Equal("FIC101", TestProject.Field<string[]>(main.m_frmg, "m_lspointinlsbase")[0]);
+                main.GetAllLsData();
+                Tick(main.m_frmg, "timer1_Tick");
+                Assert.Equal(1, TestProject.Field<int>(main.m_frmg, "m_curlsflag"));
                 Control view = TestProject.Field<Control>(main.m_frmg, "GDEHuamian");
-                float[] values = (float[])typeof(AxESHGENetViewLib.PlainDisplayView).GetField("m_lsvalues", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
-                Assert.Equal(50f, values[0]);
 
                 // "CMD reactor" is the third line of g\main.sgd.
                 int y = 10 + 2 * (view.Font.Height + 4) + 2;

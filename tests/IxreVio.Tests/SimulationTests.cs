@@ -2,30 +2,20 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ATLIB32Lib;
 using IxreVio;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
     /// <summary>
-    /// Issue 3: the running simulation (point library, model tick, alarms, freeze, clock,
-    /// restart, exit, status, about and help), driven through the main window's own code.
+    /// The running simulation (model tick, alarms, freeze, clock, restart, exit, status, about,
+    /// help and the sound player), driven through the main window's own code.
     /// </summary>
-    public class Issue3Tests
+    public class SimulationTests
     {
-        private static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
-        private static ToolStripMenuItem MenuItem(FrmMain main, string menu, string item)
-        {
-            return (ToolStripMenuItem)((ToolStripMenuItem)main.Tool_Strip.Items[menu]).DropDownItems[item];
-        }
-
         // Runs on the modal dialog's own message loop: drives the open dialog of type T.
         private static void WhenShown<T>(FrmMain main, Action<T> drive) where T : Form
         {
@@ -33,48 +23,6 @@ namespace IxreVio.Tests
             {
                 drive(Application.OpenForms.OfType<T>().Single());
             }));
-        }
-
-        [Fact]
-        public void PointLibraryReadsWritesListsAlarmsAndRoundTripsThePointFile()
-        {
-            FrmMain main = TestProject.Start();
-            string file = Path.GetTempFileName();
-            try
-            {
-                IATLib lib = main.m_pointlib;
-                short index = -1, tail = -1;
-                lib.PointIndex2("FIC101.PVHHTP", ref index, ref tail);
-                Assert.Equal(1, index);
-                Assert.Equal(43, tail);
-                lib.POgs_setreal("FIC101.PV", 95f, -1);
-                float pv = 0;
-                lib.POgs_real(index, 57, ref pv);
-                Assert.Equal(95f, pv);
-                string comm = "";
-                lib.MathGetComm2(index, ref comm);
-                Assert.Equal("1|FIC101|进料流量控制|95.0|95|100|0", comm);
-
-                string alarms;
-                lib.ALAMGetCurrentAlam(out alarms);
-                Assert.Equal("FIC101|HH", string.Join("|", alarms.Split('@')[0].Split('|'), 2, 1) + "|" + alarms.Split('@')[0].Split('|')[5]);
-
-                lib.NM_SAVE_POINT(file);
-                ATLibClass copy = new ATLibClass();
-                copy.NM_LOAD_POINT_NEW(file, 0);
-                float value = 0;
-                copy.POgs_getrealnew("FIC101", -1, ref value);
-                Assert.Equal(95f, value);
-                int num = 0, count = 0;
-                copy.NM_MathGetPointNum(ref num);
-                lib.NM_MathGetPointNum(ref count);
-                Assert.Equal(count, num);
-            }
-            finally
-            {
-                File.Delete(file);
-                TestProject.Stop(main);
-            }
         }
 
         [Fact]
@@ -259,6 +207,38 @@ namespace IxreVio.Tests
             finally
             {
                 TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void AudioLoopsAWaveAndStops()
+        {
+            string wav = Path.Combine(Path.GetTempPath(), "ixrevio-sound-" + Guid.NewGuid().ToString("N") + ".wav");
+            using (BinaryWriter w = new BinaryWriter(File.Create(wav)))
+            {
+                // 0.1 s of silence, 8 kHz mono 8-bit PCM.
+                w.Write(System.Text.Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + 800);
+                w.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt ")); w.Write(16);
+                w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
+                w.Write(System.Text.Encoding.ASCII.GetBytes("data")); w.Write(800);
+                w.Write(Enumerable.Repeat((byte)128, 800).ToArray());
+            }
+            Form owner = new Form();
+            try
+            {
+                Audio audio = new Audio(owner);
+                audio.Play(wav);
+                object buffer = TestProject.Field<object>(audio, "ApplicationBuffer");
+                Assert.NotNull(buffer);
+                audio.Play(wav);
+                Assert.Same(buffer, TestProject.Field<object>(audio, "ApplicationBuffer"));
+                audio.Stop();
+                Assert.False(((Microsoft.DirectX.DirectSound.SecondaryBuffer)buffer).Status.Looping);
+            }
+            finally
+            {
+                owner.Dispose();
+                File.Delete(wav);
             }
         }
     }

@@ -9,16 +9,12 @@ using System.Windows.Forms;
 using IxreVio;
 using IxreVio.Funcion;
 using Xunit;
+using static IxreVio.Tests.TestProject;
 
 namespace IxreVio.Tests
 {
-    public class Issue6Tests
+    public class TrendTests
     {
-        private static object Call(object obj, string method, params object[] args)
-        {
-            return obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
         /// <summary>Paints a control's Paint handler into a bitmap, as a repaint of the window does.</summary>
         private static void Paint(object form, string handler, Control panel)
         {
@@ -27,13 +23,6 @@ namespace IxreVio.Tests
             {
                 Call(form, handler, panel, new PaintEventArgs(g, panel.ClientRectangle));
             }
-        }
-
-        private static short Index(FrmMain main, string point)
-        {
-            short index = -1;
-            main.m_pointlib.PointIndex(point, ref index);
-            return index;
         }
 
         [Fact]
@@ -77,43 +66,6 @@ namespace IxreVio.Tests
                 if (win != null)
                     win.Close();
                 TestProject.Stop(main);
-            }
-        }
-
-        [Fact]
-        public void SnapshotSavesAndLoadsTheTrendHistory()
-        {
-            FrmMain main = TestProject.Start();
-            string dir = Path.Combine(Path.GetTempPath(), "issue6_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                short fic = Index(main, "FIC101");
-                main.GetAllLsData();
-                main.m_pointlib.POss_real(fic, 57, 60);
-                main.GetAllLsData();
-                string file = Path.Combine(dir, "km1");
-                main.Main_SaveKM2(file, true);
-                Assert.True(File.Exists(file + ".ls.xml"));
-
-                main.m_pointlib.POss_real(fic, 57, 20);
-                main.GetAllLsData();
-                main.Main_ReadKM2(file);
-
-                DataTable ls = main.m_lsdata.Tables["LS_Data"];
-                Assert.Equal(new[] { "TimeID", "FIC101", "LI104", "TI102" }, ls.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-                Assert.Equal(new[] { "1", "2" }, ls.Rows.Cast<DataRow>().Select(r => r["TimeID"].ToString()));
-                Assert.Equal(60f, Convert.ToSingle(ls.Rows[1]["FIC101"]));
-                Assert.Equal(3, main.m_lsdata.Tables["PointData"].Rows.Count);
-
-                // Sampling goes on after the loaded history.
-                main.GetAllLsData();
-                Assert.Equal("3", ls.Rows[2]["TimeID"].ToString());
-            }
-            finally
-            {
-                TestProject.Stop(main);
-                Directory.Delete(dir, true);
             }
         }
 

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using IxreVio;
+using Xunit;
+using static IxreVio.Tests.TestProject;
+
+namespace IxreVio.Tests
+{
+    /// <summary>The licence: the dongle, the activation settings and the demo limit.</summary>
+    public class LicenceTests
+    {
+        /// <summary>
+        /// Closes the first open form that matches from a timer of the UI thread, which ticks inside
+        /// the modal loop of a dialog; seen gets the form before it closes.
+        /// </summary>
+        private static void CloseWhenOpen(Func<Form, bool> match, Action<Form> seen)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (match(form))
+                    {
+                        timer.Stop();
+                        timer.Dispose();
+                        seen(form);
+                        form.Close();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void WithoutKeyFileTheDemoClosesAfterMaxDogTime()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                Assert.False(main.m_bdogok);
+                Assert.True(TestProject.Field<System.Windows.Forms.Timer>(main, "dogTimer").Enabled);
+                // The wait is shortened through the timer: the last minute before the limit.
+                Set(main, "m_inodogtime", TestProject.Field<int>(main, "max_dog_time") - 1);
+                string caption = null;
+                CloseWhenOpen(f => f.GetType().FullName.Contains("MessageBox"), f => caption = f.Text);
+                Call(main, "dogTimer_Tick", main, EventArgs.Empty);
+                Assert.Equal("警告", caption);
+                Assert.True(main.m_bexamclose);
+                Assert.False(TestProject.Field<System.Windows.Forms.Timer>(main, "dogTimer").Enabled);
+                Assert.True(main.IsDisposed || !main.Visible);
+            }
+            finally
+            {
+                Stop(main);
+            }
+        }
+
+        [Fact]
+        public void ActivationManagerShowsTheDemoState()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                string type = null, state = null;
+                CloseWhenOpen(f => f is FrmActiveInfo, f =>
+                {
+                    type = TestProject.Field<Label>(f, "la_dogtype").Text;
+                    state = TestProject.Field<Label>(f, "la_state").Text;
+                });
+                MenuItem(main, "bangzhu", "jihuo").PerformClick();
+                Assert.Equal("授权方式：无授权文件", type);
+                Assert.Equal("授权状态：未授权（演示版）", state);
+            }
+            finally
+            {
+                Stop(main);
+            }
+        }
+
+        private static FrmMain StartWithLicence(string dir, string actype)
+        {
+            File.WriteAllText(Path.Combine(dir, "pispnet.ecf"), "");
+            File.WriteAllText(Path.Combine(dir, "activeconfig.xml"),
+                "<activeconfig><userconfig><userid>u1</userid><actype>" + actype + "</actype></userconfig></activeconfig>");
+            return StartOn(dir);
+        }
+
+        [Fact]
+        public void ActivationSettingsChooseTheTypeAndTheDongleRefusesTheUnit()
+        {
+            string dir = TestProject.Copy();
+            FrmMain main = StartWithLicence(dir, "1");
+            try
+            {
+                // activeconfig.xml (激活管理 › 保存设置) makes it teacher activation; the dongle has no
+                // key, so this unit is not in the licence and the demo runs.
+                Assert.Equal(5, main.m_idogtype);
+                Assert.Equal("u1", TestProject.Field<string>(main, "m_suserid"));
+                Assert.Equal("不支持的单元！", TestProject.Field<string>(main, "error_string"));
+                Assert.False(main.m_bdogok);
+                Assert.True(TestProject.Field<System.Windows.Forms.Timer>(main, "dogTimer").Enabled);
+            }
+            finally
+            {
+                Stop(main);
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
