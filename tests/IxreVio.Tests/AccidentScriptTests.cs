@@ -83,34 +83,53 @@ namespace IxreVio.Tests
         }
 
         [Fact]
-        public void QuestionAccidentsRunWhenTheQuestionOpens()
+        public void QuestionAccidentsRunWhenTheQuestionOpensAndTheRandomOneWithinItsTime()
         {
-            // The teacher's paper: one question and, in table accident, its faults (ParentID).
+            // The teacher's paper: one question of 20 s and, in table accident, its faults
+            // (ParentID): the sample ones and a random one (type 5) that writes a decimal; table
+            // randomnum gives the question two random times, one in each half of its time.
             DataSet paper = new DataSet();
             DataTable questions = paper.Tables.Add("paper");
             foreach (string c in new[] { "ID", "试卷ID", "试题类型", "运行风格", "工艺", "项目", "路径", "权重", "完成时间", "试题名称" })
                 questions.Columns.Add(c);
-            questions.Rows.Add("1", "1", "工艺题", "1", "demo", "startup", "", "100", "600", "第1题");
+            questions.Rows.Add("1", "1", "工艺题", "1", "demo", "startup", "", "100", "20", "第1题");
             DataTable accident = Accidents().Tables["info"].Copy();
             accident.TableName = "accident";
+            accident.Rows.Add("3", "1", "液位计漂移", "仪表故障", "", "", "SetValue(\"LI104.PV\",12.5);", "5", "");
             paper.Tables.Add(accident);
-            MainInit init = new MainInit();
-            init.m_client = new NetClient();
-            init.m_exampaer.PaperData = paper;
-            init.m_exampaer.m_curexam = 0;
+            DataTable random = paper.Tables.Add("randomnum");
+            random.Columns.Add("num");
+            random.Columns.Add("ParentID");
+            random.Rows.Add("2", "1");
+            using (Teacher teacher = new Teacher())
+            {
+                MainInit init = new MainInit();
+                init.m_client = new NetClient();
+                init.m_client.ConnectString = teacher.Address;
+                teacher.Accept();
+                init.m_exampaer.PaperData = paper;
+                init.m_exampaer.m_curexam = 0;
 
-            GlobalClass.RunTimeModel = true;
-            FrmMain main = Program.NextExam(new[] { TestProject.Folder, "demo", "startup", "1" }, init);
-            main.Show();
-            try
-            {
-                TestProject.Field<Timer>(main, "mathtimer").Stop();
-                Tick(main);
-                Assert.Equal(95f, Value(main, "FIC101.PV"));
-            }
-            finally
-            {
-                TestProject.Stop(main);
+                GlobalClass.RunTimeModel = true;
+                FrmMain main = Program.NextExam(new[] { TestProject.Folder, "demo", "startup", "1" }, init);
+                main.Show();
+                try
+                {
+                    TestProject.Field<Timer>(main, "mathtimer").Stop();
+                    Tick(main);
+                    Assert.Equal(95f, Value(main, "FIC101.PV"));
+                    for (int i = 1; i <= 20 && Value(main, "LI104.PV") != 12.5f; i++)
+                        Tick(main);
+                    Assert.Equal(12.5f, Value(main, "LI104.PV"));
+                    string report;
+                    do report = teacher.Expect("MSGTYPE_EXECUTE_XIMU||"); while (!report.Contains("液位计漂移"));
+                    Assert.Contains("<试题名称>第1题</试题名称>", report);
+                    Assert.Contains("<工艺工况>demo-startup</工艺工况>", report);
+                }
+                finally
+                {
+                    TestProject.Stop(main);
+                }
             }
         }
     }

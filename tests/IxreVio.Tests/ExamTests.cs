@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -220,6 +221,31 @@ namespace IxreVio.Tests
                     teacher.Accept();
                     teacher.Expect("SetStudentName|");
                     teacher.Expect("SetStudentScore|demo;startup;30;1;50;15");
+                }
+                finally
+                {
+                    Stop(main);
+                }
+            }
+        }
+
+        [Fact]
+        public void TeacherExitEndsALinkedTrainingStation()
+        {
+            using (Teacher teacher = new Teacher())
+            {
+                // Run mode 2 as Program.Main starts it: linked to the teacher, with no paper.
+                GlobalClass.RunTimeModel = true;
+                FrmMain main = Program.CreateMain(Args("2"));
+                main.TeacherIP = teacher.Address;
+                MainInit init = Program.Connect(main);
+                teacher.Accept();
+                typeof(Program).GetMethod("Join", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { main, init });
+                main.Show();
+                try
+                {
+                    teacher.Send("MSGTYPE_APP_EXIT|");
+                    Assert.True(Pump(() => main.IsDisposed));
                 }
                 finally
                 {

@@ -189,11 +189,13 @@ namespace IxreVio.Tests
                 reply = Ask(port, "GETWORKPATH", "", "");
                 Assert.Equal("WORKPATH", reply.GetHeader());
                 Assert.Equal(main.m_strWorkPath, reply.GetBody1());
+                Assert.Equal(main.m_strWorkPath + "Data_1\\new\\cdt051.asc", reply.GetBody2());
 
-                // The point buffer: point count, size, then the PV of every point.
+                // The point buffer: point count, size, then the current PV of every point.
+                Ask(port, "SETVALUE", "FIC101.PV", "44");
                 reply = Ask(port, "GETBUF", "", "");
                 Assert.Equal(6, BitConverter.ToInt32(reply.MsgData, 0));
-                Assert.Equal(Value(main, "FIC101"), BitConverter.ToSingle(reply.MsgData, 8));
+                Assert.Equal(44f, BitConverter.ToSingle(reply.MsgData, 8));
             }
             finally
             {

@@ -37,22 +37,45 @@ namespace IxreVio.Tests
         }
 
         [Fact]
-        public void WithoutKeyFileTheDemoClosesAfterMaxDogTime()
+        public void WithoutKeyFileTheDemoClosesAfterMaxDogTimeEvenWithADialogOpen()
         {
             FrmMain main = TestProject.Start();
             try
             {
                 Assert.False(main.m_bdogok);
-                Assert.True(TestProject.Field<System.Windows.Forms.Timer>(main, "dogTimer").Enabled);
-                // The wait is shortened through the timer: the last minute before the limit.
+                System.Windows.Forms.Timer dog = TestProject.Field<System.Windows.Forms.Timer>(main, "dogTimer");
+                Assert.True(dog.Enabled);
+                // The wait is shortened through the timer: the last minute before the limit, which
+                // comes while 激活管理 is open.
                 Set(main, "m_inodogtime", TestProject.Field<int>(main, "max_dog_time") - 1);
                 string caption = null;
                 CloseWhenOpen(f => f.GetType().FullName.Contains("MessageBox"), f => caption = f.Text);
-                Call(main, "dogTimer_Tick", main, EventArgs.Empty);
+                System.Windows.Forms.Timer limit = new System.Windows.Forms.Timer();
+                limit.Interval = 100;
+                int left = 0;
+                limit.Tick += delegate
+                {
+                    FrmActiveInfo dialog = Application.OpenForms.OfType<FrmActiveInfo>().FirstOrDefault();
+                    if (dialog == null)
+                        return;
+                    if (caption == null)
+                        Call(main, "dogTimer_Tick", main, EventArgs.Empty);
+                    else
+                    {
+                        // The limit left the dialog open: the test closes it.
+                        left++;
+                        dialog.Close();
+                    }
+                };
+                limit.Start();
+                MenuItem(main, "bangzhu", "jihuo").PerformClick();
+                limit.Dispose();
                 Assert.Equal("警告", caption);
                 Assert.True(main.m_bexamclose);
-                Assert.False(TestProject.Field<System.Windows.Forms.Timer>(main, "dogTimer").Enabled);
-                Assert.True(main.IsDisposed || !main.Visible);
+                // The limit closes the dialog; the window then closes in its own loop.
+                Assert.Equal(0, left);
+                Assert.True(Pump(() => main.IsDisposed));
+                Assert.False(dog.Enabled);
             }
             finally
             {

@@ -44,6 +44,28 @@ namespace IxreVio.Tests
         }
 
         [Fact]
+        public void LinesOfTheScoringFileThatCannotBeReadArePassedOver()
+        {
+            string dir = TestProject.Copy();
+            string file = Path.Combine(dir, "demo", "TEACHSYS", "startup.pf");
+            System.Text.Encoding gb2312 = System.Text.Encoding.GetEncoding("GB2312");
+            File.WriteAllLines(file, new[] { "没有比较;XV103.OP;10", "字段不足;XV103.OP>0.5", "分值不是数;XV103.OP>0.5;十" }
+                .Concat(File.ReadAllLines(file, gb2312)).ToArray(), gb2312);
+            FrmMain main = StartOn(dir);
+            try
+            {
+                Operate(main, "XV103.OP", 1);
+                Assert.Equal("30", main.m_pingfenfrm.GetScore());
+            }
+            finally
+            {
+                PFStepSingleton.PFSingleton.Hide();
+                TestProject.Stop(main);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void StepMessagesShowInTheStepWindowWhoseKnowledgeButtonRunsOnCommand()
         {
             FrmMain main = TestProject.Start();

@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using ATLIB32Lib;
 using IxreVio;
 using Xunit;
 using static IxreVio.Tests.TestProject;
@@ -136,19 +135,23 @@ namespace IxreVio.Tests
         }
 
         [Fact]
-        public void RestartReloadsThePointFile()
+        public void RestartReloadsThePointFileUnderTheOpenWindows()
         {
             FrmMain main = TestProject.Start();
             try
             {
-                IATLib before = main.m_pointlib;
-                before.POgs_setreal("FIC101.PV", 70f, -1);
+                main.ShowCGWin(main.m_strWorkPath, "CG1");
+                FrmCGWin cg = TestProject.Field<FrmCGWin>(main, "m_frmcg");
+                main.m_pointlib.POgs_setreal("FIC101.PV", 70f, -1);
                 main.OnMenuMessage("gongyi_restart");
-                Assert.NotSame(before, main.m_pointlib);
-                float value = 0;
-                main.m_pointlib.POgs_getrealnew("FIC101.PV", -1, ref value);
-                Assert.Equal(50f, value);
+                Assert.Equal(50f, Value(main, "FIC101.PV"));
                 Assert.True(TestProject.Field<Timer>(main, "mathtimer").Enabled);
+                // The open control group shows the reloaded value and what it sets reaches the run.
+                float value = 0;
+                cg.m_pointlib.POgs_getrealnew("FIC101.PV", -1, ref value);
+                Assert.Equal(50f, value);
+                cg.m_pointlib.POgs_setreal("FIC101.SP", 60f, -1);
+                Assert.Equal(60f, Value(main, "FIC101.SP"));
             }
             finally
             {

@@ -16,22 +16,22 @@ namespace IxreVio.Tests
     {
         /// <summary>
         /// A teacher line with one thinking question (第1题, item xiangmu) and its question table:
-        /// question 1 wants A and C of four, question 2 wants B of three.
+        /// question 1 wants A and C of four, question 2 wants B of three; path names the sheet.
         /// </summary>
-        private static string Paper(string kind, string xiangmu)
+        private static string Paper(string kind, string xiangmu, string path = "")
         {
             return kind + "||<NewDataSet><paper><ID>1</ID><试卷ID>1</试卷ID><试题类型>思考题</试题类型><运行风格>1</运行风格>"
-                + "<工艺>demo</工艺><项目>" + xiangmu + "</项目><路径></路径><权重>50</权重><完成时间>600</完成时间><试题名称>第1题</试题名称></paper>"
+                + "<工艺>demo</工艺><项目>" + xiangmu + "</项目><路径>" + path + "</路径><权重>50</权重><完成时间>600</完成时间><试题名称>第1题</试题名称></paper>"
                 + "<第1题><id>1</id><question>下列哪些是流量回路的位号？</question><answer>AC</answer><selectcount>4</selectcount></第1题>"
                 + "<第1题><id>2</id><question>液位过高时应先做什么？</question><answer>B</answer><selectcount>3</selectcount></第1题>"
                 + "</NewDataSet>";
         }
 
         /// <summary>The start in exam mode 3 as Program.Main runs it: link, paper, the thinking question.</summary>
-        private FrmMain OpenQuestion(Teacher teacher, string kind, string xiangmu)
+        private FrmMain OpenQuestion(Teacher teacher, string kind, string xiangmu, string path = "")
         {
             MainInit init;
-            return teacher.Open(TestProject.Args(m_folder, "3"), Paper(kind, xiangmu), out init);
+            return teacher.Open(TestProject.Args(m_folder, "3"), Paper(kind, xiangmu, path), out init);
         }
 
         private static void Check(CheckBox[] boxes, string letters)
@@ -79,6 +79,8 @@ namespace IxreVio.Tests
         [Fact]
         public void AnswersToTheQuestionTableGiveTheScoreSentToTheTeacher()
         {
+            // Without a sheet in the work folder the question table is what the student answers.
+            File.Delete(Path.Combine(m_folder, "demo", "sikaoti", "思考题.htm"));
             using (Teacher teacher = new Teacher())
             {
                 FrmMain main = OpenQuestion(teacher, "EWPAPERDATA", "阀门思考");
@@ -104,28 +106,35 @@ namespace IxreVio.Tests
             }
         }
 
-        [Fact]
-        public void TheWorkFoldersSheetLoadsAndTheThinkingItemShowsItFullScreen()
+        [Theory]
+        [InlineData("PAPERDATA", false)]
+        [InlineData("EWPAPERDATA", false)]
+        [InlineData("EWPAPERDATA", true)]
+        public void TheSheetShowsFullScreenAndItsAnswersGoToTheTeacher(string kind, bool paperNamesTheSheet)
         {
+            string sheet = Path.Combine(m_folder, "demo", "sikaoti", "思考题.htm");
             using (Teacher teacher = new Teacher())
             {
-                // A training (培训) paper loads the item's work folder, so its sheet is read too.
-                FrmMain main = OpenQuestion(teacher, "PAPERDATA", "startup");
+                // A training (培训) or exam (考核) paper reads the work folder's sheet and its .bin
+                // key; a paper that names a sheet gives its key (octal a question, '|' escaped on
+                // the line): A+C of four, B of three.
+                FrmMain main = paperNamesTheSheet ? OpenQuestion(teacher, kind, @"32\|12", sheet) : OpenQuestion(teacher, kind, "startup");
                 try
                 {
                     Pump(() => main.m_fullsikaoti != null);
                     Assert.True(main.m_bCompleteDownSikaoti);
-                    Assert.EndsWith("demo\\sikaoti\\思考题.htm", main.m_sSikaotiUrl);
-                    Assert.Equal(2, main.m_sikaoti_pointdata.Tables[0].Rows.Count);
+                    Assert.EndsWith("demo" + (paperNamesTheSheet ? "/" : "\\") + "sikaoti" + (paperNamesTheSheet ? "/" : "\\") + "思考题.htm", main.m_sSikaotiUrl);
                     Assert.Equal(new[] { main.m_fullsikaoti }, main.MdiChildren);
                     Assert.Equal(FormWindowState.Maximized, main.m_fullsikaoti.WindowState);
 
-                    // The sheet's three questions from the .bin key: A+C of four, B of three, D of four.
+                    // The .bin key has a third question, D of four.
                     List<CheckBox[]> card = Card(main.m_fullsikaoti);
-                    Assert.Equal(new[] { 4, 3, 4 }, card.Select(r => r.Length));
+                    Assert.Equal(paperNamesTheSheet ? new[] { 4, 3 } : new[] { 4, 3, 4 }, card.Select(r => r.Length));
                     Check(card[0], "AC");
-                    Check(card[2], "D");
-                    Assert.Equal(200f / 3, main.GetCurrentScore(), 3);
+                    Assert.Equal(100f / card.Count, main.GetCurrentScore(), 3);
+                    main.GotoNextExam();
+                    Assert.Equal(@"SetStudentPFScore|1^思考题\r\n1;AC;AC;1\r\n2;;B;0\r\n" + (paperNamesTheSheet ? "" : @"3;;D;0\r\n"),
+                        teacher.Expect("SetStudentPFScore|"));
                 }
                 finally
                 {
@@ -170,9 +179,18 @@ namespace IxreVio.Tests
         }
 
         [Fact]
-        public void ToolMenuGradesTheWholeSheet()
+        public void ToolMenuGradesTheWholeSheetIntoTheScore()
         {
-            FrmMain main = TestProject.Start();
+            // The project's order file gives question 1 (5 points) to the scoring table.
+            string order = Path.Combine(m_folder, "demo", "sikaoti", "sktorder.xml");
+            DataSet orders = new DataSet();
+            orders.ReadXml(order);
+            DataTable pf = orders.Tables.Add("SKTPINGFEN");
+            foreach (string c in new[] { "OrderID", "SKTID", "PFPoints", "Value", "UsedCount" })
+                pf.Columns.Add(c);
+            pf.Rows.Add("1", "1", "5", "0", "1");
+            orders.WriteXml(order);
+            FrmMain main = StartOn(m_folder);
             try
             {
                 ToolStripMenuItem gongju = (ToolStripMenuItem)main.Tool_Strip.Items["gongju"];
@@ -189,6 +207,10 @@ namespace IxreVio.Tests
                 Call(frm, "btnsubmit_Click", null, EventArgs.Empty);
                 Label result = frm.Controls.Find("lblresult", true).OfType<Label>().Single();
                 Assert.Equal("答对 2 题，未做 1 题，共 3 题", result.Text);
+                // No step is done: the thinking question alone gives the score the chart draws.
+                Assert.Equal("5", main.m_pingfenfrm.GetScore());
+                Tick(main);
+                Assert.Equal(5f, IxreVio.Climbing.UC_Climbing.m_FenShuList.Last());
                 frm.Close();
             }
             finally
