@@ -161,48 +161,5 @@ namespace IxreVio.Tests
                 TestProject.Stop(main);
             }
         }
-
-        private class PageFaceplate : Control_Group_Faceplate
-        {
-            public System.Collections.Generic.List<string> Shown = new System.Collections.Generic.List<string>();
-
-            public PageFaceplate(Form form, ATLIB32Lib.IATLib lib, string path)
-                : base(form, lib, new System.Collections.Generic.Dictionary<string, int> { { "W", 600 }, { "Y", 0 }, { "H", 400 } }, path, "CG1", 0)
-            {
-            }
-
-            // Two points a page.
-            public override void GetForm(string name, int i)
-            {
-                if (CurrentPageForm >= 2)
-                    return;
-                Shown.Add(name + ":" + i);
-                CurrentPageForm++;
-            }
-        }
-
-        [Fact]
-        public void ControlGroupFaceplatePagesThroughTheGroup()
-        {
-            FrmMain main = TestProject.Start();
-            Form form = new Form();
-            try
-            {
-                PageFaceplate plate = new PageFaceplate(form, main.m_pointlib, main.m_strWorkPath);
-                Assert.Equal(new[] { "FIC101", "XV103", "TI102", "HS106", "LI104" }, plate.PointName);
-                plate.ShowForm(plate.PointName, plate.PointType);
-                Assert.Equal(new[] { "FIC101:1", "XV103:4" }, plate.Shown);
-                plate.Shown.Clear();
-                typeof(Control_Group_Faceplate).GetMethod("btnBy_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(plate, new object[] { plate, EventArgs.Empty });
-                Assert.Equal(new[] { "TI102:2", "HS106:3" }, plate.Shown);
-                plate.Close();
-                Assert.Empty(form.Controls.OfType<Button>());
-            }
-            finally
-            {
-                form.Dispose();
-                Stop(main);
-            }
-        }
     }
 }

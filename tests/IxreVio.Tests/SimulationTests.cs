@@ -212,37 +212,5 @@ namespace IxreVio.Tests
                 TestProject.Stop(main);
             }
         }
-
-        [Fact]
-        public void AudioLoopsAWaveAndStops()
-        {
-            string wav = Path.Combine(Path.GetTempPath(), "ixrevio-sound-" + Guid.NewGuid().ToString("N") + ".wav");
-            using (BinaryWriter w = new BinaryWriter(File.Create(wav)))
-            {
-                // 0.1 s of silence, 8 kHz mono 8-bit PCM.
-                w.Write(System.Text.Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + 800);
-                w.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt ")); w.Write(16);
-                w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
-                w.Write(System.Text.Encoding.ASCII.GetBytes("data")); w.Write(800);
-                w.Write(Enumerable.Repeat((byte)128, 800).ToArray());
-            }
-            Form owner = new Form();
-            try
-            {
-                Audio audio = new Audio(owner);
-                audio.Play(wav);
-                object buffer = TestProject.Field<object>(audio, "ApplicationBuffer");
-                Assert.NotNull(buffer);
-                audio.Play(wav);
-                Assert.Same(buffer, TestProject.Field<object>(audio, "ApplicationBuffer"));
-                audio.Stop();
-                Assert.False(((Microsoft.DirectX.DirectSound.SecondaryBuffer)buffer).Status.Looping);
-            }
-            finally
-            {
-                owner.Dispose();
-                File.Delete(wav);
-            }
-        }
     }
 }

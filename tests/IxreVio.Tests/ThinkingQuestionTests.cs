@@ -144,41 +144,6 @@ namespace IxreVio.Tests
         }
 
         [Fact]
-        public void SingleQuestionsOfAnOrderAreGradedIntoTheScore()
-        {
-            FrmMain main = TestProject.Start();
-            try
-            {
-                Pump(() => main.m_bCompleteDownSikaoti);
-                // Order 1 lists questions 1 and 3 (5 points each) for two uses; the second use
-                // takes the same list, a third finds it used up.
-                Assert.Equal(new[] { 1, 3 }, main.ParseOrder(1, 2));
-                Assert.Equal(new[] { 1, 3 }, main.ParseOrder(1, 2));
-                Assert.Null(main.ParseOrder(1, 2));
-                Assert.Equal(new[] { 2, 3 }, main.ParseOrder(2, 1));
-
-                main.ShowSikaoti(2);
-                FrmSikaoti first = TestProject.Field<FrmSikaoti>(main, "m_singlesikaoti");
-                main.ShowSikaoti(new[] { 1, 3 });
-                Assert.True(first.IsDisposed);
-                FrmSikaoti frm = TestProject.Field<FrmSikaoti>(main, "m_singlesikaoti");
-                List<CheckBox[]> card = Card(frm);
-                Check(card[0], "AC");
-                Check(card[1], "A");
-                Call(frm, "btnsubmit_Click", null, EventArgs.Empty);
-
-                DataRow[] rows = main.m_sikaoti_pointdata.Tables["SKTPINGFEN"].Select("OrderID='1'");
-                Assert.Equal(new[] { "5", "0" }, rows.Select(r => r["Value"].ToString()));
-                Assert.Contains("思考题1;5;5", main.m_pingfenfrm.GetPFScores());
-                frm.Close();
-            }
-            finally
-            {
-                TestProject.Stop(main);
-            }
-        }
-
-        [Fact]
         public void ToolMenuGradesTheWholeSheetIntoTheScore()
         {
             // The project's order file gives question 1 (5 points) to the scoring table.

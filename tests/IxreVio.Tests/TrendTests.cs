@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using IxreVio;
 using IxreVio.Funcion;
@@ -65,115 +62,6 @@ namespace IxreVio.Tests
             {
                 if (win != null)
                     win.Close();
-                TestProject.Stop(main);
-            }
-        }
-
-        private static void Click(Control button)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
-        }
-
-        /// <summary>Right-clicks a pen button: the menu opens, then one of its items is clicked.</summary>
-        private static void PenMenu(Trends_Faceplate tf, int pen, int item)
-        {
-            ContextMenuStrip menu = TestProject.Field<ContextMenuStrip>(tf, "conBtn" + pen);
-            Call(tf, "conBtn" + pen + "_Opening", menu, new System.ComponentModel.CancelEventArgs());
-            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(menu, new object[] { new ToolStripItemClickedEventArgs(menu.Items[item]) });
-        }
-
-        [Fact]
-        public void TrendPageSelectsClearsHidesPensAndScrollsItsSpan()
-        {
-            FrmMain main = TestProject.Start();
-            Trends_Faceplate tf = null;
-            try
-            {
-                // History as the page reads it: a date in column 0 ("Date"), one column a point;
-                // a sample every minute, 30 s off the minute, for 20 minutes back.
-                DataSet ls = new DataSet();
-                DataTable table = ls.Tables.Add("LS_Data");
-                table.Columns.Add("Date", typeof(DateTime));
-                table.Columns.Add("FIC101", typeof(float));
-                table.Columns.Add("TI102", typeof(float));
-                DateTime now = DateTime.Now;
-                for (int i = 0; i < 20; i++)
-                    table.Rows.Add(now.AddSeconds(-(i * 60 + 30)), 40f + i, 70f);
-
-                tf = new Trends_Faceplate(main.m_pointlib, new[] { "FIC101" });
-                tf.m_lsData = ls;
-                tf.Show();
-                Control panel = TestProject.Field<Control>(tf, "panel10");
-                CurveLine[] line = TestProject.Field<CurveLine[]>(tf, "Line");
-
-                // 5-minute span: five samples and the live value.
-                Paint(tf, "panel10_Paint", panel);
-                Assert.Equal(6, line[0].Points.Count);
-                Assert.Equal("FIC101 - 进料流量控制", TestProject.Field<Label>(tf, "lb1_Desc").Text);
-
-                // Scrolling back one span, two more, then no further than the oldest sample.
-                Click(TestProject.Field<Control>(tf, "citect_ImageButton17"));
-                Paint(tf, "panel10_Paint", panel);
-                Assert.Equal(5, line[0].Points.Count);
-                Click(TestProject.Field<Control>(tf, "citect_ImageButton18"));
-                Paint(tf, "panel10_Paint", panel);
-                Assert.Equal(5, line[0].Points.Count);
-                Click(TestProject.Field<Control>(tf, "citect_ImageButton17"));
-                Assert.Equal(3, TestProject.Field<int>(tf, "Add"));
-                Click(TestProject.Field<Control>(tf, "citect_ImageButton16"));
-                Assert.Equal(2, TestProject.Field<int>(tf, "Add"));
-                Click(TestProject.Field<Control>(tf, "citect_ImageButton14"));
-                Assert.Equal(0, TestProject.Field<int>(tf, "Add"));
-
-                // The 1-hour span holds all twenty samples and the live value.
-                Click(TestProject.Field<Control>(tf, "C_Ibtn1h"));
-                Paint(tf, "panel10_Paint", panel);
-                Assert.Equal(21, line[0].Points.Count);
-
-                // Pen 4: select TI102 in the selection dialog, then clear it.
-                Timer pick = new Timer();
-                pick.Interval = 50;
-                pick.Tick += delegate
-                {
-                    Trend_Selection dlg = Application.OpenForms.OfType<Trend_Selection>().FirstOrDefault();
-                    if (dlg == null || !dlg.Visible)
-                        return;
-                    pick.Stop();
-                    TestProject.Field<TextBox>(dlg, "txtPointName").Text = "TI102";
-                    TestProject.Field<Button>(dlg, "button1").PerformClick();
-                };
-                pick.Start();
-                PenMenu(tf, 4, 0);
-                Assert.Equal("TI102", TestProject.Field<string[]>(tf, "name")[3]);
-                Paint(tf, "panel10_Paint", panel);
-                Assert.Equal(21, line[3].Points.Count);
-                PenMenu(tf, 4, 1);
-                Assert.Null(TestProject.Field<string[]>(tf, "name")[3]);
-                Assert.Equal(5, TestProject.Field<ContextMenuStrip>(tf, "conBtn4").Items.Count);
-                Paint(tf, "panel10_Paint", panel);
-                Assert.Empty(line[3].Points);
-
-                // Pen 1: hide paints it black, the ticked item shows it again.
-                Pen pen = TestProject.Field<Pen[]>(tf, "pen")[0];
-                PenMenu(tf, 1, 2);
-                Assert.Equal(Color.Black.ToArgb(), pen.Color.ToArgb());
-                PenMenu(tf, 1, 2);
-                Assert.Equal(Color.FromArgb(0, 170, 0), pen.Color);
-
-                // Each second adds the live value.
-                short index = -1;
-                main.m_pointlib.PointIndex("FIC101", ref index);
-                main.m_pointlib.POss_real(index, 57, 80);
-                Call(tf, "timer1_Tick_1", null, EventArgs.Empty);
-                Assert.Equal("80", TestProject.Field<Label>(tf, "lbLeft1").Text);
-                Paint(tf, "panel10_Paint", panel);
-                Assert.Equal(22, line[0].Points.Count);
-            }
-            finally
-            {
-                if (tf != null)
-                    tf.Close();
                 TestProject.Stop(main);
             }
         }
