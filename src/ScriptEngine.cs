@@ -551,13 +551,14 @@ namespace IxreVio
 		private void InitRandomList()
 		{
 			// For example, with peixuntime 3600 and randomcount 4, the window is 900, giving one
-			// random time in each of the ranges 0–899, 900–1799, and so on. A randomcount of 0
+			// random time in each of the ranges 1–900, 901–1800, and so on (the script clock
+			// starts at 1). A randomcount of 0
 			// throws a divide-by-zero error, which the caller's catch swallows.
 			int spase = peixuntime/randomcount;
 			Random r = new Random();
 			for(int i=0;i<randomcount;i++)
 			{
-				int randomindex=r.Next(i*spase,(i+1)*spase);
+				int randomindex=r.Next(i*spase,(i+1)*spase)+1;
 				randomtimes.Add(randomindex);
 			}
 		}

@@ -85,14 +85,14 @@ namespace IxreVio.Tests
         [Fact]
         public void QuestionAccidentsRunWhenTheQuestionOpensAndTheRandomOneWithinItsTime()
         {
-            // The teacher's paper: one question of 20 s and, in table accident, its faults
+            // The teacher's paper: one question of 1 s and, in table accident, its faults
             // (ParentID): the sample ones and a random one (type 5) that writes a decimal; table
-            // randomnum gives the question two random times, one in each half of its time.
+            // randomnum gives the question one random time, so the draw is its one second.
             DataSet paper = new DataSet();
             DataTable questions = paper.Tables.Add("paper");
             foreach (string c in new[] { "ID", "试卷ID", "试题类型", "运行风格", "工艺", "项目", "路径", "权重", "完成时间", "试题名称" })
                 questions.Columns.Add(c);
-            questions.Rows.Add("1", "1", "工艺题", "1", "demo", "startup", "", "100", "20", "第1题");
+            questions.Rows.Add("1", "1", "工艺题", "1", "demo", "startup", "", "100", "1", "第1题");
             DataTable accident = Accidents().Tables["info"].Copy();
             accident.TableName = "accident";
             accident.Rows.Add("3", "1", "液位计漂移", "仪表故障", "", "", "SetValue(\"LI104.PV\",12.5);", "5", "");
@@ -100,7 +100,7 @@ namespace IxreVio.Tests
             DataTable random = paper.Tables.Add("randomnum");
             random.Columns.Add("num");
             random.Columns.Add("ParentID");
-            random.Rows.Add("2", "1");
+            random.Rows.Add("1", "1");
             using (Teacher teacher = new Teacher())
             {
                 MainInit init = new MainInit();
@@ -118,8 +118,8 @@ namespace IxreVio.Tests
                     TestProject.Field<Timer>(main, "mathtimer").Stop();
                     Tick(main);
                     Assert.Equal(95f, Value(main, "FIC101.PV"));
-                    for (int i = 1; i <= 20 && Value(main, "LI104.PV") != 12.5f; i++)
-                        Tick(main);
+                    // Drawn at second 1, the random accident runs on the next tick.
+                    Tick(main);
                     Assert.Equal(12.5f, Value(main, "LI104.PV"));
                     string report;
                     do report = teacher.Expect("MSGTYPE_EXECUTE_XIMU||"); while (!report.Contains("液位计漂移"));
