@@ -201,7 +201,7 @@ namespace IxreVio
             }
 
             ShowSteps();
-            pftimer.Enabled = m_steps.Count > 0;
+            pftimer.Enabled = true;
         }
 
         public void SetStudentInfo(string studentname)
@@ -323,6 +323,8 @@ namespace IxreVio
 
         private void pftimer_Tick(object sender, EventArgs e)
         {
+            //思考题判分不经过步骤，成绩随计时器刷新
+            ShowScore();
             if (m_bpausepf || m_bpausekm || m_pointlib == null) return;
 
             bool changed = false;
@@ -379,9 +381,14 @@ namespace IxreVio
             return total;
         }
 
-        private void ShowSteps()
+        private void ShowScore()
         {
             lblscore.Text = "学员：" + m_studentname + "    得分：" + GetScore();
+        }
+
+        private void ShowSteps()
+        {
+            ShowScore();
 
             lvsteps.BeginUpdate();
             lvsteps.Items.Clear();

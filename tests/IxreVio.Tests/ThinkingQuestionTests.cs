@@ -146,15 +146,7 @@ namespace IxreVio.Tests
         [Fact]
         public void ToolMenuGradesTheWholeSheetIntoTheScore()
         {
-            // The project's order file gives question 1 (5 points) to the scoring table.
-            string order = Path.Combine(m_folder, "demo", "sikaoti", "sktorder.xml");
-            DataSet orders = new DataSet();
-            orders.ReadXml(order);
-            DataTable pf = orders.Tables.Add("SKTPINGFEN");
-            foreach (string c in new[] { "OrderID", "SKTID", "PFPoints", "Value", "UsedCount" })
-                pf.Columns.Add(c);
-            pf.Rows.Add("1", "1", "5", "0", "1");
-            orders.WriteXml(order);
+            // The sample's order file scores question 1 at 5 points and question 2 at 10.
             FrmMain main = StartOn(m_folder);
             try
             {
@@ -173,9 +165,11 @@ namespace IxreVio.Tests
                 Label result = frm.Controls.Find("lblresult", true).OfType<Label>().Single();
                 Assert.Equal("答对 2 题，未做 1 题，共 3 题", result.Text);
                 // No step is done: the thinking question alone gives the score the chart draws.
-                Assert.Equal("5", main.m_pingfenfrm.GetScore());
+                Assert.Equal("15", main.m_pingfenfrm.GetScore());
                 Tick(main);
-                Assert.Equal(5f, IxreVio.Climbing.UC_Climbing.m_FenShuList.Last());
+                Assert.Equal(15f, IxreVio.Climbing.UC_Climbing.m_FenShuList.Last());
+                Tick(main.m_pingfenfrm, "pftimer_Tick");
+                Assert.EndsWith("得分：15", main.m_pingfenfrm.Controls["lblscore"].Text);
                 frm.Close();
             }
             finally
