@@ -552,8 +552,8 @@ namespace IxreVio
 		{
 			// For example, with peixuntime 3600 and randomcount 4, the window is 900, giving one
 			// random time in each of the ranges 1–900, 901–1800, and so on (the script clock
-			// starts at 1). A randomcount of 0
-			// throws a divide-by-zero error, which the caller's catch swallows.
+			// starts at 1). A randomcount of 0 throws a divide-by-zero error, which the caller's
+			// catch swallows.
 			int spase = peixuntime/randomcount;
 			Random r = new Random();
 			for(int i=0;i<randomcount;i++)
