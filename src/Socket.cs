@@ -46,11 +46,12 @@ namespace IxreVio
 				return false;
 			}
 			
+			TcpClient client = null;
 			try
 			{
 				Server.Start(0);
 			
-				TcpClient client = Server.AcceptTcpClient();
+				client = Server.AcceptTcpClient();
 				
 				m_state = 2;
 				
@@ -59,9 +60,12 @@ namespace IxreVio
 				NetworkStream stream = client.GetStream();
 
 				int recvBytes;
+				int nRecv = 0;
 				
-				while ((recvBytes = stream.Read(msginfo.MsgData, 0, msginfo.MsgData.Length)) != 0)
+				// Chunks go one after another until the request is whole or the peer closes.
+				while (!msginfo.IsWhole(nRecv) && (recvBytes = stream.Read(msginfo.MsgData, nRecv, msginfo.MsgData.Length - nRecv)) != 0)
 				{
+					nRecv += recvBytes;
 				}
 
 				msginfo.BuftoMessage();
@@ -130,13 +134,17 @@ namespace IxreVio
 						}		
 					}
 				}
-				client.Close();
 			}
 			catch
 			{
+				return false;
 			}
 			finally
 			{
+				if (client != null)
+				{
+					client.Close();
+				}
 				Server.Stop();
 				m_state = 0;
 			}
@@ -201,6 +209,21 @@ namespace IxreVio
 			nBufSize += nLen;
 
 			nMessageLength = nBufSize;
+		}
+		/// <summary>
+		/// Whether the first count bytes of MsgData hold a whole message: the header and both
+		/// bodies, each body with its length.
+		/// </summary>
+		public bool IsWhole(int count)
+		{
+			int nBufSize = m_header.MESSAGEHEADERLEN + 4;
+			for (int i = 0; i < 2; i++)
+			{
+				if (count < nBufSize + 8)
+					return false;
+				nBufSize += 8 + BitConverter.ToInt32(MsgData, nBufSize + 4);
+			}
+			return count >= nBufSize;
 		}
 		public void BuftoMessage()
 		{

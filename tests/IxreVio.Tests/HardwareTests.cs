@@ -141,16 +141,17 @@ namespace IxreVio.Tests
                 }
             }
             NetworkStream stream = client.GetStream();
-            stream.Write(msg.MsgData, 0, msg.nMessageLength);
-            client.Client.Shutdown(SocketShutdown.Send);
+            // The request goes in two chunks, and the client waits for the reply with its side open.
+            stream.Write(msg.MsgData, 0, 10);
+            Thread.Sleep(50);
+            stream.Write(msg.MsgData, 10, msg.nMessageLength - 10);
             // The server may hand a write to the window's thread, so that thread keeps pumping.
             IxreVio.Message reply = new IxreVio.Message();
             int read = 0;
             IAsyncResult r = stream.BeginRead(reply.MsgData, 0, reply.MsgData.Length, null, null);
             while (true)
             {
-                while (!r.IsCompleted)
-                    Application.DoEvents();
+                Assert.True(Pump(() => r.IsCompleted), "the point server did not answer");
                 int n = stream.EndRead(r);
                 if (n == 0)
                     break;
