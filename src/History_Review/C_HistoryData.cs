@@ -108,8 +108,8 @@ namespace IxreVio.History_Review
                 short ItemIndex = (short)IndexList[i];
                 try
                 {
-                    // The last row is never written, so a sheet of 10 rows plays rows 0 to 8 only.
-                    if (this.m_CurrentID < HistoryDS.Tables[0].Rows.Count - 1)
+                    // Every row is written, the last one included; OnEnd fires on the next call.
+                    if (this.m_CurrentID < HistoryDS.Tables[0].Rows.Count)
                     {
                         Time = Convert.ToDateTime(HistoryDS.Tables[0].Rows[m_CurrentID][0].ToString()).ToString("HH:mm:ss");
                         // Column i is written to the point looked up for column i; column 0 is
@@ -124,6 +124,7 @@ namespace IxreVio.History_Review
                     {
                         OnEnd(this, new EventArgs());
                     }
+                    break;
                 }
 			}
             // Null when the step has passed the last written row.
@@ -134,8 +135,9 @@ namespace IxreVio.History_Review
 		/// </summary>
 		public void ReInit()
 		{
-			// Playback starts from the first data row at normal speed.
-			m_CurrentID=0;
+			// Playback starts from the first data row at normal speed: WriteData steps before it
+			// writes, so the row before the first.
+			m_CurrentID=-1;
 			m_Step=1;
 		}
         public int Step

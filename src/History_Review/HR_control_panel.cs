@@ -232,13 +232,11 @@ namespace IxreVio.History_Review
         }
 
         /// <summary>
-        /// Locks the file picker before validating, so a missing or non-.xls path leaves browse and
-        /// the text box disabled until stop or close re-enables them.
+        /// Locks the file picker once the sheet is loaded; a missing or non-.xls path leaves it
+        /// open so the path can be corrected. Stop or close re-enables it.
         /// </summary>
         private void bu_start_Click(object sender, System.EventArgs e)
         {
-            bu_browse.Enabled = false;
-            txt_filename.Enabled = false;
             string fullpath;
             fullpath = txt_filename.Text;
             if (!System.IO.File.Exists(fullpath))
@@ -270,6 +268,8 @@ namespace IxreVio.History_Review
             }
             // Playing starts only once the sheet is loaded: a sheet that can't be read leaves the
             // model tick as it was.
+            bu_browse.Enabled = false;
+            txt_filename.Enabled = false;
             i_state = 1;
         }
 

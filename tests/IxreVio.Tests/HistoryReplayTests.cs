@@ -33,9 +33,14 @@ namespace IxreVio.Tests
                 Set(panel.hr_date, "HistoryDS", sheet);
                 Call(panel.hr_date, "InitHistoryData", main.m_pointlib);
                 panel.i_state = 1;
+                // Every row plays, the first and the last one included.
                 Tick(main);
-                Assert.Equal(71.5f, Value(main, "TI102.PV"));
-                Assert.Equal("08:00:01", TestProject.Field<Label>(panel, "la_time").Text);
+                Assert.Equal(70f, Value(main, "TI102.PV"));
+                Assert.Equal("08:00:00", TestProject.Field<Label>(panel, "la_time").Text);
+                Tick(main);
+                Tick(main);
+                Assert.Equal(73f, Value(main, "TI102.PV"));
+                Assert.Equal("08:00:02", TestProject.Field<Label>(panel, "la_time").Text);
                 panel.Close();
                 Tick(main);
                 Assert.Null(main.hr_panel);
