@@ -100,7 +100,7 @@ namespace IxreVio
         }
         public void Add(CPFInfo item)
         {
-            // Index is the item's position at the time of adding; it is not recomputed later.
+            // Index is the item's position; Remove renumbers the items after a removed one.
             item.Index = m_pfinfolist.Count;
             m_PFinfoList.Add(item);
             m_newpfinfolist.Add(item);
@@ -116,10 +116,18 @@ namespace IxreVio
 
         }
 
+        /// <summary>
+        /// Removing the selected item leaves nothing selected; the items after it move up, and so
+        /// does the selection and their Index.
+        /// </summary>
         public void Remove(CPFInfo item)
         {
+            int index = m_PFinfoList.IndexOf(item);
+            if (index >= 0 && index == selectedindex) SelectedIndex = -1;
             m_PFinfoList.Remove(item);
             m_newpfinfolist.Remove(item);
+            if (index >= 0 && index < selectedindex) selectedindex--;
+            for (int i = Math.Max(index, 0); i < m_PFinfoList.Count; i++) m_PFinfoList[i].Index = i;
         }
         /// <summary>
         /// Out-of-range positions, including -1, give null instead of throwing, which lets
@@ -138,6 +146,8 @@ namespace IxreVio
         public void Clear()
         {
             m_PFinfoList.Clear();
+            m_newpfinfolist.Clear();
+            selectedindex = -1;
         }
 
         /// <summary>

@@ -134,6 +134,7 @@ namespace IxreVio
             }
             else if (e.KeyChar == 13)
             {
+                ToolStripItem item = null;
                 try
                 {
                     // Input that is not a number, or that falls outside the Int16 range, throws
@@ -165,13 +166,24 @@ namespace IxreVio
                         frmi.Show();
                         return;
                     }
-                    this.KeyMenu.DropDownItems[temp - 1].PerformClick();
+                    item = this.KeyMenu.DropDownItems[temp - 1];
                 }
                 catch
                 {
                     MessageBox.Show("输入错误！");
                 }
+                // The command runs outside the input check, so its own error is not taken for one.
+                if (item != null) item.PerformClick();
             }
+        }
+
+        /// <summary>
+        /// However the dialog closes, an open error notice closes with it.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (frmi != null && !frmi.IsDisposed) frmi.BeginClose();
+            base.OnFormClosed(e);
         }
 	}
 }

@@ -212,9 +212,11 @@ namespace IxreVio
             if (m_pflist.Count > 5 && !myscrollbar.Visible)
             {
                 myscrollbar.Visible = true;
+                myscrollbar.LargeChange = 5;
             }
 
-            myscrollbar.Maximum = m_pflist.Count * 2;
+            // As at load: the top Value gives the offset that shows the oldest five entries.
+            myscrollbar.Maximum = Math.Max(0, m_pflist.Count * 2 - 5);
             SetAllInfo(myscrollbar.Value / 2);
         }
 
@@ -281,11 +283,11 @@ namespace IxreVio
                 Rectangle r0 = new Rectangle(0, 0, this.Width, 28);
                 if (r0.Contains(mouse))
                 {
-                    // The offset is the negative of the click point and the frame border. With a
-                    // click at (100,10) and a 4-pixel border, the offset is (-104,-14), added to
-                    // the cursor position on every move.
-                    int diffWidth = -e.X - SystemInformation.FrameBorderSize.Width;
-                    int diffHeight = -e.Y - SystemInformation.FrameBorderSize.Height;
+                    // The offset is the negative of the click point: the form has no border. With
+                    // a click at (100,10), the offset is (-100,-10), added to the cursor position
+                    // on every move.
+                    int diffWidth = -e.X;
+                    int diffHeight = -e.Y;
                     mouseOffset = new Point(diffWidth, diffHeight);
                     isMouseDown = true;
                 }

@@ -115,7 +115,8 @@ namespace IxreVio.Climbing
         private void DrawTimeRuler(Graphics G)
         {
             int Len = (int)MaxTime / 60;
-            int buf = Width / Len;
+            // A control narrower than one pixel a minute gets a tick every pixel.
+            int buf = Math.Max(1, Width / Len);
             int num = Width / buf;
             int a = 5;
             

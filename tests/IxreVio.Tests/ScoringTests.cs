@@ -98,6 +98,31 @@ namespace IxreVio.Tests
         }
 
         [Fact]
+        public void StepWindowOpenedOnMoreThanFiveMessagesScrollsDownToTheOldestAfterMoreCome()
+        {
+            FrmMain main = TestProject.Start();
+            FrmPFStepInfo win = PFStepSingleton.PFSingleton;
+            try
+            {
+                // Six messages came while the window was not shown; two more follow once it is.
+                for (int i = 0; i < 8; i++)
+                {
+                    if (i == 6) main.ShowPFStepInfo();
+                    Call(main, "OnPFInfoMessage", "步骤" + i, "", 1);
+                }
+                VScrollBar bar = TestProject.Field<VScrollBar>(win, "myscrollbar");
+                Call(win, "myscrollbar_Scroll", bar, new ScrollEventArgs(ScrollEventType.Last, bar.Maximum - bar.LargeChange + 1));
+                Assert.Equal("  步骤4", TestProject.Field<Label>(win, "label1").Text);
+                Assert.Equal("  步骤0", TestProject.Field<Label>(win, "label5").Text);
+            }
+            finally
+            {
+                win.Hide();
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
         public void HintWindowSitsTopRightShowsTheMessagesAndTheToolsMenuTogglesIt()
         {
             FrmMain main = TestProject.Start();
@@ -136,6 +161,13 @@ namespace IxreVio.Tests
 
                 Operate(main, "XV103.OP", 1);
                 Assert.Equal(30f, UC_Climbing.m_FenShuList.Last());
+
+                // Narrower than a pixel a minute, the chart still paints its time ruler.
+                UC_Climbing chart = main.Frm_Climb.uC_Climbing1;
+                chart.Width = 40;
+                using (Bitmap bmp = new Bitmap(40, chart.Height))
+                using (Graphics g = Graphics.FromImage(bmp))
+                    Call(chart, "UC_Climbing_Paint", chart, new PaintEventArgs(g, chart.ClientRectangle));
             }
             finally
             {
