@@ -96,11 +96,12 @@ namespace IxreVio.History_Review
 		public  string WriteData()
 		{
             string Time = null;         
-            // Fires when the row before the step is already the last one, but the step still goes
-            // ahead; callers are expected to stop on OnEnd.
+            // Fires when the last row is already written; nothing more is written then, so the
+            // points keep the last row while OnEnd stops and rewinds the playback.
             if ((this.m_CurrentID >= HistoryDS.Tables[0].Rows.Count - 1) && (OnEnd != null))
             {
                 OnEnd(this, new EventArgs());
+                return Time;
             }
             m_CurrentID += m_Step;
 			for(int i=1;i<IndexList.Count;i++)

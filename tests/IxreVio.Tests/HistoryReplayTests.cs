@@ -22,6 +22,8 @@ namespace IxreVio.Tests
                 // connection can't even be made there, so the sheet is handed over as Jet reads it.
                 Assert.Equal(0, panel.i_state);
                 panel.hr_date = new C_HistoryData(main.m_pointlib);
+                // The panel's end of playback, as its start button subscribes it.
+                panel.hr_date.OnEnd += (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), panel, "OnEnd");
                 // What Jet gives for the sheet: a time column, then one column a point.
                 DataSet sheet = new DataSet();
                 DataTable table = sheet.Tables.Add("sheet1");
@@ -41,6 +43,11 @@ namespace IxreVio.Tests
                 Tick(main);
                 Assert.Equal(73f, Value(main, "TI102.PV"));
                 Assert.Equal("08:00:02", TestProject.Field<Label>(panel, "la_time").Text);
+                // The next tick ends the playback, and the points keep the last row.
+                CloseWhenOpen(f => f.GetType().FullName.Contains("MessageBox"), f => { });
+                Tick(main);
+                Assert.Equal(73f, Value(main, "TI102.PV"));
+                Assert.Equal(0, panel.i_state);
                 panel.Close();
                 Tick(main);
                 Assert.Null(main.hr_panel);

@@ -11,31 +11,6 @@ namespace IxreVio.Tests
     /// <summary>The licence: the dongle, the activation settings and the demo limit.</summary>
     public class LicenceTests
     {
-        /// <summary>
-        /// Closes the first open form that matches from a timer of the UI thread, which ticks inside
-        /// the modal loop of a dialog; seen gets the form before it closes.
-        /// </summary>
-        private static void CloseWhenOpen(Func<Form, bool> match, Action<Form> seen)
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (match(form))
-                    {
-                        timer.Stop();
-                        timer.Dispose();
-                        seen(form);
-                        form.Close();
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-        }
-
         [Fact]
         public void WithoutKeyFileTheDemoClosesAfterMaxDogTimeEvenWithADialogOpen()
         {

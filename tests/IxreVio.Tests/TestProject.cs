@@ -115,6 +115,31 @@ namespace IxreVio.Tests
             return done();
         }
 
+        /// <summary>
+        /// Closes the first open form that matches from a timer of the UI thread, which ticks inside
+        /// the modal loop of a dialog; seen gets the form before it closes.
+        /// </summary>
+        public static void CloseWhenOpen(Func<Form, bool> match, Action<Form> seen)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (match(form))
+                    {
+                        timer.Stop();
+                        timer.Dispose();
+                        seen(form);
+                        form.Close();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
         public static ToolStripMenuItem MenuItem(FrmMain main, string menu, string item)
         {
             return (ToolStripMenuItem)((ToolStripMenuItem)main.Tool_Strip.Items[menu]).DropDownItems[item];
