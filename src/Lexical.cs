@@ -269,13 +269,14 @@ namespace IxreVio
                         // and c is left for state 0 to read again.
                         if (this.c == '/')
                         {
-                            while (this.c != '\n')
+                            // '~' is the end of the text, as in state 0: the reader is closed then.
+                            while (this.c != '\n' && this.c != '~')
                             {
                                 this.c = this.nextChar();
                             }
                             this.rpos = 0;
                             this.rnum++;
-                            this.c = this.nextChar();
+                            if (this.c != '~') this.c = this.nextChar();
                             this.state = 0;
                         }
                         else
@@ -593,12 +594,13 @@ namespace IxreVio
         }
 
         /// <summary>
-        /// Only ASCII ranges are tested, so letters outside ASCII are not letters here.
+        /// Only ASCII ranges are tested, so letters outside ASCII are not letters here. '_' counts
+        /// as a letter, as in the scripts' identifiers.
         /// </summary>
         private bool isLetter(char checkChar)
         {
             int key = (int)checkChar;
-            if ((key <= (int)'z' && key >= (int)'a') || (key >= (int)'A' && key <= (int)'a'))
+            if ((key <= (int)'z' && key >= (int)'a') || (key >= (int)'A' && key <= (int)'Z') || key == (int)'_')
             {
                 return true;
             }

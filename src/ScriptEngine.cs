@@ -391,9 +391,10 @@ namespace IxreVio
 						VSH.InvokeMethod("ClientScript", "OnRemoveScript_"+temp.ID.ToString(), null);
 						temp.Removeflag = true;
 						// Removing inside the forward for loop shifts the next item into slot i,
-						// so that item is skipped until the next tick.
+						// so i steps back to take it this tick.
 						parallellist.Remove(temp.ID);
 						scriptrun.Remove(temp.ID);
+						i--;
 					}
 				}
 			}
@@ -403,9 +404,9 @@ namespace IxreVio
 				if(randomfenlist.Count>0)
 				{
 					System.Random r = new Random();
-					// Random.Next treats the upper bound as exclusive, so Count-1 never picks the
-					// last entry. With one entry, Next(0,0) returns 0.
-					int run=r.Next(0,randomfenlist.Count-1);
+					// Random.Next treats the upper bound as exclusive, so Count lets every entry
+					// be picked.
+					int run=r.Next(0,randomfenlist.Count);
 					int runid=Convert.ToInt32(randomfenlist[run]);
 					randomfenlist.Remove(runid);
 					squenceid++;
@@ -423,7 +424,7 @@ namespace IxreVio
 				// empty.
 				if(circulationlist.Count==0)return;
 				System.Random r = new Random();
-				runid=r.Next(0,circulationlist.Count-1);
+				runid=r.Next(0,circulationlist.Count);
 				id=Convert.ToInt32(circulationlist[runid]);
 				squenceid++;
 				SendRunRandomDataSet(squenceid,((ScriptItem)scriptrun[id]).sName,scripttime);
@@ -472,6 +473,7 @@ namespace IxreVio
 				{
 					parallellist.Remove(temp.ID);
 					scriptrun.Remove(temp.ID);
+					i--;
 				}
 			}
 			//调用
@@ -480,7 +482,7 @@ namespace IxreVio
 				if(randomfenlist.Count>0)
 				{
 					System.Random r = new Random();
-					int run=r.Next(0,randomfenlist.Count-1);
+					int run=r.Next(0,randomfenlist.Count);
 					int runid=Convert.ToInt32(randomfenlist[run]);
 					randomfenlist.Remove(runid);
 					squenceid++;
@@ -494,7 +496,7 @@ namespace IxreVio
 			{
 				if(circulationlist.Count==0)return;
 				System.Random r = new Random();
-				runid=r.Next(0,circulationlist.Count-1);
+				runid=r.Next(0,circulationlist.Count);
                 
 				id=Convert.ToInt32(circulationlist[runid]);
 				squenceid++;
@@ -611,7 +613,7 @@ namespace IxreVio
 					{
 						if(runlist[j].ScriptList.Count==0)return;
 						System.Random r = new Random();
-						runid=r.Next(0,runlist[j].ScriptList.Count-1);
+						runid=r.Next(0,runlist[j].ScriptList.Count);
 						id=runlist[j].ScriptList[runid].ID;
 						runlist[j].ScriptList[runid].InitTime(scripttime);
 					}

@@ -70,6 +70,7 @@ namespace IxreVio
 			}
 			else if ("jscript" == strLanguage || "js" == strLanguage)
 			{
+				theProvider = CodeDomProvider.CreateProvider("JScript");
 				AddReference("Microsoft.JScript.dll");
 			}
 			else if ("csharp" == strLanguage || "cs" == strLanguage || "c#" == strLanguage)
@@ -113,6 +114,7 @@ namespace IxreVio
 			}
 			catch (Exception err)
 			{
+				theCompilerInfo = err.Message;
 				writeLog(err.Message);
 			}
 			return isCompiled;
