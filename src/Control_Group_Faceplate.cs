@@ -13,7 +13,7 @@ namespace IxreVio
         private int CurrentForm = 0;
         public bool isAdd = true;
         public int CurrentPageForm = 0;
-        private int HistaryForm = 0;
+        private Stack<int> HistaryForm = new Stack<int>();
         private int btnX = 0;
         private IDictionary<string, int> PointNameList = new Dictionary<string, int>();
         public IDictionary<string, int> Shap = new Dictionary<string, int>();
@@ -63,11 +63,11 @@ namespace IxreVio
         private void btnAdd_Click(object sender, EventArgs e)
         {
             // CurrentForm points just past the shown page, so stepping back removes this page's
-            // count and the one before it. Example: CurrentForm 10, HistaryForm 5, CurrentPageForm
-            // 5 gives 0.
+            // count and the one before it, the last size HistaryForm holds. Example: CurrentForm
+            // 10, last HistaryForm 5, CurrentPageForm 5 gives 0.
             if (this.CurrentForm > this.CurrentPageForm)
             {
-                this.CurrentForm = (this.CurrentForm - this.HistaryForm) - this.CurrentPageForm;
+                this.CurrentForm = (this.CurrentForm - this.HistaryForm.Pop()) - this.CurrentPageForm;
                 this.closeControls();
                 this.Left = 0;
                 this.ShowForm(this.PointName, this.PointType);
@@ -79,7 +79,7 @@ namespace IxreVio
         {
             // Remember this page's size so a later back step can undo it; ShowForm then goes on
             // from the current CurrentForm.
-            this.HistaryForm = this.CurrentPageForm;
+            this.HistaryForm.Push(this.CurrentPageForm);
             this.closeControls();
             this.Left = 0;
             this.ShowForm(this.PointName, this.PointType);

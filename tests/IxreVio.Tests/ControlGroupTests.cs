@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -34,6 +35,70 @@ namespace IxreVio.Tests
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is FrmSetValue || f is FrmSetStatus || f is FrmSetSwitch).ToList())
                 f.Close();
+        }
+
+        /// <summary>
+        /// CG1's faceplates on pages 200 wide, a label each: FIC101 and HS106 take 200, the others
+        /// 100, so the pages are FIC101 | XV103 TI102 | HS106 | LI104.
+        /// </summary>
+        private class Faceplates : Control_Group_Faceplate
+        {
+            public Faceplates(Form form, FrmMain main)
+                : base(form, main.m_pointlib, new Dictionary<string, int> { { "W", 400 }, { "Y", 0 }, { "H", 300 } }, main.m_strWorkPath, "CG1", 0)
+            {
+            }
+
+            public override void GetForm(string name, int i)
+            {
+                int width = name == "FIC101" || name == "HS106" ? 200 : 100;
+                if (isAdd && Left + width <= 200)
+                {
+                    Label label = new Label();
+                    label.Text = name;
+                    DeltaV.Controls.Add(label);
+                    Controls.Add(label);
+                    Left += width;
+                    CurrentPageForm++;
+                }
+                else
+                {
+                    isAdd = false;
+                }
+            }
+
+            public string[] Page()
+            {
+                return Controls.Select(c => c.Text).ToArray();
+            }
+        }
+
+        [Fact]
+        public void FaceplatePagesOfDifferentSizesPageBackToEachEarlierPage()
+        {
+            FrmMain main = TestProject.Start();
+            using (Form form = new Form())
+            {
+                try
+                {
+                    Faceplates pages = new Faceplates(form, main);
+                    Button back = form.Controls.OfType<Button>().Single(b => b.Text == "上一页");
+                    Button forward = form.Controls.OfType<Button>().Single(b => b.Text == "下一页");
+                    pages.ShowForm(pages.PointName, pages.PointType);
+                    for (int i = 0; i < 3; i++)
+                        Call(forward, "OnClick", EventArgs.Empty);
+                    Assert.Equal(new[] { "LI104" }, pages.Page());
+                    Call(back, "OnClick", EventArgs.Empty);
+                    Assert.Equal(new[] { "HS106" }, pages.Page());
+                    Call(back, "OnClick", EventArgs.Empty);
+                    Assert.Equal(new[] { "XV103", "TI102" }, pages.Page());
+                    Call(back, "OnClick", EventArgs.Empty);
+                    Assert.Equal(new[] { "FIC101" }, pages.Page());
+                }
+                finally
+                {
+                    TestProject.Stop(main);
+                }
+            }
         }
 
         [Fact]
