@@ -340,6 +340,8 @@ namespace IxreVio
             //逐点数赋值
             for (short a = 0; a < m_lspointnumber; a++)
             {
+                // A slot not matched below gets no column name, not the one of the previous display.
+                m_lspointinlsbase[a] = null;
                 //GDE中的点内码
                 int point_index = this.GDEHuamian.GetLsPointIndex(a);
                 //没有给点赋值则为-1

@@ -205,8 +205,9 @@ namespace IxreVio
                 timer_inhibit_Tick(null, null);
                 InitLSPoint();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "警告");
             }
         }
 

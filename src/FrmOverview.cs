@@ -252,6 +252,7 @@ namespace IxreVio
                 {
                     m_nCurrently++;
                 }
+                sr.Close();
 
                 Text = filename;
                 filename = path + @"eso\" + filename;
@@ -332,6 +333,12 @@ namespace IxreVio
                 int i = 0;
                 string temp1 = "";
                 string temp2 = "";
+                // A page with fewer entries than the last one leaves the rest of the cells empty.
+                foreach (CHotRect rect in m_HotRect)
+                {
+                    rect.setName("");
+                    rect.setCommand("");
+                }
 
                 while ((temp1 = sr.ReadLine()) != null)
                 {
@@ -342,6 +349,7 @@ namespace IxreVio
                     m_HotRect[i].setCommand(temp2);
                     i++;
                 }
+                sr.Close();
 
                 Invalidate();
             }
@@ -384,6 +392,7 @@ namespace IxreVio
                         {
                             i++;
                         }
+                        sr.Close();
                         Text = temp;
                         temp = FindWorkPath(m_Path) + @"eso\" + temp;
                         ReadFile(temp);
@@ -406,6 +415,7 @@ namespace IxreVio
                     {
                         i++;
                     }
+                    sr.Close();
                     // Past the end, the index is clamped to the last line. Example: with 5 lines
                     // and index 5, i stops at 5, so the index becomes 4.
                     if (m_nCurrently >= i)

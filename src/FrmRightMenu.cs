@@ -351,11 +351,12 @@ namespace IxreVio
             }
             if (!File.Exists(filename)) return;
 
-            // The image is loaded from disk on every paint and is never disposed, so each repaint
-            // opens the file again.
+            // The image is loaded from disk on every paint and disposed once drawn, which
+            // releases the file.
             // GDI+ opens the file by its own path, so the separators follow the system.
             Image img = Image.FromFile(filename.Replace('\\', Path.DirectorySeparatorChar));
             e.Graphics.DrawImage(img, new Rectangle(0, 0, img.Size.Width, img.Size.Height));
+            img.Dispose();
             // The five menu boxes and their captions are drawn only in the wide mode; the narrow
             // strip shows just the image.
             if (!m_bfullmode) return;
@@ -380,8 +381,12 @@ namespace IxreVio
                 {
                     e.Graphics.DrawRectangle(p, rect);
                 }
-                e.Graphics.DrawString(ss[i], f, new SolidBrush(Color.FromArgb(0, 0, 0)), rect, sf);
+                e.Graphics.DrawString(ss[i], f, Brushes.Black, rect, sf);
             }
+            p.Dispose();
+            p2.Dispose();
+            f.Dispose();
+            sf.Dispose();
         }
 
         private void FrmRightMenu_Load(object sender, System.EventArgs e)

@@ -278,8 +278,10 @@ namespace IxreVio
             }
             catch
             {
-                // The exception is swallowed and the click reset is skipped, so the same click is
-                // passed again on the next paint.
+                // The exception is swallowed; the click is reset all the same, so the next paint
+                // does not pass it again.
+                m_pMouseClick.X = -1;
+                m_pMouseClick.Y = -1;
                 bdrawing = false;
                 return;
             }

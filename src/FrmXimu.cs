@@ -488,7 +488,7 @@ namespace IxreVio
             if (pv >= llalam && pv < loalam) salam = "LO";
             if (pv >= loalam && pv < hialam) salam = "NR";
             if (pv >= hialam && pv < hhalam) salam = "HI";
-            if (pv > hhalam) salam = "HH";
+            if (pv >= hhalam) salam = "HH";
             alam_str += salam;
 
             // Only the NR band shows green; every other band (LL, LO, HI, HH) turns the indicator
@@ -944,11 +944,12 @@ namespace IxreVio
             timerXimu.Enabled = false;
         }
         /// <summary>
-        /// Stops the refresh before the base close logic runs, so no tick refreshes while the
-        /// window is closing.
+        /// Closes the child dialogs and stops the refresh before the base close logic runs, so no
+        /// tick refreshes while the window is closing.
         /// </summary>
         public override void BeginClose()
         {
+            CloseChildrenFrm();
             timerXimu.Enabled = false;
             base.BeginClose();
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using IxreVio;
 using NetWorkingLib;
@@ -61,6 +62,69 @@ namespace IxreVio.Tests
                 TestProject.Stop(main);
             }
             Assert.True(main.IsDisposed);
+        }
+
+        [Fact]
+        public void ATrendSlotOfTheNextDisplayWithoutSamplesIsFedNothingOfTheLastDisplay()
+        {
+            FrmMain main = TestProject.Start();
+            string folder = Path.Combine(Path.GetTempPath(), "ixrevio-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                main.GetAllLsData();
+                main.OnCommand("main");
+                Assert.Equal("FIC101", TestProject.Field<string[]>(main.m_frmg, "m_lspointinlsbase")[0]);
+                // XV103 is not sampled.
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "valve.sgd"), "LS XV103\n");
+                main.m_frmg.Change_GDE(folder + "\\valve.sgd");
+                Assert.Null(TestProject.Field<string[]>(main.m_frmg, "m_lspointinlsbase")[0]);
+            }
+            finally
+            {
+                TestProject.Stop(main);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>Opens file for writing as another program would; the overview must hold it no more.</summary>
+        private static void Writable(string file)
+        {
+            new FileStream(file, FileMode.Open, FileAccess.Write, FileShare.ReadWrite).Dispose();
+        }
+
+        [Fact]
+        public void OverviewPagesReleaseTheirFilesAndEmptyTheCellsALaterPageLacks()
+        {
+            string project = TestProject.Copy();
+            string eso = Path.Combine(project, "demo", "env", "eso");
+            File.AppendAllText(Path.Combine(eso, "bm.eso"), "few.eso\n");
+            File.WriteAllText(Path.Combine(eso, "few.eso"), "1\nmain\nmain\n");
+            FrmMain main = TestProject.StartOn(project);
+            try
+            {
+                Send(main, MSGTYPE.MSGTYPE_SHOW_OVERVIEW, "overview");
+                Form overview = TestProject.Field<Form>(main, "m_frmoverview");
+                Writable(Path.Combine(eso, "bm.eso"));
+                Writable(Path.Combine(eso, "overview.eso"));
+
+                Control turn = TestProject.Field<Control>(overview, "PBoxTurnOver");
+                Call(overview, "PBoxTurnOver_MouseDown", turn, new MouseEventArgs(MouseButtons.Left, 1, 450, 20, 0));
+                Assert.Equal("few.eso", overview.Text);
+                Writable(Path.Combine(eso, "bm.eso"));
+                Writable(Path.Combine(eso, "few.eso"));
+                // few.eso has one cell; the second cell of overview.eso (反应器) is gone.
+                Assert.Equal("", TestProject.Field<CHotRect[]>(overview, "m_HotRect")[1].getName());
+
+                Call(overview, "PBoxTurnOver_MouseDown", turn, new MouseEventArgs(MouseButtons.Left, 1, 20, 20, 0));
+                Assert.Equal("overview.eso", overview.Text);
+                Writable(Path.Combine(eso, "bm.eso"));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+                Directory.Delete(project, true);
+            }
         }
 
         [Fact]
