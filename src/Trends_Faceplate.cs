@@ -152,11 +152,15 @@ namespace IxreVio
         /// </summary>
         private void GetCurrentTable()
         {
-            // Every table is cleared before it is rebuilt, so choosing or clearing a pen never
-            // leaves old rows from the previous point name behind.
-            foreach (DataTable tab in CurrentTable)
+            // A table is cleared and rebuilt only when its pen's point changed, so choosing or
+            // clearing a pen never leaves old rows from the previous point name behind, and the
+            // live rows of the other pens stay.
+            for (int i = 0; i < 8; i++)
             {
-                tab.Rows.Clear();
+                if (CurrentTable[i].Rows.Count > 0 && CurrentTable[i].Rows[0]["PointName"].ToString() != name[i])
+                {
+                    CurrentTable[i].Rows.Clear();
+                }
             }
 
             int iPt = 0;
@@ -187,7 +191,7 @@ namespace IxreVio
 
             for (int i = 0; i < 8; i++)
             {
-                if (name[i] != null)
+                if (name[i] != null && CurrentTable[i].Rows.Count == 0)
                 {
                     foreach (DataColumn col in m_lsData.Tables[0].Columns)
                     {
@@ -467,11 +471,10 @@ namespace IxreVio
             //解决某些位号因为没有量程导致曲线为直线的问题 2014-9-16
             if ((float)(f1 - f2) != 0)
             {
-                // Y scales the raw value by panel height over the range width (f1 - f2), then
-                // flips it because screen Y grows downward. The low limit f2 is not subtracted, so
-                // a nonzero low limit shifts the curve. Example: height 440, range 0..100, value
-                // 25 gives 440 - 110 - 1 = 329.
-                _value.Y = Convert.ToInt32(panel10.Height - (float)panel10.Height / (f1 - f2) * Convert.ToSingle(row["PointValue"])-1);
+                // Y scales the value above the low limit f2 by panel height over the range width
+                // (f1 - f2), then flips it because screen Y grows downward. Example: height 440,
+                // range 0..100, value 25 gives 440 - 110 - 1 = 329.
+                _value.Y = Convert.ToInt32(panel10.Height - (float)panel10.Height / (f1 - f2) * (Convert.ToSingle(row["PointValue"]) - f2)-1);
             }
             else//如果某些位号没有量程就画到画图面板的底部。这样就可以按照数据的大小看到了。 2014-9-16
             {
@@ -593,6 +596,7 @@ namespace IxreVio
             Point beginver3 = new Point(panel10.Width * 3 / 4, 0);
             Point endver3 = new Point(panel10.Width * 3 / 4, panel10.Height);
             G.DrawLine(DashGrid, beginver3, endver3); 
+            DashGrid.Dispose();
             #endregion
         }
 
@@ -602,12 +606,12 @@ namespace IxreVio
             AddTimeLine(e.Graphics);
             Canvas.m_G = e.Graphics;
             // Point lists are emptied before they are refilled, otherwise each paint would append
-            // a second copy of every point. Lists holding zero or one point are left as they are.
+            // a second copy of every point.
             foreach (CurveLine Curve in Line)
             {
                 if (Curve != null)
                 {
-                    if (Curve.Points.Count > 1)
+                    if (Curve.Points.Count > 0)
                     {
                         Curve.Values.Clear();
                         Curve.Points.Clear();
@@ -645,7 +649,7 @@ namespace IxreVio
                 case "  Select Trend Pen 1":
                     if (trend != null)
                     {
-                        trend.Close();
+                        trend.Dispose();
                     }
                     trend = new Trend_Selection();
                     trend.StartPosition = FormStartPosition.CenterScreen;
@@ -659,10 +663,10 @@ namespace IxreVio
                     GetCurrentTable();
                     if (name[0] != null)
                     {
+                        Canvas.Ary_Line.Remove(Line[0]);
                         Line[0] = new CurveLine(pen[0], 2);
-                        // Each selection appends another curve to the canvas list and drops the
-                        // reference to the old one from Line. Any earlier curve already in the
-                        // list stays there.
+                        // Each selection takes the pen's old curve out of the canvas list and
+                        // appends the new one.
                         Canvas.Ary_Line.Add(Line[0]);
                     }
                     break;
@@ -698,7 +702,7 @@ namespace IxreVio
                 case "  Select Trend Pen 2":
                     if (trend != null)
                     {
-                        trend.Close();
+                        trend.Dispose();
                     }
                     trend = new Trend_Selection();
                     trend.StartPosition = FormStartPosition.CenterScreen;
@@ -710,6 +714,7 @@ namespace IxreVio
                     GetCurrentTable();
                     if (name[1] != null)
                     {
+                        Canvas.Ary_Line.Remove(Line[1]);
                         Line[1] = new CurveLine(pen[1], 2);
                         Canvas.Ary_Line.Add(Line[1]);
                     }
@@ -740,7 +745,7 @@ namespace IxreVio
                 case "  Select Trend Pen 3":
                     if (trend != null)
                     {
-                        trend.Close();
+                        trend.Dispose();
                     }
                     trend = new Trend_Selection();
                     trend.StartPosition = FormStartPosition.CenterScreen;
@@ -752,6 +757,7 @@ namespace IxreVio
                     GetCurrentTable();
                     if (name[2] != null)
                     {
+                        Canvas.Ary_Line.Remove(Line[2]);
                         Line[2] = new CurveLine(pen[2], 2);
                         Canvas.Ary_Line.Add(Line[2]);
                     }
@@ -782,7 +788,7 @@ namespace IxreVio
                 case "  Select Trend Pen 4":
                     if (trend != null)
                     {
-                        trend.Close();
+                        trend.Dispose();
                     }
                     trend = new Trend_Selection();
                     trend.StartPosition = FormStartPosition.CenterScreen;
@@ -794,6 +800,7 @@ namespace IxreVio
                     GetCurrentTable();
                     if (name[3] != null)
                     {
+                        Canvas.Ary_Line.Remove(Line[3]);
                         Line[3] = new CurveLine(pen[3], 2);
                         Canvas.Ary_Line.Add(Line[3]);
                     }
@@ -826,7 +833,7 @@ namespace IxreVio
                 case "  Select Trend Pen 5":
                     if (trend != null)
                     {
-                        trend.Close();
+                        trend.Dispose();
                     }
                     trend = new Trend_Selection();
                     trend.StartPosition = FormStartPosition.CenterScreen;
@@ -838,6 +845,7 @@ namespace IxreVio
                     GetCurrentTable();
                     if (name[4] != null)
                     {
+                        Canvas.Ary_Line.Remove(Line[4]);
                         Line[4] = new CurveLine(pen[4], 2);
                         Canvas.Ary_Line.Add(Line[4]);
                     }
@@ -868,7 +876,7 @@ namespace IxreVio
                 case "  Select Trend Pen 6":
                     if (trend != null)
                     {
-                        trend.Close();
+                        trend.Dispose();
                     }
                     trend = new Trend_Selection();
                     trend.StartPosition = FormStartPosition.CenterScreen;
@@ -880,6 +888,7 @@ namespace IxreVio
                     GetCurrentTable();
                     if (name[5] != null)
                     {
+                        Canvas.Ary_Line.Remove(Line[5]);
                         Line[5] = new CurveLine(pen[5], 2);
                         Canvas.Ary_Line.Add(Line[5]);
                     }
@@ -910,7 +919,7 @@ namespace IxreVio
                 case "  Select Trend Pen 7":
                     if (trend != null)
                     {
-                        trend.Close();
+                        trend.Dispose();
                     }
                     trend = new Trend_Selection();
                     trend.StartPosition = FormStartPosition.CenterScreen;
@@ -922,6 +931,7 @@ namespace IxreVio
                     GetCurrentTable();
                     if (name[6] != null)
                     {
+                        Canvas.Ary_Line.Remove(Line[6]);
                         Line[6] = new CurveLine(pen[6], 2);
                         Canvas.Ary_Line.Add(Line[6]);
                     }
@@ -952,7 +962,7 @@ namespace IxreVio
                 case "  Select Trend Pen 8":
                     if (trend != null)
                     {
-                        trend.Close();
+                        trend.Dispose();
                     }
                     trend = new Trend_Selection();
                     trend.StartPosition = FormStartPosition.CenterScreen;
@@ -964,6 +974,7 @@ namespace IxreVio
                     GetCurrentTable();
                     if (name[7] != null)
                     {
+                        Canvas.Ary_Line.Remove(Line[7]);
                         Line[7] = new CurveLine(pen[7], 2);
                         Canvas.Ary_Line.Add(Line[7]);
                     }
@@ -1223,10 +1234,9 @@ namespace IxreVio
             // This value is computed but not used.
             int value = (int)(Canvas.GridW / Canvas.m_Xspace * 5);
 
-            // The history label always shows the span start measured from now, and it does not
-            // include any scroll offset.
-            lbHistory.Text = DateTime.Now.AddMinutes(-Formvalue).ToString(@"HH:mm:ss tt", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "\n" +
-                DateTime.Now.Date.ToString(@"MMM d yyyy", System.Globalization.DateTimeFormatInfo.InvariantInfo);
+            // The history label shows the start of the window on display, scroll offset included.
+            lbHistory.Text = DateTime.Now.AddMinutes(-Formvalue * (Add + 1)).ToString(@"HH:mm:ss tt", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "\n" +
+                DateTime.Now.AddMinutes(-Formvalue * (Add + 1)).Date.ToString(@"MMM d yyyy", System.Globalization.DateTimeFormatInfo.InvariantInfo);
 
             // A live sample is added for every active pen once per second. Tables are never
             // trimmed here, only rebuilt by GetCurrentTable.
