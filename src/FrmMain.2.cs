@@ -766,7 +766,7 @@ namespace IxreVio
           }
         }
         // Pumps messages and waits about 600 ms in total after closing the ports. Events already
-        // queued on the UI thread, such as a SerialKeyDown waiting in Invoke, can run before the
+        // queued on the UI thread, such as a SerialKeyDown sent by BeginInvoke, can run before the
         // table is cleared and the ports are reopened.
         System.Windows.Forms.Application.DoEvents();
         System.Threading.Thread.Sleep(200);
@@ -924,13 +924,14 @@ namespace IxreVio
     public void SerialKeyDown(UInt64 lkey)
     {
       // DataReceived runs on a thread-pool thread, so the key is marshalled to the UI thread.
-      // Invoke blocks the serial thread until the handler returns.
+      // BeginInvoke does not wait for the handler: the UI thread may be closing the port, and
+      // Close waits for this thread.
       if (InvokeRequired == true)
       {
         ///获得命令对象绑定.
         SerialKeyDownEvent cmd = new SerialKeyDownEvent(OnSerialKeyDown);
         ///调用命令对象.
-        this.Invoke(cmd, new object[] { lkey });
+        this.BeginInvoke(cmd, new object[] { lkey });
       }
       else
       {

@@ -38,6 +38,44 @@ namespace IxreVio.Tests
         }
 
         [Fact]
+        public void SerialKeyboardKeyDoesNotWaitForTheWindowWhileItClosesThePort()
+        {
+            FrmMain main = Start("1", "com=ttyIX0", "key=1");
+            try
+            {
+                // The port's thread raises a key while the window waits for that thread, as
+                // closing the port does.
+                Thread serial = new Thread(() => main.SerialKeyDown(0x0102));
+                serial.IsBackground = true;
+                serial.Start();
+                bool done = serial.Join(5000);
+                Pump(() => Value(main, "PI105.PVALDB") == 1f);
+                Assert.True(done, "the serial thread waits for the window");
+                Assert.Equal(1f, Value(main, "PI105.PVALDB"));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void SerialKeypadTakesItsDigitKeys()
+        {
+            FrmMain main = Start("1", "com=ttyIX0", "key=3");
+            try
+            {
+                // keydefines-ia.xml: the digit 0 is code 288; it is typed where the focus is (an X
+                // server without a window manager has no window to type into).
+                Assert.Null(Record.Exception(() => main.SerialKeyDown(288)));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
         public void HardwarePanelOpcAndModbusConnectAndDisconnectFromTheMenu()
         {
             FrmMain main = Start();
