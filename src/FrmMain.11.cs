@@ -125,8 +125,10 @@ namespace IxreVio
                         value_ptType = "";//16个点类型
                         // Both attributes must exist on the matching element, otherwise Value is
                         // read from null and Load fails.
-                        attrib_ptName = firstchild.Attributes["xmlPointName"].Value;
-                        value_ptType = firstchild.Attributes["xmlPointType"].Value;
+                        // A closing comma ends the last field too, so a list without one stops
+                        // there as well.
+                        attrib_ptName = firstchild.Attributes["xmlPointName"].Value + ",";
+                        value_ptType = firstchild.Attributes["xmlPointType"].Value + ",";
                         int s1 = 0;
                         int s2 = 0;
                         // Each attribute is a comma list read into sixteen slots, with s1 and s2
@@ -191,6 +193,7 @@ namespace IxreVio
         {
             SolidBrush myBrush = new SolidBrush(Color.FromArgb(00, 00, 00));
             e.Graphics.FillRectangle(myBrush, e.ClipRectangle);
+            myBrush.Dispose();
             DrawWindow(e.Graphics);
         }
 
@@ -339,6 +342,11 @@ namespace IxreVio
             // press is handed to the panels in exactly one paint.
             m_PtSetValue.X = -1;
             m_PtSetValue.Y = -1;
+            mybrush.Dispose();
+            mypenR.Dispose();
+            mypenY.Dispose();
+            fnt.Dispose();
+            strfmt.Dispose();
         }
 
         private void timerDraw_Tick(object sender, EventArgs e)
@@ -411,10 +419,11 @@ namespace IxreVio
                 {
                     Int16 index = -1; float fsetvalue = 0f;
                     m_pointlib.PointIndex(m_strPtName, ref index);
-                    // m_PtMoveValue is not updated while dragging, so each event adds the full
-                    // offset from the press point. Pressing at y = 200 and moving to 198 adds 200,
-                    // and then moving to 197 adds another 300. Moving up raises the setpoint.
+                    // Each event adds the offset from the previous one. Pressing at y = 200 and
+                    // moving to 198 adds 200, and then moving to 197 adds another 100. Moving up
+                    // raises the setpoint.
                     int dy = (m_PtMoveValue.Y - e.Y) * 100;
+                    m_PtMoveValue.Y = e.Y;
                     m_fPtSPValue += dy;
                     fsetvalue = Convert.ToSingle(m_fPtSPValue);
                     m_pointlib.POss_realSP(index, fsetvalue);

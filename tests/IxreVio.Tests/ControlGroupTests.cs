@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -67,16 +68,40 @@ namespace IxreVio.Tests
                 SetValue("30");
                 Assert.Equal(30f, Value(main, "FIC101.OP"));
 
-                // A press on the bar starts the setpoint drag; moving up raises the setpoint.
+                // A press on the bar starts the setpoint drag; moving up raises the setpoint, 100 a
+                // pixel from the last move.
                 Call(cg, "FrmCGWin_MouseDown", cg, Mouse(x, 200));
                 Call(cg, "FrmCGWin_MouseMove", cg, Mouse(x, 199));
-                Call(cg, "FrmCGWin_MouseUp", cg, Mouse(x, 199));
                 Assert.Equal(162.5f, Value(main, "FIC101.SP"));
+                Call(cg, "FrmCGWin_MouseMove", cg, Mouse(x, 198));
+                Call(cg, "FrmCGWin_MouseUp", cg, Mouse(x, 198));
+                Assert.Equal(262.5f, Value(main, "FIC101.SP"));
             }
             finally
             {
                 CloseDialogs();
                 TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void AGroupListWithoutAClosingCommaLeavesTheSlotsAfterItEmpty()
+        {
+            string root = TestProject.Copy();
+            File.WriteAllText(Path.Combine(root, "demo", "env", "cg", "CGData.xml"),
+                "<CGData><CG1 xmlPointName=\"FIC101,XV103\" xmlPointType=\"1,3\" /></CGData>");
+            FrmMain main = StartOn(root);
+            try
+            {
+                main.ShowCGWin(main.m_strWorkPath, "CG1");
+                FrmCGWin cg = TestProject.Field<FrmCGWin>(main, "m_frmcg");
+                Assert.Equal(new[] { "FIC101", "XV103" }.Concat(new string[14]), TestProject.Field<string[]>(cg, "ptName"));
+                Assert.Equal(new[] { "1", "3" }.Concat(new string[14]), TestProject.Field<string[]>(cg, "ptType"));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+                Directory.Delete(root, true);
             }
         }
 
