@@ -93,7 +93,7 @@ namespace IxreVio
                             {
 
                                 // Opens the first graphic page listed in CGData.xml. The page is
-                                // the local name of the first child of the root element whose name
+                                // the local name of the first child element of the root whose name
                                 // is not empty.
                                 string strFileName = m_strWorkPath+"env\\cg\\CGData.xml";
 
@@ -108,14 +108,13 @@ namespace IxreVio
                                     String schemName="";
 
                                     // ChildNodes also holds comment and text nodes. Their
-                                    // LocalName is "#comment" or "#text", which is not empty, so a
-                                    // comment placed before the first element would be sent as the
-                                    // page name.
+                                    // LocalName is "#comment" or "#text", which is not empty, so
+                                    // only elements are taken.
                                     foreach (XmlNode childNode in rootNode.ChildNodes)
                                     {
                                         schemName = childNode.LocalName;
 
-                                      if (schemName != String.Empty)
+                                      if (schemName != String.Empty && childNode.NodeType == XmlNodeType.Element)
                                        {
                                             NetWorkingLib.ReceiveMessageEventArgs msg 
                                                 = new NetWorkingLib.ReceiveMessageEventArgs();

@@ -634,6 +634,8 @@ namespace IxreVio {
                 XmlNode categoru;
                 string _text = "";
                 for (categoru = root.FirstChild; categoru != null; categoru = categoru.NextSibling) {
+                    if (categoru.NodeType != XmlNodeType.Element)
+                        continue;
                     _text = categoru.LocalName;
                     ToolStripMenuItem item = new ToolStripMenuItem(_text, null, new EventHandler(OnKongZhiZu_Click));
                     item.Tag = _text;

@@ -369,7 +369,7 @@ namespace IxreVio
                 for (; node != null; node = node.NextSibling)
                 {
                     gname = node.LocalName;
-                    if (gname != string.Empty)
+                    if (gname != string.Empty && node.NodeType == XmlNodeType.Element)
                     {
                         ShowCGWin(m_strWorkPath, gname);
                         break;

@@ -132,7 +132,8 @@ namespace IxreVio
                 for (XmlNode child1 = cur.FirstChild; child1 != null; child1 = child1.NextSibling)
                 {
                     line = child1.LocalName;//LocalName与Name相同，是string类型
-                    comboBox1.Items.Add(line);
+                    if (child1.NodeType == XmlNodeType.Element)
+                        comboBox1.Items.Add(line);
                 }
             }
             path = m_Path + @"env\eso\bm.eso";
