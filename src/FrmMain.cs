@@ -587,9 +587,9 @@ namespace IxreVio
                                 while (arr.Count < itemcount)
                                 {
                                     // Random.Next excludes its upper bound, so IDs come from 1 to
-                                    // s_nNums-1. Duplicates are redrawn until itemcount distinct
+                                    // s_nNums. Duplicates are redrawn until itemcount distinct
                                     // IDs exist.
-                                    int randNum = random.Next(1, TkTest.Tk.s_nNums);
+                                    int randNum = random.Next(1, TkTest.Tk.s_nNums + 1);
                                     //数值重复排除
                                     if (!arr.Contains(randNum))
                                     {
@@ -648,7 +648,8 @@ namespace IxreVio
                         int c = Convert.ToInt32(cmdline);
                         if (c == itemcount)
                         {
-                            if (TkTest.Tk.s_nNums >= itemcount)
+                            // The range must hold itemcount distinct IDs, or none is built.
+                            if (TkTest.Tk.s_nNums >= itemcount && end - start >= itemcount)
                             {
                                 //生成001至999不重复的组合
                                 Random random = new Random((int)DateTime.Now.Ticks);
@@ -656,9 +657,7 @@ namespace IxreVio
                                 int index = 0;
                                 while (arr.Count < itemcount)
                                 {
-                                    // The upper bound is exclusive here too. If end - start is
-                                    // smaller than itemcount, no set of distinct IDs can be
-                                    // completed.
+                                    // The upper bound is exclusive here too.
                                     int randNum = random.Next(start, end);
                                     //数值重复排除
                                     if (!arr.Contains(randNum))

@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using IxreVio;
 using Xunit;
@@ -140,6 +141,46 @@ namespace IxreVio.Tests
                 {
                     Stop(main);
                 }
+            }
+        }
+
+        [Fact]
+        public void RandomOrdersDrawFromTheWholeBankAndBuildNothingFromATooSmallRange()
+        {
+            FrmMain main = StartOn(m_folder);
+            FieldInfo bank = typeof(FrmMain).Assembly.GetType("TkTest.Tk").GetField("s_nNums");
+            object size = bank.GetValue(null);
+            try
+            {
+                DataSet orders = new DataSet();
+                DataTable order = orders.Tables.Add("SKTORDER");
+                order.Columns.Add("ID");
+                order.Columns.Add("评分点");
+                order.Columns.Add("命令行");
+                order.Rows.Add("1", "5,5", "A,2");
+                order.Rows.Add("2", "5,5", "F2T3R2");
+                DataTable drawn = orders.Tables.Add("SKTPINGFEN");
+                foreach (string column in new[] { "OrderID", "SKTID", "PFPoints", "Value", "UsedCount" })
+                    drawn.Columns.Add(column);
+                main.m_sikaoti_pointdata = orders;
+                bank.SetValue(null, 2);
+                Func<int, int[]> parse = id =>
+                {
+                    int[] ids = null;
+                    Thread t = new Thread(() => ids = main.ParseOrder(id, 1));
+                    t.IsBackground = true;
+                    t.Start();
+                    Assert.True(t.Join(5000), "order " + id + " is still drawing");
+                    return ids;
+                };
+                // Both questions of the bank of two; the range 2 <= id < 3 holds one only.
+                Assert.Equal(new[] { 1, 2 }, parse(1).OrderBy(i => i));
+                Assert.Null(parse(2));
+            }
+            finally
+            {
+                bank.SetValue(null, size);
+                Stop(main);
             }
         }
 
