@@ -755,6 +755,9 @@ namespace IxreVio
                    }
                    else
                    {
+                       // The same value as last synced changes nothing, and the point goes back to
+                       // read mode too.
+                       this.m_PandaServer_Point[key].refresh = false;
                    }
                }
                else     //p3d 要求读位号

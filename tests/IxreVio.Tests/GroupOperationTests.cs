@@ -162,6 +162,13 @@ namespace IxreVio.Tests
                     Tick(main, "timer_PandaServer_Tick");
                     main.m_pointlib.POgs_getrealnew("FIC101.PV", -1, ref pv);
                     Assert.Equal(42.5f, pv);
+                    // The same value again changes nothing; the model's next change goes out.
+                    to.WriteLine("POINT|FIC101.PV|42.5");
+                    Pump(() => main.m_PandaServer_Point["FIC101.PV"].refresh);
+                    Tick(main, "timer_PandaServer_Tick");
+                    main.m_pointlib.POgs_setreal("FIC101.PV", 50f, -1);
+                    Tick(main, "timer_PandaServer_Tick");
+                    Assert.Equal("POINT|FIC101.PV|50", next("POINT|"));
 
                     // A scene command reaches OnCommand: the freeze is told back to the scene.
                     to.WriteLine("CMD|0|gongyi_block");
