@@ -174,6 +174,7 @@ namespace IxreVio
         private OPCClient.DVPExRTU m_dvprtu = null;
         private int m_autocheckdelay = 3000;
         private Point_Lists m_ptlists = new Point_Lists();
+        private Thread m_autocheckmodel = null;
 
         //TCP服务
         public string ServerPort = "";

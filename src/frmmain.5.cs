@@ -162,6 +162,9 @@ namespace IxreVio
 			if(m_connectopc==true)
 				return ;
 			
+			// A client left by a failed connection is let go before the new one.
+			if(m_opcclient!=null)
+				m_opcclient.Dispose();
 			m_opcclient=new OPCClient.OPCAsyncClient3();
 			
 			m_opcclient.GetPointAlarmStatus =new OPCClient.DLLHandWare_GetPointAlarmStatus_Define(DLLWin_GetPointAlarmStatus);
@@ -315,9 +318,12 @@ namespace IxreVio
 			}
 
 			// The feeder thread starts even when the file is missing. In that case it writes no
-			// points.
-			Thread thread=new Thread(new ThreadStart (AutoCheck_Model_Threed));			
-			thread.Start();
+			// points. One feeder serves every call: a running one takes the rebuilt list.
+			if(m_autocheckmodel!=null&&m_autocheckmodel.IsAlive)
+				return;
+			m_autocheckmodel=new Thread(new ThreadStart (AutoCheck_Model_Threed));
+			m_autocheckmodel.IsBackground=true;
+			m_autocheckmodel.Start();
 		}
 
 		private void SetRamValuesForCheck()
@@ -337,7 +343,8 @@ namespace IxreVio
 			// the same value sequence.
 			Random random=new Random(dt.Second);
 			int i=0;
-			foreach(Point_Define point in m_ptlists)
+			// A copy is walked: a call of AutoCheck_Model during DoEvents below rebuilds the list.
+			foreach(Point_Define point in m_ptlists.ToArray())
 			{
 				int value=0;
 
@@ -367,7 +374,15 @@ namespace IxreVio
 				CommandHandler3 method1=new CommandHandler3(SetRamValuesForCheck);
 				// Invoke blocks this thread until the UI thread finishes the writes. The 10 second
 				// sleep therefore starts after each batch completes.
-				this.Invoke(method1);
+				try
+				{
+					this.Invoke(method1);
+				}
+				catch(InvalidOperationException)
+				{
+					// The window closed while the call waited (ObjectDisposedException is one).
+					return;
+				}
 				Thread.Sleep(10000);
 			}			
 		}

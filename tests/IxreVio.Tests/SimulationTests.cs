@@ -188,6 +188,29 @@ namespace IxreVio.Tests
         }
 
         [Fact]
+        public void ModelCheckFeedsItsPointsFromOneThreadHoweverOftenItIsStarted()
+        {
+            FrmMain main = TestProject.Start();
+            try
+            {
+                // run\point2.reg lists XV103 as its one P04 point: the feeder writes its output at
+                // once, then every 10 seconds.
+                main.m_pointlib.POgs_setreal("XV103.OP", -5f, -1);
+                main.AutoCheck_Model();
+                Assert.True(Pump(() => Value(main, "XV103.OP") != -5f));
+                main.m_pointlib.POgs_setreal("XV103.OP", -5f, -1);
+                main.AutoCheck_Model();
+                DateTime end = DateTime.Now.AddSeconds(2);
+                Pump(() => Value(main, "XV103.OP") != -5f || DateTime.Now > end);
+                Assert.Equal(-5f, Value(main, "XV103.OP"));
+            }
+            finally
+            {
+                TestProject.Stop(main);
+            }
+        }
+
+        [Fact]
         public void AboutShowsTheCompanyAndHelpOpensTheHelpPage()
         {
             FrmMain main = TestProject.Start();
