@@ -346,8 +346,9 @@ namespace IxreVio
 
                 //逻辑运算停止
                 mathtimer.Enabled = false;
-                //平分运算停止
-                m_pingfenfrm.Valid = false;
+                //平分运算停止（评分窗可能尚未建立）
+                if (m_pingfenfrm != null)
+                    m_pingfenfrm.Valid = false;
                 //全局脚本运行逻辑
                 GlobalScript2.UnLoadFile();
                 EndTCPServer();
@@ -499,9 +500,11 @@ namespace IxreVio
                 m_bquitok = false;
                 Close();
             }
+            else
+                return;
             
-            // The climbing score list and time limit are reset on every answer, including No and
-            // Cancel; the limit 2700 s is 45 minutes.
+            // The climbing score list and time limit are reset only when the process is left; the
+            // limit 2700 s is 45 minutes.
             UC_Climbing.m_FenShuList.Clear();
             UC_Climbing.m_FenShuList.Add(0f);
             UC_Climbing.MaxTime = 2700f;
@@ -633,6 +636,7 @@ namespace IxreVio
             {
                 m_curmathdt = pingfenfrm.m_curdt;
             }
+            pingfenfrm.Dispose();
         }
 
 

@@ -105,8 +105,8 @@ namespace IxreVio
             }
             else
             {
-                // Resume has no early-return guards, so calling it twice re-enables the timers and
-                // sends the status again.
+                // Only the m_examflag 1 resume has early-return guards; the others re-enable the
+                // timers and send the status again when called twice.
                 if (RunMode == 1)
                 {
                      mathtimer.Enabled = true;
@@ -131,8 +131,10 @@ namespace IxreVio
                 }
                 else if ((RunMode == 3 || RunMode == 4) && m_exampaer.m_examflag == 1)
                 {
-                    // This mirrors the m_examflag 1 pause. Both timers restart and the pending
+                    // This mirrors the m_examflag 1 pause, and only ends one: a running or
+                    // timed-out exam is left as it is. Both timers restart and the pending
                     // flag is cleared before EndPause closes the pause interval.
+                    if (examtimer.Enabled == true || examtimer_step != 0) return;
                     examtimer.Enabled = true;
                     mathtimer.Enabled = true;
                     m_bwaittochangeexam = false;
@@ -645,8 +647,11 @@ namespace IxreVio
                 tool_gongyi_strip.DropDownItems["block"].Visible = true;
                 tool_gongyi_strip.DropDownItems["line4"].Visible = false;
                 tool_gongyi_strip.DropDownItems["exit"].Visible = false;
-                m_pingfenfrm.Visible = false;
-                m_pingfenfrm.isvisible = false;
+                if (m_pingfenfrm != null)
+                {
+                    m_pingfenfrm.Visible = false;
+                    m_pingfenfrm.isvisible = false;
+                }
                 tool_gongju_strip.DropDownItems["settimer"].Visible = false;
             }
             else if ((RunMode == 3 || RunMode == 4) && m_exampaer.m_examflag == 0)
@@ -695,8 +700,11 @@ namespace IxreVio
                 tool_gongyi_strip.DropDownItems["line3"].Visible = false;
                 tool_gongyi_strip.DropDownItems["block"].Visible = false;
                 tool_gongyi_strip.DropDownItems["line4"].Visible = false;
-                m_pingfenfrm.Visible = false;
-                m_pingfenfrm.isvisible = false;
+                if (m_pingfenfrm != null)
+                {
+                    m_pingfenfrm.Visible = false;
+                    m_pingfenfrm.isvisible = false;
+                }
                 tool_gongju_strip.DropDownItems["settimer"].Visible = false;
             }
             else

@@ -300,7 +300,11 @@ namespace IxreVio {
                             // not only the one this program started.
                             Process[] proAll = Process.GetProcessesByName("python");
                             for (int i = 0; i < proAll.Length; i++) {
-                                proAll[i].Kill();
+                                try {
+                                    proAll[i].Kill();
+                                } catch (InvalidOperationException) {
+                                    // It ended by itself meanwhile.
+                                }
                                 proAll[i].Dispose();
                             }
                             proAll = null;
