@@ -300,7 +300,11 @@ namespace IxreVio {
                             // not only the one this program started.
                             Process[] proAll = Process.GetProcessesByName("python");
                             for (int i = 0; i < proAll.Length; i++) {
-                                proAll[i].Kill();
+                                try {
+                                    proAll[i].Kill();
+                                } catch (InvalidOperationException) {
+                                    // It ended by itself meanwhile.
+                                }
                                 proAll[i].Dispose();
                             }
                             proAll = null;
@@ -634,6 +638,8 @@ namespace IxreVio {
                 XmlNode categoru;
                 string _text = "";
                 for (categoru = root.FirstChild; categoru != null; categoru = categoru.NextSibling) {
+                    if (categoru.NodeType != XmlNodeType.Element)
+                        continue;
                     _text = categoru.LocalName;
                     ToolStripMenuItem item = new ToolStripMenuItem(_text, null, new EventHandler(OnKongZhiZu_Click));
                     item.Tag = _text;
