@@ -86,9 +86,9 @@ namespace IxreVio
 		/// compiling dynamically added code. In addition to the default
 		/// references. This method can be called multiple times to add
 		/// multiple references. Example "System.Data.dll"
-		public void AddReference(String __strAssemblyName) 
+		public void AddReference(String strAssemblyName) 
 		{
-			theParameters.ReferencedAssemblies.Add(__strAssemblyName);
+			theParameters.ReferencedAssemblies.Add(strAssemblyName);
 		}
 
 		public bool Compile()
@@ -145,88 +145,88 @@ namespace IxreVio
 		}
 		
 		/// <summary> pass the module name, method name and arguments
-		public object Invoke(string __strModule, string __strMethod, object[] __Arguments)
+		public object Invoke(string strModule, string strMethod, object[] arguments)
 		{
 			if (!IsCompiled || null == theCompiledAssembly)
 				throw new Exception("脚本还没有成功编译");
 
-			Type oModuleType = theCompiledAssembly.GetType(__strModule);
+			Type oModuleType = theCompiledAssembly.GetType(strModule);
 			if (null == oModuleType)
-				throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+				throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", strModule));
 			
-			MethodInfo oMethodInfo = oModuleType.GetMethod(__strMethod);
+			MethodInfo oMethodInfo = oModuleType.GetMethod(strMethod);
 			if (null == oMethodInfo)
-				throw new Exception(string.Format("指定的方法 ({0}::{1}) 未定义。", __strModule, __strMethod));
+				throw new Exception(string.Format("指定的方法 ({0}::{1}) 未定义。", strModule, strMethod));
 			
 			object oObj = Activator.CreateInstance(oModuleType);
             try
             {
-                return oMethodInfo.Invoke(oObj, __Arguments);
+                return oMethodInfo.Invoke(oObj, arguments);
             }
             catch (TargetParameterCountException)
             {
-                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。",__strModule,__strMethod));
+                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。",strModule,strMethod));
             }catch(Exception ex)
             {
-                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", __strModule, __strMethod, ex.ToString()));
+                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", strModule, strMethod, ex.ToString()));
                 return null;
             }
 		}       
 
-        public void Invoke(string __strModule)
+        public void Invoke(string strModule)
         {
             if (!IsCompiled || null == theCompiledAssembly)
                 throw new Exception("脚本还没有成功编译");
 
-            Type oModuleType = theCompiledAssembly.GetType(__strModule);
+            Type oModuleType = theCompiledAssembly.GetType(strModule);
             if (null == oModuleType)
-                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", strModule));
 
 
             scriptobj = Activator.CreateInstance(oModuleType);
         }
 
-        public object InvokeMethod(string __strModule, string __strMethod, object[] __Arguments)
+        public object InvokeMethod(string strModule, string strMethod, object[] arguments)
         {
             if (!IsCompiled || null == theCompiledAssembly)
                 throw new Exception("脚本还没有成功编译");
 
-            Type oModuleType = theCompiledAssembly.GetType(__strModule);
+            Type oModuleType = theCompiledAssembly.GetType(strModule);
             if (null == oModuleType)
-                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", strModule));
 
-            MethodInfo oMethodInfo = oModuleType.GetMethod(__strMethod);
+            MethodInfo oMethodInfo = oModuleType.GetMethod(strMethod);
             if (null == oMethodInfo)
-                throw new Exception(string.Format("指定的方法 ({0}::{1}) 未定义。", __strModule, __strMethod));
+                throw new Exception(string.Format("指定的方法 ({0}::{1}) 未定义。", strModule, strMethod));
 
             try
             {
-                return oMethodInfo.Invoke(scriptobj, __Arguments);
+                return oMethodInfo.Invoke(scriptobj, arguments);
             }
             catch (TargetParameterCountException)
             {
-                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。", __strModule, __strMethod));
+                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。", strModule, strMethod));
             }
             catch (Exception ex)
             {               
-                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", __strModule, __strMethod, ex.ToString()));
-                writeLog(string.Format("执行({0}:{1})错误: {2}", __strModule, __strMethod, ex.ToString()));
+                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", strModule, strMethod, ex.ToString()));
+                writeLog(string.Format("执行({0}:{1})错误: {2}", strModule, strMethod, ex.ToString()));
                 return null;
             }
         }
         
-        public object InvokeField(string __strModule, string __strField)
+        public object InvokeField(string strModule, string strField)
         {
             if (!IsCompiled || null == theCompiledAssembly)
                 throw new Exception("脚本还没有成功编译");
 
-            Type oModuleType = theCompiledAssembly.GetType(__strModule);
+            Type oModuleType = theCompiledAssembly.GetType(strModule);
             if (null == oModuleType)
-                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", strModule));
 
-            FieldInfo olds = oModuleType.GetField(__strField);
+            FieldInfo olds = oModuleType.GetField(strField);
             if (null == olds)
-                throw new Exception(string.Format("指定的字段 ({0}::{1}) 未定义。", __strModule, __strField));
+                throw new Exception(string.Format("指定的字段 ({0}::{1}) 未定义。", strModule, strField));
 
             try
             {
@@ -234,39 +234,39 @@ namespace IxreVio
             }
             catch (TargetParameterCountException)
             {
-                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。", __strModule, __strField));
+                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。", strModule, strField));
             }
             catch (Exception ex)
             {
-                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", __strModule, __strField, ex.ToString()));
+                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", strModule, strField, ex.ToString()));
                 return null;
             }
         }
 
-        public object InvokeProperty(string __strModule, string __strProperty,object[]__Arguments)
+        public object InvokeProperty(string strModule, string strProperty,object[]arguments)
         {
             if (!IsCompiled || null == theCompiledAssembly)
                 throw new Exception("脚本还没有成功编译");
 
-            Type oModuleType = theCompiledAssembly.GetType(__strModule);
+            Type oModuleType = theCompiledAssembly.GetType(strModule);
             if (null == oModuleType)
-                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", __strModule));
+                throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", strModule));
 
-            PropertyInfo olds = oModuleType.GetProperty(__strProperty);
+            PropertyInfo olds = oModuleType.GetProperty(strProperty);
             if (null == olds)
-                throw new Exception(string.Format("指定的字段 ({0}::{1}) 未定义。", __strModule, __strProperty));
+                throw new Exception(string.Format("指定的字段 ({0}::{1}) 未定义。", strModule, strProperty));
 
             try
             {
-                return olds.GetValue(scriptobj,__Arguments);
+                return olds.GetValue(scriptobj,arguments);
             }
             catch (TargetParameterCountException)
             {
-                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。", __strModule, __strProperty));
+                throw new Exception(string.Format("指定的方法 ({0}:{1}) 参数错误。", strModule, strProperty));
             }
             catch (Exception ex)
             {
-                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", __strModule, __strProperty, ex.ToString()));
+                Trace.WriteLine(string.Format("执行({0}:{1})错误: {2}", strModule, strProperty, ex.ToString()));
                 return null;
             }
         }
