@@ -224,13 +224,13 @@ namespace IxreVio
             if (null == oModuleType)
                 throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", strModule));
 
-            FieldInfo olds = oModuleType.GetField(strField);
-            if (null == olds)
+            FieldInfo oFieldInfo = oModuleType.GetField(strField);
+            if (null == oFieldInfo)
                 throw new Exception(string.Format("指定的字段 ({0}::{1}) 未定义。", strModule, strField));
 
             try
             {
-                return olds.GetValue(scriptobj);
+                return oFieldInfo.GetValue(scriptobj);
             }
             catch (TargetParameterCountException)
             {
@@ -252,13 +252,13 @@ namespace IxreVio
             if (null == oModuleType)
                 throw new Exception(string.Format("指定的类或模块 ({0}) 未定义。", strModule));
 
-            PropertyInfo olds = oModuleType.GetProperty(strProperty);
-            if (null == olds)
+            PropertyInfo oPropertyInfo = oModuleType.GetProperty(strProperty);
+            if (null == oPropertyInfo)
                 throw new Exception(string.Format("指定的字段 ({0}::{1}) 未定义。", strModule, strProperty));
 
             try
             {
-                return olds.GetValue(scriptobj,arguments);
+                return oPropertyInfo.GetValue(scriptobj,arguments);
             }
             catch (TargetParameterCountException)
             {
