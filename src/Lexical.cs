@@ -576,15 +576,14 @@ namespace IxreVio
         {
             this.rpos++;
 
-            if ((int)br.Peek() == -1)
+            if (br.Peek() == -1)
             {
                 br.Close();
                 return '~';
             }
             else
             {
-                char tempc = (char)br.Read();
-                return tempc;
+                return (char)br.Read();
             }
         }
 
