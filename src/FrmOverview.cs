@@ -175,9 +175,9 @@ namespace IxreVio
             this.MaximizeBox = false;
             this.Name = "FrmOverview";
             this.Text = "main";
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.Form1_Paint);
-            this.DoubleClick += new System.EventHandler(this.Form1_DoubleClick);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.FrmOverview_Paint);
+            this.DoubleClick += new System.EventHandler(this.FrmOverview_DoubleClick);
+            this.Load += new System.EventHandler(this.FrmOverview_Load);
             ((System.ComponentModel.ISupportInitialize)(this.statusBarPanel1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.PBoxTurnOver)).EndInit();
             this.ResumeLayout(false);
@@ -185,7 +185,7 @@ namespace IxreVio
 
         }
 
-        private void Form1_Paint(object sender, PaintEventArgs e)
+        private void FrmOverview_Paint(object sender, PaintEventArgs e)
         {
             // Every cell's rectangle is set again before drawing, so Paint is the only place the
             // grid layout takes effect on screen.
@@ -206,7 +206,7 @@ namespace IxreVio
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FrmOverview_Load(object sender, EventArgs e)
         {
             Location = new Point(0, 100);
             // Paint clears the whole form to black and redraws it, so double buffering keeps this
@@ -434,7 +434,7 @@ namespace IxreVio
             }
         }
 
-        private void Form1_DoubleClick(object sender, EventArgs e)
+        private void FrmOverview_DoubleClick(object sender, EventArgs e)
         {
             // DoubleClick carries no position, so the screen cursor position is converted to
             // client coordinates.

@@ -144,7 +144,7 @@ namespace IxreVio.Tests
 
                 // Cell 1 (column 0, row 1) is 反应器 -> reactor.
                 Cursor.Position = overview.PointToScreen(new Point(90, 107));
-                Call(overview, "Form1_DoubleClick", overview, EventArgs.Empty);
+                Call(overview, "FrmOverview_DoubleClick", overview, EventArgs.Empty);
                 Assert.Equal("g\\reactor.sgd", Shown(main));
             }
             finally
