@@ -331,8 +331,8 @@ namespace IxreVio
                 var sr = new StreamReader(f);
 
                 int i = 0;
-                string temp1 = "";
-                string temp2 = "";
+                string name = "";
+                string command = "";
                 // A page with fewer entries than the last one leaves the rest of the cells empty.
                 foreach (CHotRect rect in m_HotRect)
                 {
@@ -340,13 +340,13 @@ namespace IxreVio
                     rect.setCommand("");
                 }
 
-                while ((temp1 = sr.ReadLine()) != null)
+                while ((name = sr.ReadLine()) != null)
                 {
-                    temp1 = sr.ReadLine();
-                    temp2 = sr.ReadLine();
+                    name = sr.ReadLine();
+                    command = sr.ReadLine();
 
-                    m_HotRect[i].setName(temp1);
-                    m_HotRect[i].setCommand(temp2);
+                    m_HotRect[i].setName(name);
+                    m_HotRect[i].setCommand(command);
                     i++;
                 }
                 sr.Close();
@@ -455,12 +455,12 @@ namespace IxreVio
                             // With no subscriber, a double-click has no effect.
                             if (ReceiveMessage != null)
                             {
-                                var m1 = new ReceiveMessageEventArgs();
-                                m1.MsgType = MSGTYPE.Net_Send_ACCESS;
-                                m1.Message = m_HotRect[i * 8 + j].getCommand();
-                                m1.Send_Station = 0;
-                                m1.Receiver_Station = -1;
-                                ReceiveMessage(null, m1);
+                                var msg = new ReceiveMessageEventArgs();
+                                msg.MsgType = MSGTYPE.Net_Send_ACCESS;
+                                msg.Message = m_HotRect[i * 8 + j].getCommand();
+                                msg.Send_Station = 0;
+                                msg.Receiver_Station = -1;
+                                ReceiveMessage(null, msg);
                             }
                         }
                     }
