@@ -163,7 +163,7 @@ namespace IxreVio
         //则采用发布消息的方式，通知另一个窗体进行相关的处理，这个处理类型可以是单个方法，也可以是组合
         //方法，但在同一个数据体中，单个的方法无法响应，这样可以避免多个窗体同时执行相同的动作，
         //加入同一方法可以执行，任何窗体都可以操作，这以对于网络版系统是不能允许的
-        private NetWorkingLib.MessageReceiveHandler ab;
+        private NetWorkingLib.MessageReceiveHandler m_receivemessage;
 		//after...这个方法是在实时组件的消息循环中被调用，可以抛出一个消息
         public event NetWorkingLib.MessageReceiveHandler ReceiveMessage
         {
@@ -172,12 +172,12 @@ namespace IxreVio
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                ab = (NetWorkingLib.MessageReceiveHandler)System.Delegate.Combine(ab, value);
+                m_receivemessage = (NetWorkingLib.MessageReceiveHandler)System.Delegate.Combine(m_receivemessage, value);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                ab = (NetWorkingLib.MessageReceiveHandler)System.Delegate.Remove(ab, value);
+                m_receivemessage = (NetWorkingLib.MessageReceiveHandler)System.Delegate.Remove(m_receivemessage, value);
             }
 
         }
@@ -351,17 +351,17 @@ namespace IxreVio
                 {
                     // PointIndex values outside the Int16 range make Convert throw, and gde_init's
                     // catch then skips the timer start.
-                    short c = Convert.ToInt16(m_lsdata.Tables["PointData"].Rows[b]["PointIndex"]);
+                    short index = Convert.ToInt16(m_lsdata.Tables["PointData"].Rows[b]["PointIndex"]);
                     //判断内码是否相同，如果相同则取出对应的名称
-                    if (c == point_index)
+                    if (index == point_index)
                     {
-                        string d = m_lsdata.Tables["PointData"].Rows[b]["PointName"].ToString();
+                        string column = m_lsdata.Tables["PointData"].Rows[b]["PointName"].ToString();
                         // The column name is stored per slot so PumpData can read the same column
                         // later.
-                        m_lspointinlsbase[a] = d ;
+                        m_lspointinlsbase[a] = column ;
                         for (int f = n; f < crunt; f++)
                         {
-                            float val = Convert.ToSingle(m_lsdata.Tables["LS_Data"].Rows[f][d]);
+                            float val = Convert.ToSingle(m_lsdata.Tables["LS_Data"].Rows[f][column]);
                             this.GDEHuamian.SetLsValue(a, f, val);
                         }
                         // The first PointData row with a matching index wins; later duplicates are
@@ -492,7 +492,7 @@ namespace IxreVio
         {
                 try
                 {
-                    if(ab!=null)
+                    if(m_receivemessage!=null)
                     {
                         NetWorkingLib.ReceiveMessageEventArgs MsgEventArgs = new NetWorkingLib.ReceiveMessageEventArgs();
                         // Sender 0 marks the real-time window as the origin; receiver -1 addresses
@@ -504,7 +504,7 @@ namespace IxreVio
                        //给全部的站
                        MsgEventArgs.Receiver_Station=-1;
 					   //Event Handler !
-                       ab(null, MsgEventArgs);
+                       m_receivemessage(null, MsgEventArgs);
                     }
                 }
                 catch
