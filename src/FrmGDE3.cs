@@ -161,8 +161,8 @@ namespace IxreVio
                 if (nPointIndex == -1) continue;
                 for (int j = 0; j < m_lsdata.Tables["PointData"].Rows.Count; j++)
                 {
-                    short n1 = Convert.ToInt16(m_lsdata.Tables["PointData"].Rows[j]["PointIndex"]);
-                    if (n1 != nPointIndex) continue;
+                    short index = Convert.ToInt16(m_lsdata.Tables["PointData"].Rows[j]["PointIndex"]);
+                    if (index != nPointIndex) continue;
                     string PointName = m_lsdata.Tables["PointData"].Rows[j]["PointName"].ToString();
                     m_lspointinlsbase[i] = PointName;				//对应的趋势变量字符串
                     for (int k = num_begin; k < num_row; k++)
