@@ -482,22 +482,22 @@ namespace IxreVio
         private void FrmRightMenu_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (!m_bfullmode) return;
-            // oldsel ends as the box under the pointer, or -1 if there is none; the form is
+            // newsel ends as the box under the pointer, or -1 if there is none; the form is
             // repainted only when this value changes, so plain movement inside one box causes no
             // repaint.
-            int oldsel = -1;
+            int newsel = -1;
             for (int i = 0; i < 5; i++)
             {
                 Rectangle rect = new Rectangle(7, 25 + 68 * i, 20, 68);
                 if (PointInRect(new Point(e.X, e.Y), rect, 0))
                 {
-                    oldsel = i;
+                    newsel = i;
                     break;
                 }
             }          
-            if (m_selected != oldsel)
+            if (m_selected != newsel)
             {
-                m_selected = oldsel;
+                m_selected = newsel;
                 this.Invalidate();
             }
         }
@@ -515,7 +515,6 @@ namespace IxreVio
                 width = 9;
             }
             this.ClientSize = new System.Drawing.Size(width, height);
-            Rectangle re = Screen.PrimaryScreen.WorkingArea;
             // The bar is docked to the right edge of the primary working area and centred
             // vertically on the working height minus 67. For example, with a working area of 1040
             // high: (1040-67)/2 - 200 = 286.
