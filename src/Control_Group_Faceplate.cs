@@ -37,7 +37,7 @@ namespace IxreVio
             this.btnX = this.Shap["W"];
             this.Shap["Y"] = this.Shap["Y"] + 15;
             this.DeltaV = deltav;
-            this.getPoint1(pointPath, controlName);
+            this.getPointName(pointPath, controlName);
             this.CountForm = this.PointName.Count;
             this.AddButton();
         }
@@ -93,10 +93,10 @@ namespace IxreVio
         {
             foreach (Control control in this.Controls)
             {
-                foreach (Control control3 in control.Controls)
+                foreach (Control child in control.Controls)
                 {
-                    control.Controls.Remove(control3);
-                    control3.Dispose();
+                    control.Controls.Remove(child);
+                    child.Dispose();
                 }
                 this.DeltaV.Controls.Remove(control);
                 control.Dispose();
@@ -114,10 +114,10 @@ namespace IxreVio
         {
             foreach (Control control in this.Controls)
             {
-                foreach (Control control3 in control.Controls)
+                foreach (Control child in control.Controls)
                 {
-                    control.Controls.Remove(control3);
-                    control3.Dispose();
+                    control.Controls.Remove(child);
+                    child.Dispose();
                 }
                 this.DeltaV.Controls.Remove(control);
                 control.Dispose();
@@ -150,21 +150,21 @@ namespace IxreVio
                 document.Load(path);
                 foreach (XmlNode node in document.DocumentElement.ChildNodes)
                 {
-                    string str2 = "";
-                    string str3 = "";
+                    string names = "";
+                    string types = "";
                     if (node.LocalName == controlName)
                     {
-                        str2 = node.Attributes["xmlPointName"].Value;
-                        str3 = node.Attributes["xmlPointType"].Value;
+                        names = node.Attributes["xmlPointName"].Value;
+                        types = node.Attributes["xmlPointType"].Value;
                         char[] separator = new char[] { ',' };
-                        string[] strArray = str2.Split(separator);
+                        string[] nameArray = names.Split(separator);
                         char[] chArray2 = new char[] { ',' };
-                        string[] strArray2 = str3.Split(chArray2);
-                        for (int i = 0; i < strArray.Length; i++)
+                        string[] typeArray = types.Split(chArray2);
+                        for (int i = 0; i < nameArray.Length; i++)
                         {
-                            if ((strArray[i] != "") && !dictionary.ContainsKey(strArray[i]))
+                            if ((nameArray[i] != "") && !dictionary.ContainsKey(nameArray[i]))
                             {
-                                dictionary.Add(strArray[i], Convert.ToInt32(strArray2[i]));
+                                dictionary.Add(nameArray[i], Convert.ToInt32(typeArray[i]));
                             }
                         }
                     }
@@ -181,7 +181,7 @@ namespace IxreVio
         /// Fills PointName in file order, without repeats and empty names; xmlPointType is read but
         /// not used here. PointName is appended to, not cleared.
         /// </summary>
-        private void getPoint1(string pointPath, string controlName)
+        private void getPointName(string pointPath, string controlName)
         {
             string path = pointPath + "env\\cg\\CGData.xml";
             if (File.Exists(path))
@@ -191,21 +191,21 @@ namespace IxreVio
                 document.Load(path);
                 foreach (XmlNode node in document.DocumentElement.ChildNodes)
                 {
-                    string str2 = "";
-                    string str3 = "";
+                    string names = "";
+                    string types = "";
                     if (node.LocalName == controlName)
                     {
-                        str2 = node.Attributes["xmlPointName"].Value;
-                        str3 = node.Attributes["xmlPointType"].Value;
+                        names = node.Attributes["xmlPointName"].Value;
+                        types = node.Attributes["xmlPointType"].Value;
                         char[] separator = new char[] { ',' };
-                        string[] strArray = str2.Split(separator);
+                        string[] nameArray = names.Split(separator);
                         char[] chArray2 = new char[] { ',' };
-                        string[] strArray2 = str3.Split(chArray2);
-                        for (int i = 0; i < strArray.Length; i++)
+                        string[] typeArray = types.Split(chArray2);
+                        for (int i = 0; i < nameArray.Length; i++)
                         {
-                            if ((strArray[i] != "") && !this.PointName.Contains(strArray[i]))
+                            if ((nameArray[i] != "") && !this.PointName.Contains(nameArray[i]))
                             {
-                                this.PointName.Add(strArray[i]);
+                                this.PointName.Add(nameArray[i]);
                             }
                         }
                     }
