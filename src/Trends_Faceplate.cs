@@ -123,8 +123,8 @@ namespace IxreVio
                 // The plot size is taken from the current panel size. The previous grid size is
                 // subtracted first, then the grid values are updated, so the order of these four
                 // lines matters.
-                Canvas.height = panel10.Height - Canvas.GridH;
-                Canvas.wid = panel10.Width - Canvas.GridW;
+                Canvas.heightChange = panel10.Height - Canvas.GridH;
+                Canvas.widthChange = panel10.Width - Canvas.GridW;
                 Canvas.GridH = panel10.Height;
                 Canvas.GridW = panel10.Width;
             }
@@ -167,7 +167,6 @@ namespace IxreVio
             float value = 0;
 
             DateTime now = DateTime.Now;
-            DateTime no = DateTime.Now;
 
             //切换趋势点，最新历史数据显示BUG。2013-12-03
             if (m_lsData.Tables[0].Rows.Count > 0)
@@ -195,7 +194,6 @@ namespace IxreVio
                 {
                     foreach (DataColumn col in m_lsData.Tables[0].Columns)
                     {
-                        no = now;
                         // Only a column whose name exactly matches the pen's point name supplies
                         // history for that pen. A pen with no matching column gets just the live
                         // row.
@@ -373,18 +371,18 @@ namespace IxreVio
                     case 2://2：选择器点
                     case 5://5：累积器点
                         {
-                            m_pointlib.POgs_realPV((short)index, ref temf);
+                            m_pointlib.POgs_realPV(index, ref temf);
                             break;
                         }
                     case 4://4：算法点
                     case 7://7：批量控制算法点
                         {
-                            m_pointlib.POgs_realOP((short)index, ref temf);
+                            m_pointlib.POgs_realOP(index, ref temf);
                             break;
                         }
                     default:
                         {
-                            m_pointlib.POgs_realPV((short)index, ref temf);
+                            m_pointlib.POgs_realPV(index, ref temf);
                             break;
                         }
                 }
@@ -459,7 +457,6 @@ namespace IxreVio
             }
 
             PointF _value = new PointF();
-            float min = value * 60;
             TimeSpan ts = new TimeSpan();
             DateTime ago = time.AddMinutes(-value);
             ts = Convert.ToDateTime(row["ValueTime"]) - ago;
@@ -469,7 +466,7 @@ namespace IxreVio
             _value.X = Convert.ToInt32((float)panel10.Width / (value * 60) * ts.TotalSeconds);
 
             //解决某些位号因为没有量程导致曲线为直线的问题 2014-9-16
-            if ((float)(f1 - f2) != 0)
+            if (f1 - f2 != 0)
             {
                 // Y scales the value above the low limit f2 by panel height over the range width
                 // (f1 - f2), then flips it because screen Y grows downward. Example: height 440,
@@ -635,8 +632,8 @@ namespace IxreVio
             UpdateValues();
             if (Canvas != null)
             {
-                Canvas.height = panel10.Height - Canvas.GridH;
-                Canvas.wid = panel10.Width - Canvas.GridW;
+                Canvas.heightChange = panel10.Height - Canvas.GridH;
+                Canvas.widthChange = panel10.Width - Canvas.GridW;
                 Canvas.GridH = panel10.Height;
                 Canvas.GridW = panel10.Width;
             }

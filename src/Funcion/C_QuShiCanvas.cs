@@ -21,8 +21,8 @@ namespace IxreVio.Funcion
         /// <summary>
         /// Change of the plot size at the last resize (new size minus the previous GridW/GridH).
         /// </summary>
-        public int wid = 0;
-        public int height = 0;
+        public int widthChange = 0;
+        public int heightChange = 0;
 
         /// <summary>
         /// Pixels between two vertical grid divisions.
