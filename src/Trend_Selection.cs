@@ -59,22 +59,22 @@ namespace IxreVio
             // AllName must be set before Add is clicked. The name must appear in AllName and not
             // already be in PointName, otherwise nothing changes.
             string name = this.txtPointName.Text.Trim();
-            bool bl = false;
+            bool bvalid = false;
             foreach (string str in AllName)
             {
                 if (str == name)
                 {
-                    bl = true;
+                    bvalid = true;
                 }
             }
             foreach (string str in PointName)
             {
                 if (str == name)
                 {
-                    bl = false;
+                    bvalid = false;
                 }
             }
-            if (bl)
+            if (bvalid)
             {
                 // Overwrites whatever was already in slot Index.
                 PointName[Index] = name;
