@@ -324,14 +324,14 @@ namespace IxreVio
                 ShowSetStatusFrm(e.Message);
             } else if ( e.MsgType == NetWorkingLib.MSGTYPE.SET_POLE_CONTROL )
             {
-                FrmSetSwitch f1 = new FrmSetSwitch();
-                f1.m_pointlib = m_pointlib;
-                f1.m_strPtName = e.Message;
-                f1.Show();
+                FrmSetSwitch frm = new FrmSetSwitch();
+                frm.m_pointlib = m_pointlib;
+                frm.m_strPtName = e.Message;
+                frm.Show();
                 m_childrenflag++;
                 // The counter gives each dialog a unique key, because Hashtable.Add throws on a
                 // duplicate key.
-                m_childrenfrm.Add(m_childrenflag, f1);
+                m_childrenfrm.Add(m_childrenflag, frm);
             }
             return e.Receiver_Station;
         }
