@@ -175,9 +175,9 @@ namespace IxreVio
             this.MaximizeBox = false;
             this.Name = "FrmOverview";
             this.Text = "main";
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.Form1_Paint);
-            this.DoubleClick += new System.EventHandler(this.Form1_DoubleClick);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.FrmOverview_Paint);
+            this.DoubleClick += new System.EventHandler(this.FrmOverview_DoubleClick);
+            this.Load += new System.EventHandler(this.FrmOverview_Load);
             ((System.ComponentModel.ISupportInitialize)(this.statusBarPanel1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.PBoxTurnOver)).EndInit();
             this.ResumeLayout(false);
@@ -185,7 +185,7 @@ namespace IxreVio
 
         }
 
-        private void Form1_Paint(object sender, PaintEventArgs e)
+        private void FrmOverview_Paint(object sender, PaintEventArgs e)
         {
             // Every cell's rectangle is set again before drawing, so Paint is the only place the
             // grid layout takes effect on screen.
@@ -206,7 +206,7 @@ namespace IxreVio
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FrmOverview_Load(object sender, EventArgs e)
         {
             Location = new Point(0, 100);
             // Paint clears the whole form to black and redraws it, so double buffering keeps this
@@ -331,8 +331,8 @@ namespace IxreVio
                 var sr = new StreamReader(f);
 
                 int i = 0;
-                string temp1 = "";
-                string temp2 = "";
+                string name = "";
+                string command = "";
                 // A page with fewer entries than the last one leaves the rest of the cells empty.
                 foreach (CHotRect rect in m_HotRect)
                 {
@@ -340,13 +340,13 @@ namespace IxreVio
                     rect.setCommand("");
                 }
 
-                while ((temp1 = sr.ReadLine()) != null)
+                while ((name = sr.ReadLine()) != null)
                 {
-                    temp1 = sr.ReadLine();
-                    temp2 = sr.ReadLine();
+                    name = sr.ReadLine();
+                    command = sr.ReadLine();
 
-                    m_HotRect[i].setName(temp1);
-                    m_HotRect[i].setCommand(temp2);
+                    m_HotRect[i].setName(name);
+                    m_HotRect[i].setCommand(command);
                     i++;
                 }
                 sr.Close();
@@ -434,7 +434,7 @@ namespace IxreVio
             }
         }
 
-        private void Form1_DoubleClick(object sender, EventArgs e)
+        private void FrmOverview_DoubleClick(object sender, EventArgs e)
         {
             // DoubleClick carries no position, so the screen cursor position is converted to
             // client coordinates.
@@ -455,12 +455,12 @@ namespace IxreVio
                             // With no subscriber, a double-click has no effect.
                             if (ReceiveMessage != null)
                             {
-                                var m1 = new ReceiveMessageEventArgs();
-                                m1.MsgType = MSGTYPE.Net_Send_ACCESS;
-                                m1.Message = m_HotRect[i * 8 + j].getCommand();
-                                m1.Send_Station = 0;
-                                m1.Receiver_Station = -1;
-                                ReceiveMessage(null, m1);
+                                var msg = new ReceiveMessageEventArgs();
+                                msg.MsgType = MSGTYPE.Net_Send_ACCESS;
+                                msg.Message = m_HotRect[i * 8 + j].getCommand();
+                                msg.Send_Station = 0;
+                                msg.Receiver_Station = -1;
+                                ReceiveMessage(null, msg);
                             }
                         }
                     }
