@@ -20,7 +20,7 @@
 // give -1.
 //
 // Tail codes (POgs_real, POss_real, PointIndex2): 40 PVLOTP (L), 41 PVHITP (H), 42 PVLLTP (LL),
-// 43 PVHHTP (HH) as src/FrmMain.7.cs saves them, 57 PV as the trend and history code uses it,
+// 43 PVHHTP (HH) as src/FrmMain.MathTimerAndSnapshots.cs saves them, 57 PV as the trend and history code uses it,
 // 58 SP, 59 OP, 60 MODE, 61 PVEUHI, 62 PVEULO, 63 OPEUHI, 64 OPEULO, 65 PVFORMAT; any other
 // attribute named to PointIndex2 gets the next free code from 100 on, and a code with no name
 // stands for the attribute "T<code>".
