@@ -18,7 +18,7 @@ namespace IxreVio
 		#endregion
 
 		#region 变量
-        public virtual void ikb(string keyname)
+        public virtual void OnKeyboardCommand(string keyname)
         {
             // A named key of the DeltaV or keypad board, or a button's command, opens the display
             // or runs the menu word of that name.

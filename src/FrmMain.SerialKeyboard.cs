@@ -591,7 +591,7 @@ namespace IxreVio
                                             if (strCmd != string.Empty)
                                             {
                                                 // In this layout a button's command runs through
-                                                // OnCommand. The other two layouts pass it to ikb as
+                                                // OnCommand. The other two layouts pass it to OnKeyboardCommand as
                                                 // a key name instead.
                                                 OnCommand(strCmd);
                                             }
@@ -604,33 +604,33 @@ namespace IxreVio
                             }
                         }
                         break;
-                    // In the DeltaV layout, most function keys are passed by name to ikb. Names
+                    // In the DeltaV layout, most function keys are passed by name to OnKeyboardCommand. Names
                     // with an empty body accept the key and do nothing.
                     case ((int)INPUT_MODE.DELTAV_KEY):
                         {
                             if(lkey == Convert.ToUInt64( m_keydefines["GROUP"]))
                             {
                                 
-                                ikb("GROUP");
+                                OnKeyboardCommand("GROUP");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["DETAIL"]))
                             {
-                                ikb("DETAIL");
+                                OnKeyboardCommand("DETAIL");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["UNIT TREND"]))
                             {
-                                ikb("UNIT TREND");
+                                OnKeyboardCommand("UNIT TREND");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["TREND"]))
                             {
-                                ikb("TREND");
+                                OnKeyboardCommand("TREND");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["GOTO"]))
                             {
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["SCHEM"]))
                             {
-                                ikb("SCHEM");
+                                OnKeyboardCommand("SCHEM");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["HELP"]))
                             {
@@ -643,22 +643,22 @@ namespace IxreVio
                             }
                             else if(lkey == Convert.ToUInt64( m_keydefines["PRIOR DISP"]))
                             {
-                                ikb("PRIOR DISP");
+                                OnKeyboardCommand("PRIOR DISP");
                             }
                             else if(lkey == Convert.ToUInt64( m_keydefines["ASSOC DISP"]))
                             {
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["DISP BACK"]))
                             {
-                                ikb("DISP BACK");
+                                OnKeyboardCommand("DISP BACK");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["PAGE BACK"]))
                             {
-                                ikb("PAGE BACK");
+                                OnKeyboardCommand("PAGE BACK");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["PAGE FWD"]))
                             {
-                                ikb("PAGE FWD");
+                                OnKeyboardCommand("PAGE FWD");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["ENTER"]))
                             {
@@ -691,11 +691,11 @@ namespace IxreVio
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["MAN"]))
                             {
-                                ikb("MAN");
+                                OnKeyboardCommand("MAN");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["AUTO"]))
                             {
-                                ikb("AUTO");
+                                OnKeyboardCommand("AUTO");
                             }
                             else if(lkey == Convert.ToUInt64( m_keydefines["NORM"]))
                             {
@@ -704,11 +704,11 @@ namespace IxreVio
                             {
                                 // SP is also tested further down with an empty body. That later
                                 // test can never match because this one catches the code first.
-                                ikb("SP");
+                                OnKeyboardCommand("SP");
                             }
                             else if (lkey == Convert.ToUInt64(m_keydefines["OUT"]))
                             {
-                                ikb("OUT");
+                                OnKeyboardCommand("OUT");
                             }
                             else if(lkey == Convert.ToUInt64( m_keydefines["INS"]))
                             {
@@ -958,7 +958,7 @@ namespace IxreVio
                             else
                             {
                                 // This button lookup works the same way as the one in the CS3000
-                                // layout, but the command text is passed to ikb.
+                                // layout, but the command text is passed to OnKeyboardCommand.
                                 for (uint i = 1; i <= key_max; i++)
                                 {
                                     if (lkey == Convert.ToUInt64(m_keydefines["BUTTON" + i.ToString() ]))
@@ -969,7 +969,7 @@ namespace IxreVio
                                             string strCmd = LCData.Tables["cmd"].Rows[(int)(index-1)]["按钮命令"].ToString();
                                             if (strCmd != string.Empty)
                                             {
-                                                ikb(strCmd);
+                                                OnKeyboardCommand(strCmd);
                                             }
                                             break;
                                         }
@@ -1070,7 +1070,7 @@ namespace IxreVio
                                             string strCmd = LCData.Tables["cmd"].Rows[(int)(index-1) ]["按钮命令"].ToString();
                                             if (strCmd != string.Empty)
                                             {
-                                                ikb(strCmd);
+                                                OnKeyboardCommand(strCmd);
                                             }
                                             break;
                                         }
