@@ -800,7 +800,7 @@ namespace IxreVio
           serialpor1.ReadExisting();
           ///附加事件.
           serialpor1.DataReceived += new SerialDataReceivedEventHandler(this.m_serialport_DataReceived);
-          serialpor1.ErrorReceived += new SerialErrorReceivedEventHandler(this.m_m_serialport_ErrorReceived);
+          serialpor1.ErrorReceived += new SerialErrorReceivedEventHandler(this.m_serialport_ErrorReceived);
 
           m_serialport.Add(serials[i], serialpor1);
         }
@@ -865,7 +865,7 @@ namespace IxreVio
       return;
     }
 
-    public void m_m_serialport_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
+    public void m_serialport_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
     {
       FrmInfomation frm = new FrmInfomation("Error", e.ToString());
       frm.Show();
