@@ -709,17 +709,17 @@ namespace IxreVio
       {
         case 0:
           break;
-        case 1:
+        case ((int)INPUT_MODE.CS3000_KEY):
           fn = ProjectPath + "keydefines-cs3000.xml";
           key_max = 32;
           key_serial_length = 15;
           break;
-        case 2:
+        case ((int)INPUT_MODE.DELTAV_KEY):
           fn = ProjectPath + "keydefines-tdc3000.xml";
           key_max = 46;
           key_serial_length = 13;
           break;
-        case 3:
+        case ((int)INPUT_MODE.KEYPAD_KEY):
           fn = ProjectPath + "keydefines-ia.xml";
           key_max = 32;
           key_serial_length = 13;

@@ -587,7 +587,7 @@ namespace IxreVio
                                         {
                                             // The command text comes from the "按钮命令" column of the
                                             // matching row.
-                                            string strCmd = LCData.Tables["cmd"].Rows[(int)(index-1) ]["按钮命令"].ToString();
+                                            string strCmd = LCData.Tables["cmd"].Rows[index-1]["按钮命令"].ToString();
                                             if (strCmd != string.Empty)
                                             {
                                                 // In this layout a button's command runs through
@@ -966,7 +966,7 @@ namespace IxreVio
                                         int index = (int)i;
                                         if (index <= LCData.Tables["cmd"].Rows.Count)
                                         {
-                                            string strCmd = LCData.Tables["cmd"].Rows[(int)(index-1)]["按钮命令"].ToString();
+                                            string strCmd = LCData.Tables["cmd"].Rows[index-1]["按钮命令"].ToString();
                                             if (strCmd != string.Empty)
                                             {
                                                 OnKeyboardCommand(strCmd);
@@ -1067,7 +1067,7 @@ namespace IxreVio
                                         int index = (int)i;
                                         if (index <= LCData.Tables["cmd"].Rows.Count)
                                         {
-                                            string strCmd = LCData.Tables["cmd"].Rows[(int)(index-1) ]["按钮命令"].ToString();
+                                            string strCmd = LCData.Tables["cmd"].Rows[index-1]["按钮命令"].ToString();
                                             if (strCmd != string.Empty)
                                             {
                                                 OnKeyboardCommand(strCmd);
