@@ -152,7 +152,7 @@ namespace IxreVio
             }
             #endregion
             #region 第二部分考试系统控制相关网络消息
-            else if ((int)e.MsgType == 911)
+            else if (e.MsgType == MSGTYPE.MSGTYPE_NEXTEXAM)
             {
                 GotoNextExam(true);
             }

@@ -98,7 +98,7 @@ namespace NetWorkingLib
         REFUSE_LOGIN_EXAM = 59,
         ROLEDATA = 60,
 
-        // next question (FrmMain tests the raw value 911 too)
+        // next question
         MSGTYPE_NEXTEXAM = 911
     }
 
