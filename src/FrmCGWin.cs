@@ -198,7 +198,7 @@ namespace IxreVio
                 // FormatException out of Paint.
                 switch (Convert.ToInt32(ptType[i]))
                 {
-                    case 1:
+                    case (int)RegWin.REG_CTRL_WIN:
                         // One panel object per type is shared by every column, so all of its
                         // properties must be reassigned before each draw or it would draw with the
                         // previous column's point.
@@ -210,7 +210,7 @@ namespace IxreVio
                         rw1.DrawWindow(dc, m_brunmode);
                         rw1.MyMouseClick(m_PtSetValue);
                         break;
-                    case 2:
+                    case (int)RegWin.REG_DIN_WIN:
                         rw2.m_pointlib = m_pointlib;
                         rw2.WinRect = r1;
                         rw2.PointName = ptName[i];
@@ -218,7 +218,7 @@ namespace IxreVio
                         rw2.DrawWindow(dc);
                         rw2.MyMouseClick(m_PtSetValue);
                         break;
-                    case 3:
+                    case (int)RegWin.REG_DOUT_WIN:
                         rw3.m_pointlib = m_pointlib;
                         rw3.WinRect = r1;
                         rw3.PointName = ptName[i];
@@ -226,7 +226,7 @@ namespace IxreVio
                         rw3.DrawWindow(dc);
                         rw3.MyMouseClick(m_PtSetValue);
                         break;
-                    case 4:
+                    case (int)RegWin.REG_SMALLD_WIN:
                         rw4.m_pointlib = m_pointlib;
                         rw4.WinRect = r2;
                         rw4.PointName = ptName[i];
@@ -234,7 +234,7 @@ namespace IxreVio
                         rw4.DrawWindow(dc);
                         rw4.MyMouseClick(m_PtSetValue);
                         break;
-                    case 5:
+                    case (int)RegWin.REG_SMALL_ON_WIN:
                         rw5.m_pointlib = m_pointlib;
                         rw5.WinRect = r2;
                         rw5.PointName = ptName[i];
@@ -242,7 +242,7 @@ namespace IxreVio
                         rw5.DrawWindow(dc);
                         rw5.MyMouseClick(m_PtSetValue);
                         break;
-                    case 6:
+                    case (int)RegWin.REG_SMALL_OFF_WIN:
                         rw6.m_pointlib = m_pointlib;
                         rw6.WinRect = r2;
                         rw6.PointName = ptName[i];
@@ -256,28 +256,28 @@ namespace IxreVio
                 // receive the pending click from the lower slot.
                 switch (Convert.ToInt32(ptType[i + 8]))
                 {
-                    case 1:
+                    case (int)RegWin.REG_CTRL_WIN:
                         rw1.m_pointlib = m_pointlib;
                         rw1.WinRect = r1;
                         rw1.PointName = ptName[i + 8];
                         rw1.m_pointindex = ptIndex[i + 8];
                         rw1.DrawWindow(dc);
                         break;
-                    case 2:
+                    case (int)RegWin.REG_DIN_WIN:
                         rw2.m_pointlib = m_pointlib;
                         rw2.WinRect = r1;
                         rw2.PointName = ptName[i + 8];
                         rw2.m_pointindex = ptIndex[i + 8];
                         rw2.DrawWindow(dc);
                         break;
-                    case 3:
+                    case (int)RegWin.REG_DOUT_WIN:
                         rw3.m_pointlib = m_pointlib;
                         rw3.WinRect = r1;
                         rw3.PointName = ptName[i + 8];
                         rw3.m_pointindex = ptIndex[i + 8];
                         rw3.DrawWindow(dc);
                         break;
-                    case 4:
+                    case (int)RegWin.REG_SMALLD_WIN:
                         rw4.m_pointlib = m_pointlib;
                         rw4.WinRect = r3;
                         rw4.PointName = ptName[i + 8];
@@ -285,7 +285,7 @@ namespace IxreVio
                         rw4.DrawWindow(dc);
                         rw4.MyMouseClick(m_PtSetValue);
                         break;
-                    case 5:
+                    case (int)RegWin.REG_SMALL_ON_WIN:
                         rw5.m_pointlib = m_pointlib;
                         rw5.WinRect = r3;
                         rw5.PointName = ptName[i + 8];
@@ -293,7 +293,7 @@ namespace IxreVio
                         rw5.DrawWindow(dc);
                         rw5.MyMouseClick(m_PtSetValue);
                         break;
-                    case 6:
+                    case (int)RegWin.REG_SMALL_OFF_WIN:
                         rw6.m_pointlib = m_pointlib;
                         rw6.WinRect = r3;
                         rw6.PointName = ptName[i + 8];
