@@ -142,7 +142,7 @@ namespace IxreVio {
         /// </summary>
         protected void Load_3DForm(string strfilename, IATLib pointlib, string title) {
             if (strfilename == String.Empty) {
-                FrmInfomation frminfo = new FrmInfomation("错误", "没有找到流程图！", 3);
+                FrmInfomation frminfo = new FrmInfomation("错误", "没有找到流程图！", FrmInfomation.MODE_3_SURE);
                 frminfo.Show();
                 return;
             }

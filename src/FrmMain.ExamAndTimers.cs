@@ -1257,7 +1257,7 @@ namespace IxreVio
             string pathname = GetGFilePath(strfilename);
             if (pathname == "")
             {
-                FrmInfomation fi = new FrmInfomation("错误", "流程图不存在！", 3);
+                FrmInfomation fi = new FrmInfomation("错误", "流程图不存在！", FrmInfomation.MODE_3_SURE);
                 fi.Show();
                 return "";
             }

@@ -1037,7 +1037,7 @@ namespace IxreVio
             // holds nothing open.
             if (b_teacher_out == true)
             { 
-                FrmInfomation Frm = new FrmInfomation("提示", "当前项目被教师站强制退出！", 2);
+                FrmInfomation Frm = new FrmInfomation("提示", "当前项目被教师站强制退出！", FrmInfomation.MODE_2_INFO);
                 Frm.ShowDialog();
             }
         }

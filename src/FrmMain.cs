@@ -234,7 +234,7 @@ namespace IxreVio
                 // "..\") is not loaded.
                 if (IsPathInsideFolder(kmdir, kmpath) && File.Exists(kmpath))
                 {
-                    FrmInfomation frm = new FrmInfomation("提示", "正在加载快门...快门文件：" + kmpath, 3);
+                    FrmInfomation frm = new FrmInfomation("提示", "正在加载快门...快门文件：" + kmpath, FrmInfomation.MODE_3_SURE);
                     frm.Show();
                     Main_ReadKM2(kmpath);
                     ReSendScores();
