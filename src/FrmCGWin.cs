@@ -391,7 +391,7 @@ namespace IxreVio
                     int dy = (m_PtMoveValue.Y - e.Y) * 100;
                     m_PtMoveValue.Y = e.Y;
                     m_fPtSPValue += dy;
-                    fsetvalue = Convert.ToSingle(m_fPtSPValue);
+                    fsetvalue = m_fPtSPValue;
                     m_pointlib.POss_realSP(index, fsetvalue);
                     Refresh();
                 }

@@ -185,11 +185,11 @@ namespace IxreVio {
         protected Rectangle GetFormRectangleF(Rectangle CurentForm_RtangF) {
             // This keeps a 10-pixel right margin. For example, with Width 1024, a rectangle 300
             // wide at X 800 moves to 1024 - 10 - 300 = 714.
-            if ((CurentForm_RtangF.X) > (this.Width - 10 - CurentForm_RtangF.Width)) CurentForm_RtangF.X = this.Width - 10 - Convert.ToInt32(CurentForm_RtangF.Width);
+            if ((CurentForm_RtangF.X) > (this.Width - 10 - CurentForm_RtangF.Width)) CurentForm_RtangF.X = this.Width - 10 - CurentForm_RtangF.Width;
 
             // The bottom margin is 54 + 22 + 10 = 86. For example, with Height 768, a rectangle
             // 200 high at Y 600 moves to 768 - 86 - 200 = 482.
-            if ((CurentForm_RtangF.Y) > (this.Height - 54 - 22 - 10 - CurentForm_RtangF.Height)) CurentForm_RtangF.Y = this.Height - 54 - 22 - 10 - Convert.ToInt32(CurentForm_RtangF.Height);
+            if ((CurentForm_RtangF.Y) > (this.Height - 54 - 22 - 10 - CurentForm_RtangF.Height)) CurentForm_RtangF.Y = this.Height - 54 - 22 - 10 - CurentForm_RtangF.Height;
 
             return new Rectangle(CurentForm_RtangF.X, CurentForm_RtangF.Y, CurentForm_RtangF.Width, CurentForm_RtangF.Height);
         }
@@ -205,11 +205,11 @@ namespace IxreVio {
             // When the rectangle would overflow on the right, it is set 10 pixels in from
             // form.Right. For example, with form Left 0 and Width 1000, a rectangle 300 wide at
             // offset 900 moves to X = 1000 - 300 - 10 = 690.
-            if ((CurentForm_RtangF.X + CurentForm_RtangF.Width) > (form.Left + form.Width)) CurentForm_RtangF.X = form.Right - Convert.ToInt32(CurentForm_RtangF.Width) - 10;
+            if ((CurentForm_RtangF.X + CurentForm_RtangF.Width) > (form.Left + form.Width)) CurentForm_RtangF.X = form.Right - CurentForm_RtangF.Width - 10;
 
             // When it would overflow at the bottom, it is set flush with form.Bottom, with no
             // margin.
-            if ((CurentForm_RtangF.Y + CurentForm_RtangF.Height) > (form.Top + form.Height)) CurentForm_RtangF.Y = form.Bottom - Convert.ToInt32(CurentForm_RtangF.Height);
+            if ((CurentForm_RtangF.Y + CurentForm_RtangF.Height) > (form.Top + form.Height)) CurentForm_RtangF.Y = form.Bottom - CurentForm_RtangF.Height;
 
             return new Rectangle(CurentForm_RtangF.X, CurentForm_RtangF.Y, CurentForm_RtangF.Width, CurentForm_RtangF.Height);
         }

@@ -318,7 +318,7 @@ namespace IxreVio
 
 
             //>>单机自学
-            else if (RunMode == (int)1 || RunMode == 2)
+            else if (RunMode == 1 || RunMode == 2)
             {
                 //初始化位号数据
                 if (!InitATLibObj(this.ProjectPath, this.ShiBiao, this.ProjectName, this.ShujuName, this.MathName))
