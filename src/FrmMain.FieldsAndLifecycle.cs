@@ -629,14 +629,14 @@ namespace IxreVio
         {
             // The dialog gets the current step; m_curmathdt changes only if the dialog reports a
             // new step was set.
-            FrmSetClock pingfenfrm = new FrmSetClock(m_curmathdt);
-            pingfenfrm.m_pointlib = this.m_pointlib;
-            pingfenfrm.ShowDialog();
-            if (pingfenfrm.m_bsetnewdt == true)
+            FrmSetClock clockfrm = new FrmSetClock(m_curmathdt);
+            clockfrm.m_pointlib = this.m_pointlib;
+            clockfrm.ShowDialog();
+            if (clockfrm.m_bsetnewdt == true)
             {
-                m_curmathdt = pingfenfrm.m_curdt;
+                m_curmathdt = clockfrm.m_curdt;
             }
-            pingfenfrm.Dispose();
+            clockfrm.Dispose();
         }
 
 
@@ -1077,15 +1077,14 @@ namespace IxreVio
             }
             for (int i = 0; i < mypointdata.Tables["pointdata"].Rows.Count; i++)
             {
-                string mystring2 = mypointdata.Tables["pointdata"].Rows[i]["valuename"].ToString();
-                string mystring3 = mypointdata.Tables["pointdata"].Rows[i]["valuetype"].ToString();
-                int mystring3int = System.Convert.ToInt32(mystring3);
+                string valuename = mypointdata.Tables["pointdata"].Rows[i]["valuename"].ToString();
+                int valuetype = System.Convert.ToInt32(mypointdata.Tables["pointdata"].Rows[i]["valuetype"].ToString());
                 float recvfloat = 0;
                 //value list
-                if (mystring3int == 0)
+                if (valuetype == 0)
                 {
                     // Read by name; the -1 is passed as it stands.
-                    m_pointlib.POgs_getrealnew(mystring2, -1, ref recvfloat);
+                    m_pointlib.POgs_getrealnew(valuename, -1, ref recvfloat);
                 }
                 mypointdata.Tables["pointdata"].Rows[i]["valuefloat"] = recvfloat.ToString();
             }//for
