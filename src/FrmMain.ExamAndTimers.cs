@@ -957,20 +957,17 @@ namespace IxreVio
             {
                 if (m_pointlib == null) return;
                 m_pointlib.ALAMGetCurrentAlam(out m_curalamstr);
-                string shouquanxinxi = m_curalamstr;
-                string[] PwordList = shouquanxinxi.Split('@');
+                string[] alamStrs = m_curalamstr.Split('@');
 
-                for (int i = 0; i < PwordList.Length; i++)
+                for (int i = 0; i < alamStrs.Length; i++)
                 {
-                    if (PwordList[i] != "")
+                    if (alamStrs[i] != "")
                     {
-                        string tmpstr = PwordList[i];
+                        string[] alamFields = alamStrs[i].Split('|');
 
-                        string[] cPwordList = tmpstr.Split('|');
-
-                        if (cPwordList.Length > 5)
+                        if (alamFields.Length > 5)
                         {
-                            string ss = cPwordList[2].Trim().ToUpper();
+                            string ss = alamFields[2].Trim().ToUpper();
 
                             if (ss != "")
                             {
@@ -998,29 +995,26 @@ namespace IxreVio
             if (m_pointlib == null) return;
             m_pointlib.ALAMGetCurrentAlam(out m_curalamstr);
 
-            string shouquanxinxi = m_curalamstr;
-            string[] PwordList = shouquanxinxi.Split('@');
+            string[] alamStrs = m_curalamstr.Split('@');
 
             m_pointlib.ALMGetVanishAlam(out m_HistoryAlarmStr);
 
-            for (int i = 0; i < PwordList.Length; i++)
+            for (int i = 0; i < alamStrs.Length; i++)
             {
-                if (PwordList[i] != "")
+                if (alamStrs[i] != "")
                 {
-                    string tmpstr = PwordList[i];
+                    string[] alamFields = alamStrs[i].Split('|');
 
-                    string[] cPwordList = tmpstr.Split('|');
-
-                    if (cPwordList.Length > 5)
+                    if (alamFields.Length > 5)
                     {
-                        string ss = cPwordList[2].Trim().ToUpper();
+                        string ss = alamFields[2].Trim().ToUpper();
 
                         if (ss != "")
                         {
                             hd = 3;
-                            float cc = 0;
-                            m_pointlib.POgs_getrealnew(ss + ".PVALDB", -1, ref cc);
-                            if (cc < 1)
+                            float pvaldb = 0;
+                            m_pointlib.POgs_getrealnew(ss + ".PVALDB", -1, ref pvaldb);
+                            if (pvaldb < 1)
                             {
                                 hd = 1;
                                 m_curalamstate = 1;
