@@ -655,8 +655,8 @@ namespace IxreVio {
         /// caption with no tag line is dropped.
         /// </summary>
         protected virtual ToolStripMenuItem initqushi() {
-            ToolStripMenuItem itemKmComPanel = new ToolStripMenuItem("趋势画面", null);
-            itemKmComPanel.Name = "qushi";
+            ToolStripMenuItem itemqushi = new ToolStripMenuItem("趋势画面", null);
+            itemqushi.Name = "qushi";
 
             string filename = m_strWorkPath + "env\\qushi.anc";
             if (File.Exists(filename)) {
@@ -670,13 +670,13 @@ namespace IxreVio {
                             ToolStripMenuItem item = new ToolStripMenuItem(str, null, new EventHandler(OnQuShi_Click));
                             item.Name = _tagname;
                             item.Tag = _tagname;
-                            itemKmComPanel.DropDownItems.Add(item);
+                            itemqushi.DropDownItems.Add(item);
                         }
                     }
                 }
             }
 
-            return itemKmComPanel;
+            return itemqushi;
 
         }
 
