@@ -683,13 +683,13 @@ namespace IxreVio
                     this.m_PandaServer_Point = new Dictionary<string, PointStruct>();
                     for (int i = 0; i < point_name.Length; i++)
                     {
-                        PointStruct xxx=new PointStruct();
+                        PointStruct point=new PointStruct();
                         // The dictionary key is the name with spaces stripped but in its original
                         // case, while the library lookup uses the upper-cased copy.
                         // PointFreshEvent matches incoming names against this key exactly.
                         point_name[i] = point_name[i].Replace(" ", "");
                         string[] strTemp = point_name[i].Split('.');
-                        xxx.name = point_name[i].ToUpper();
+                        point.name = point_name[i].ToUpper();
 
                         short shortIndex1 = -1;
                         short shortIndex2 = -1;
@@ -697,7 +697,7 @@ namespace IxreVio
                        
                         if (strTemp.Length > 0 && this.m_pointlib != null)
                         {                            
-                            m_pointlib.PointIndex2(xxx.name, ref shortIndex1, ref shortIndex2);
+                            m_pointlib.PointIndex2(point.name, ref shortIndex1, ref shortIndex2);
                         }
                         else
                         {
@@ -707,18 +707,18 @@ namespace IxreVio
                             continue;
                         }
 
-                        xxx.index = shortIndex1;
-                        xxx.tail = shortIndex2;
+                        point.index = shortIndex1;
+                        point.tail = shortIndex2;
                         
                         this.m_pointlib.POgs_real(shortIndex1, shortIndex2, ref value);
-                        xxx.value = value;
+                        point.value = value;
                         // Seeding old_value one unit away from value makes the first tick see a
                         // difference above 0.0001, so every point is pushed to the 3D server once
                         // even if its value never changes.
-                        xxx.old_value = value + 1;
+                        point.old_value = value + 1;
                         // Dictionary.Add throws if two reported names become identical once their
                         // spaces are removed.
-                        this.m_PandaServer_Point.Add(point_name[i], xxx);
+                        this.m_PandaServer_Point.Add(point_name[i], point);
                        
                     }
                 }
