@@ -198,7 +198,7 @@ namespace IxreVio
             this.Name = "Frm3DMessage";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "消息管理器";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.Frm3DMessage_Load);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Frm3DMessage_FormClosed);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Frm3DMessage_FormClosing);
             this.ResumeLayout(false);
@@ -206,7 +206,7 @@ namespace IxreVio
         }
         #endregion
 
-        private void Form1_Load(object sender, System.EventArgs e)
+        private void Frm3DMessage_Load(object sender, System.EventArgs e)
 		{
 			init_this();
 		}
