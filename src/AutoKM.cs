@@ -257,11 +257,7 @@ namespace IxreVio
     {
         public int Compare(System.IO.FileInfo x, System.IO.FileInfo y)
         {
-            System.IO.FileInfo StudentX = x as System.IO.FileInfo;
-
-            System.IO.FileInfo studentY = y as System.IO.FileInfo;
-
-            return (StudentX.Name.CompareTo(studentY.Name));
+            return (x.Name.CompareTo(y.Name));
         }
     }
 
@@ -270,11 +266,7 @@ namespace IxreVio
     {
         public int Compare(System.IO.FileInfo x, System.IO.FileInfo y)
         {
-            System.IO.FileInfo StudentX = x as System.IO.FileInfo;
-
-            System.IO.FileInfo studentY = y as System.IO.FileInfo;
-
-            return (studentY.LastWriteTime.CompareTo(StudentX.LastWriteTime));
+            return (y.LastWriteTime.CompareTo(x.LastWriteTime));
         }
     }
 }
