@@ -20,7 +20,7 @@ namespace IxreVio
         /// <summary>
         /// 当前的文件夹ID-当天
         /// </summary>
-        public string m_curkmid2 = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString("00") + System.DateTime.Now.Day.ToString("00");
+        public string m_curdayid = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString("00") + System.DateTime.Now.Day.ToString("00");
 
         public string m_curkmid = "KM";
         /// <summary>
@@ -54,7 +54,7 @@ namespace IxreVio
                 System.IO.Directory.CreateDirectory(m_savepath);
             }
 
-            m_savescore = m_scorepath + m_curkmid2 + m_pfid + "\\";
+            m_savescore = m_scorepath + m_curdayid + m_pfid + "\\";
             if (!System.IO.Directory.Exists(m_savescore))
             {
                 System.IO.Directory.CreateDirectory(m_savescore);
