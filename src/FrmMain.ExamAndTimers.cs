@@ -201,7 +201,7 @@ namespace IxreVio
 
         /// <summary>
         /// Runs the exam countdown. Time left is wall-clock time since m_begintime minus paused
-        /// seconds. Example: 1000 s elapsed, 60 s paused and 1800 s required give cc = 940 and
+        /// seconds. Example: 1000 s elapsed, 60 s paused and 1800 s required give examseconds = 940 and
         /// m_curlefttime = 860.
         /// </summary>
         private void examtimer_Tick(object sender, System.EventArgs e)
@@ -215,8 +215,8 @@ namespace IxreVio
             DateTime nt = DateTime.Now;
             TimeSpan span = nt.Subtract(m_exampaer.m_begintime);
             m_exampaer.m_curspendtime = span.TotalSeconds;
-            double cc = span.TotalSeconds - m_exampaer.m_pausesections;
-            m_exampaer.m_curlefttime = m_exampaer.m_curtimerequire - (int)(cc);
+            double examseconds = span.TotalSeconds - m_exampaer.m_pausesections;
+            m_exampaer.m_curlefttime = m_exampaer.m_curtimerequire - (int)(examseconds);
             // m_curlefttime is clamped at 0 so the countdown never shows a negative value while
             // the close-down steps run.
             if (m_exampaer.m_curlefttime < 0) m_exampaer.m_curlefttime = 0;
@@ -225,7 +225,7 @@ namespace IxreVio
             // math timer stops; after more than 2 s the hotkey hook is removed and the form is
             // disabled; after more than 5 s the form closes. Each stage runs once, because it
             // needs the previous step value.
-            if (cc > m_exampaer.m_curtimerequire && examtimer_step == 0)
+            if (examseconds > m_exampaer.m_curtimerequire && examtimer_step == 0)
             {
                 if (m_bwaittochangeexam != true)
                 {
@@ -236,7 +236,7 @@ namespace IxreVio
                 examtimer_step = 1;			
             }
 
-            if (cc > m_exampaer.m_curtimerequire + 2 && examtimer_step == 1)
+            if (examseconds > m_exampaer.m_curtimerequire + 2 && examtimer_step == 1)
             {
                 // kh may be null when no keyboard hook was installed.
                 if (kh != null)
@@ -250,7 +250,7 @@ namespace IxreVio
    
             }
 
-            if (cc > m_exampaer.m_curtimerequire + 5 && examtimer_step == 2)
+            if (examseconds > m_exampaer.m_curtimerequire + 5 && examtimer_step == 2)
             {
                 examtimer.Enabled = false;
                 m_bwaittochangeexam = true;
