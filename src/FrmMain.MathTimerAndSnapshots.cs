@@ -653,10 +653,10 @@ namespace IxreVio
         {
             // Attribute codes passed to POgs_real and POss_real. Saving and loading use the same
             // four codes in the same child order, elements 1 to 4.
-            const short Ogs_Real_tha = 43;
-            const short Ogs_Real_th1 = 42;
-            const short Ogs_Real_time = 41;
-            const short Ogs_Real_th2 = 40;
+            const short Ogs_Real_HH = 43;
+            const short Ogs_Real_LL = 42;
+            const short Ogs_Real_H = 41;
+            const short Ogs_Real_L = 40;
             int i = 0;
             // Without a point library nothing is saved, not even the side files.
             if (m_pointlib == null)
@@ -775,13 +775,13 @@ namespace IxreVio
                         m_pointlib.PointIndex(item.FirstChild.InnerText, ref pointindex);
                         if (pointindex == -1)
                             continue;
-                        m_pointlib.POgs_real(pointindex, Ogs_Real_th2, ref value_L);
+                        m_pointlib.POgs_real(pointindex, Ogs_Real_L, ref value_L);
                         item.ChildNodes[1].InnerText = value_L.ToString();
-                        m_pointlib.POgs_real(pointindex, Ogs_Real_th1, ref value_LL);
+                        m_pointlib.POgs_real(pointindex, Ogs_Real_LL, ref value_LL);
                         item.ChildNodes[2].InnerText = value_LL.ToString();
-                        m_pointlib.POgs_real(pointindex, Ogs_Real_time, ref value_H);
+                        m_pointlib.POgs_real(pointindex, Ogs_Real_H, ref value_H);
                         item.ChildNodes[3].InnerText = value_H.ToString();
-                        m_pointlib.POgs_real(pointindex, Ogs_Real_tha, ref value_HH);
+                        m_pointlib.POgs_real(pointindex, Ogs_Real_HH, ref value_HH);
                         item.ChildNodes[4].InnerText = value_HH.ToString();
                     }
                     
@@ -851,10 +851,10 @@ namespace IxreVio
 
         public virtual void Main_ReadKM2(string filename)
         {
-            const short Ogs_Real_tha = 43;
-            const short Ogs_Real_th1 = 42;
-            const short Ogs_Real_time = 41;
-            const short Ogs_Real_th2 = 40;
+            const short Ogs_Real_HH = 43;
+            const short Ogs_Real_LL = 42;
+            const short Ogs_Real_H = 41;
+            const short Ogs_Real_L = 40;
 
             // BeginReadKM and EndReadKM bracket the whole load. An exception before EndReadKM
             // leaves the form in the reading state.
@@ -999,10 +999,10 @@ namespace IxreVio
                         {
                             // A value that fails to parse skips the remaining thresholds of that
                             // entry only.
-                            m_pointlib.POss_real(pointindex, Ogs_Real_th2, float.Parse(item.ChildNodes[1].InnerText));
-                            m_pointlib.POss_real(pointindex, Ogs_Real_th1, float.Parse(item.ChildNodes[2].InnerText));
-                            m_pointlib.POss_real(pointindex, Ogs_Real_time, float.Parse(item.ChildNodes[3].InnerText));
-                            m_pointlib.POss_real(pointindex, Ogs_Real_tha, float.Parse(item.ChildNodes[4].InnerText));
+                            m_pointlib.POss_real(pointindex, Ogs_Real_L, float.Parse(item.ChildNodes[1].InnerText));
+                            m_pointlib.POss_real(pointindex, Ogs_Real_LL, float.Parse(item.ChildNodes[2].InnerText));
+                            m_pointlib.POss_real(pointindex, Ogs_Real_H, float.Parse(item.ChildNodes[3].InnerText));
+                            m_pointlib.POss_real(pointindex, Ogs_Real_HH, float.Parse(item.ChildNodes[4].InnerText));
                         }
                         catch
                         {
