@@ -32,13 +32,13 @@ namespace IxreVio
            
             //根据硬件类型截止菜单显示
             StreamReader sw_hw = null;
-            string str_strema = ProjectPath + ProjectName + "hardware.txt";
+            string str_hardware_file = ProjectPath + ProjectName + "hardware.txt";
             string hardware_flag = string.Empty;
-            if (File.Exists(str_strema))
+            if (File.Exists(str_hardware_file))
             {
                 // The file is read as GB2312, so a file saved in another encoding can fail to
                 // match the flag strings.
-                sw_hw = new StreamReader(str_strema, System.Text.Encoding.GetEncoding("GB2312"));
+                sw_hw = new StreamReader(str_hardware_file, System.Text.Encoding.GetEncoding("GB2312"));
                 hardware_flag = sw_hw.ReadLine();
             }
 
