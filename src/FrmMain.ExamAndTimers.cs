@@ -832,18 +832,18 @@ namespace IxreVio
                 string CommStr = "";
 
                 m_pointlib.MathGetComm2(i, ref CommStr);
-                string[] sc = CommStr.Split('|');
-                if (sc.Length < 7) continue;
+                string[] fields = CommStr.Split('|');
+                if (fields.Length < 7) continue;
 
-                object[] kk = new object[7];
-                kk[0] = i;
-                kk[1] = sc[1];
-                kk[2] = sc[2];
-                kk[3] = sc[3];
-                kk[4] = sc[4];
-                kk[5] = sc[5];
-                kk[6] = sc[6];
-                ds.Tables["BLJS"].Rows.Add(kk);
+                object[] rowvalues = new object[7];
+                rowvalues[0] = i;
+                rowvalues[1] = fields[1];
+                rowvalues[2] = fields[2];
+                rowvalues[3] = fields[3];
+                rowvalues[4] = fields[4];
+                rowvalues[5] = fields[5];
+                rowvalues[6] = fields[6];
+                ds.Tables["BLJS"].Rows.Add(rowvalues);
 
             }
             return ds;
@@ -950,8 +950,7 @@ namespace IxreVio
         {
             if (this.InvokeRequired)
             {
-                CommandHandler3 py = new CommandHandler3(ConfirmCurAlams);
-                this.Invoke(py);
+                this.Invoke(new CommandHandler3(ConfirmCurAlams));
             }
             else
             {
