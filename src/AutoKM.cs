@@ -20,7 +20,7 @@ namespace IxreVio
         /// <summary>
         /// 当前的文件夹ID-当天
         /// </summary>
-        public string m_curkmid2 = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString("00") + System.DateTime.Now.Day.ToString("00");
+        public string m_curdayid = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString("00") + System.DateTime.Now.Day.ToString("00");
 
         public string m_curkmid = "KM";
         /// <summary>
@@ -54,7 +54,7 @@ namespace IxreVio
                 System.IO.Directory.CreateDirectory(m_savepath);
             }
 
-            m_savescore = m_scorepath + m_curkmid2 + m_pfid + "\\";
+            m_savescore = m_scorepath + m_curdayid + m_pfid + "\\";
             if (!System.IO.Directory.Exists(m_savescore))
             {
                 System.IO.Directory.CreateDirectory(m_savescore);
@@ -257,11 +257,7 @@ namespace IxreVio
     {
         public int Compare(System.IO.FileInfo x, System.IO.FileInfo y)
         {
-            System.IO.FileInfo StudentX = x as System.IO.FileInfo;
-
-            System.IO.FileInfo studentY = y as System.IO.FileInfo;
-
-            return (StudentX.Name.CompareTo(studentY.Name));
+            return (x.Name.CompareTo(y.Name));
         }
     }
 
@@ -270,11 +266,7 @@ namespace IxreVio
     {
         public int Compare(System.IO.FileInfo x, System.IO.FileInfo y)
         {
-            System.IO.FileInfo StudentX = x as System.IO.FileInfo;
-
-            System.IO.FileInfo studentY = y as System.IO.FileInfo;
-
-            return (studentY.LastWriteTime.CompareTo(StudentX.LastWriteTime));
+            return (y.LastWriteTime.CompareTo(x.LastWriteTime));
         }
     }
 }

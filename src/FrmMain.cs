@@ -152,7 +152,7 @@ namespace IxreVio
             }
             #endregion
             #region 第二部分考试系统控制相关网络消息
-            else if ((int)e.MsgType == 911)
+            else if (e.MsgType == MSGTYPE.MSGTYPE_NEXTEXAM)
             {
                 GotoNextExam(true);
             }
@@ -234,7 +234,7 @@ namespace IxreVio
                 // "..\") is not loaded.
                 if (IsPathInsideFolder(kmdir, kmpath) && File.Exists(kmpath))
                 {
-                    FrmInfomation frm = new FrmInfomation("提示", "正在加载快门...快门文件：" + kmpath, 3);
+                    FrmInfomation frm = new FrmInfomation("提示", "正在加载快门...快门文件：" + kmpath, FrmInfomation.MODE_3_SURE);
                     frm.Show();
                     Main_ReadKM2(kmpath);
                     ReSendScores();

@@ -709,17 +709,17 @@ namespace IxreVio
       {
         case 0:
           break;
-        case 1:
+        case ((int)INPUT_MODE.CS3000_KEY):
           fn = ProjectPath + "keydefines-cs3000.xml";
           key_max = 32;
           key_serial_length = 15;
           break;
-        case 2:
+        case ((int)INPUT_MODE.DELTAV_KEY):
           fn = ProjectPath + "keydefines-tdc3000.xml";
           key_max = 46;
           key_serial_length = 13;
           break;
-        case 3:
+        case ((int)INPUT_MODE.KEYPAD_KEY):
           fn = ProjectPath + "keydefines-ia.xml";
           key_max = 32;
           key_serial_length = 13;
@@ -800,7 +800,7 @@ namespace IxreVio
           serialpor1.ReadExisting();
           ///附加事件.
           serialpor1.DataReceived += new SerialDataReceivedEventHandler(this.m_serialport_DataReceived);
-          serialpor1.ErrorReceived += new SerialErrorReceivedEventHandler(this.m_m_serialport_ErrorReceived);
+          serialpor1.ErrorReceived += new SerialErrorReceivedEventHandler(this.m_serialport_ErrorReceived);
 
           m_serialport.Add(serials[i], serialpor1);
         }
@@ -865,7 +865,7 @@ namespace IxreVio
       return;
     }
 
-    public void m_m_serialport_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
+    public void m_serialport_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
     {
       FrmInfomation frm = new FrmInfomation("Error", e.ToString());
       frm.Show();

@@ -32,13 +32,13 @@ namespace IxreVio
            
             //根据硬件类型截止菜单显示
             StreamReader sw_hw = null;
-            string str_strema = ProjectPath + ProjectName + "hardware.txt";
+            string str_hardware_file = ProjectPath + ProjectName + "hardware.txt";
             string hardware_flag = string.Empty;
-            if (File.Exists(str_strema))
+            if (File.Exists(str_hardware_file))
             {
                 // The file is read as GB2312, so a file saved in another encoding can fail to
                 // match the flag strings.
-                sw_hw = new StreamReader(str_strema, System.Text.Encoding.GetEncoding("GB2312"));
+                sw_hw = new StreamReader(str_hardware_file, System.Text.Encoding.GetEncoding("GB2312"));
                 hardware_flag = sw_hw.ReadLine();
             }
 
@@ -318,7 +318,7 @@ namespace IxreVio
 
 
             //>>单机自学
-            else if (RunMode == (int)1 || RunMode == 2)
+            else if (RunMode == 1 || RunMode == 2)
             {
                 //初始化位号数据
                 if (!InitATLibObj(this.ProjectPath, this.ShiBiao, this.ProjectName, this.ShujuName, this.MathName))
@@ -683,13 +683,13 @@ namespace IxreVio
                     this.m_PandaServer_Point = new Dictionary<string, PointStruct>();
                     for (int i = 0; i < point_name.Length; i++)
                     {
-                        PointStruct xxx=new PointStruct();
+                        PointStruct point=new PointStruct();
                         // The dictionary key is the name with spaces stripped but in its original
                         // case, while the library lookup uses the upper-cased copy.
                         // PointFreshEvent matches incoming names against this key exactly.
                         point_name[i] = point_name[i].Replace(" ", "");
                         string[] strTemp = point_name[i].Split('.');
-                        xxx.name = point_name[i].ToUpper();
+                        point.name = point_name[i].ToUpper();
 
                         short shortIndex1 = -1;
                         short shortIndex2 = -1;
@@ -697,7 +697,7 @@ namespace IxreVio
                        
                         if (strTemp.Length > 0 && this.m_pointlib != null)
                         {                            
-                            m_pointlib.PointIndex2(xxx.name, ref shortIndex1, ref shortIndex2);
+                            m_pointlib.PointIndex2(point.name, ref shortIndex1, ref shortIndex2);
                         }
                         else
                         {
@@ -707,18 +707,18 @@ namespace IxreVio
                             continue;
                         }
 
-                        xxx.index = shortIndex1;
-                        xxx.tail = shortIndex2;
+                        point.index = shortIndex1;
+                        point.tail = shortIndex2;
                         
                         this.m_pointlib.POgs_real(shortIndex1, shortIndex2, ref value);
-                        xxx.value = value;
+                        point.value = value;
                         // Seeding old_value one unit away from value makes the first tick see a
                         // difference above 0.0001, so every point is pushed to the 3D server once
                         // even if its value never changes.
-                        xxx.old_value = value + 1;
+                        point.old_value = value + 1;
                         // Dictionary.Add throws if two reported names become identical once their
                         // spaces are removed.
-                        this.m_PandaServer_Point.Add(point_name[i], xxx);
+                        this.m_PandaServer_Point.Add(point_name[i], point);
                        
                     }
                 }
@@ -968,176 +968,5 @@ namespace IxreVio
         }
 
         public delegate void SerialKeyDownEvent(ulong lkey);
-    }
-
-
-    public class Exam_Paper
-    {
-       
-        public bool m_bepaperok = false; //准备好试卷
-
-        /// <summary>
-        /// Values used in FrmMain_Init: 0 is assessment, 1 exam, 2 resit and 3 training.
-        /// </summary>
-        public int m_examflag = 0; //0正常进入 ， 1是考试自动进入
-
-        public int m_p3d_examflag = 0; //p3d考试内容
-
-        private System.Data.DataSet _paperdata = null; //试卷
-        public System.Data.DataSet PaperData
-        {
-            get
-            {
-                // The getter never returns null; reading it before any paper is set gives an empty
-                // DataSet.
-                if (_paperdata == null)
-                {
-                    _paperdata = new System.Data.DataSet();
-                }
-                return _paperdata;
-            }
-            set
-            {
-               if (_paperdata == null)
-                {
-                    _paperdata = new System.Data.DataSet();
-                }
-               else
-                {
-                    _paperdata.Dispose();
-                    _paperdata = new DataSet();
-                }
-               // The incoming DataSet replaces the field as given and may be null; the next get
-               // then creates an empty one.
-               _paperdata = value;
-            }
-        }
-
-        
-        public bool m_bexambegin = false; //开始答题
-
-        /// <summary>
-        /// 开始答题时间
-        /// </summary>
-        public DateTime m_begintime = DateTime.Now;
-
-
-        /// <summary>
-        /// 结束答题时间
-        /// </summary>
-        public DateTime m_endtime = DateTime.Now;
-
-
-        /// <summary>
-        /// 暂停答题时段
-        /// </summary>
-        public double m_pausesections = 0;
-        /// <summary>
-        /// 当前消耗时间
-        /// </summary>
-        public double m_curspendtime = 0;
-
-        /// <summary>
-        /// 当前考号码
-        /// </summary>
-        public int m_curexam = 1;
-        public string m_curexamname = "********";
-        /// <summary>
-        /// 当前考需要计时
-        /// </summary>
-        public int m_curtimerequire = 0; //minutes
-
-        /// <summary>
-        /// 当前剩余时间
-        /// </summary>
-        public int m_curlefttime = 0; //seconds
-
-        /// <summary>
-        /// 当前考得分
-        /// </summary>
-        public string m_curpersent = "100";
-
-        public bool m_bshowpinfen = false;
-
-        private DateTime m_pausetimecal = DateTime.Now;
-
-       public  string sRight = "";
-       
-        public void BeginPause()
-        {
-            m_pausetimecal = System.DateTime.Now;
-        }
-
-
-        /// <summary>
-        /// Adds the seconds since the last BeginPause to the pause total. Calling it without a
-        /// matching BeginPause counts time since the last BeginPause, or since the object was
-        /// created.
-        /// </summary>
-        public void EndPause()
-        {
-            System.DateTime tt = System.DateTime.Now;
-            TimeSpan ts = tt.Subtract(m_pausetimecal);
-            m_pausesections += ts.TotalSeconds;
-        }
-
-    }
-
-
-    public class ExamInfo
-    {
-        /// <summary>
-        /// 题目类型[0/1是测试，1是考核]
-        /// </summary>
-        public int nType = 0;
-
-        public string sShitiName="********";
-        /// <summary>
-        /// 工艺流程
-        /// </summary>
-        public string sGongyi = "";
-        /// <summary>
-        /// 操作项
-        /// </summary>
-        public string sXiangmu ="";
-        /// <summary>
-        /// 操作要求
-        /// </summary>
-        public string sFengge = "1";
-        /// <summary>
-        /// 所对应的id主键
-        /// </summary>
-        public int iID = 0;
-        /// <summary>
-        /// 题目名称
-        /// </summary>
-        public string sName = "";
-        /// <summary>
-        /// 试题路径
-        /// </summary>
-        public string sPath = "";
-        /// <summary>
-        /// 答案
-        /// </summary>
-        public string sAnser = "";
-        /// <summary>
-        /// 用时间来评分
-        /// </summary>
-        public int nTime = 0;
-        /// <summary>
-        /// 权重
-        /// </summary>
-        public int nQuanzhong = 0;
-
-        /// <summary>
-        /// 题域名
-        /// </summary>
-        public string sGroupName = "";
-
-        public bool m_bmaster = false;//是不是主考题目
-
-        public System.Data.DataSet m_accidentdata = new System.Data.DataSet();
-
-        public System.Data.DataSet m_sikaotidata = null;
     }
 }

@@ -11,40 +11,6 @@ using System.Xml;
 using ATLIB32Lib;
 namespace IxreVio
 {
-    public partial class FrmLoading : Form
-    {
-        public FrmLoading()
-        {
-            InitializeComponent();
-        }
-        private void FrmLoading_Load(object sender, EventArgs e)
-        {
-            CenterToScreen();
-            FormBorderStyle = FormBorderStyle.None;
-            timer_loading.Enabled = true;
-            timer_loading.Interval = 1000;
-        }
-        private void timer_loading_Tick(object sender, EventArgs e)
-        {
-            // The splash polls once per second and closes only after the owner sets showmain.
-            if (showmain)
-            {
-                timer_loading.Enabled = false;
-                Close();
-            }
-        }
-        public void OnShowLoadStr(string str)
-        {
-            label1.Text = str;
-            // Update forces an immediate repaint because the UI thread is busy loading and would
-            // not otherwise redraw the text.
-            this.Update();
-            label1.Update();
-            // This blocks the caller for 300 ms so that each progress message stays readable.
-            Thread.Sleep(300);
-        }
-    }
-
     public partial class FrmCGWin : FrmParent
     {
         public IATLib m_pointlib = null;
@@ -232,7 +198,7 @@ namespace IxreVio
                 // FormatException out of Paint.
                 switch (Convert.ToInt32(ptType[i]))
                 {
-                    case 1:
+                    case (int)RegWin.REG_CTRL_WIN:
                         // One panel object per type is shared by every column, so all of its
                         // properties must be reassigned before each draw or it would draw with the
                         // previous column's point.
@@ -244,7 +210,7 @@ namespace IxreVio
                         rw1.DrawWindow(dc, m_brunmode);
                         rw1.MyMouseClick(m_PtSetValue);
                         break;
-                    case 2:
+                    case (int)RegWin.REG_DIN_WIN:
                         rw2.m_pointlib = m_pointlib;
                         rw2.WinRect = r1;
                         rw2.PointName = ptName[i];
@@ -252,7 +218,7 @@ namespace IxreVio
                         rw2.DrawWindow(dc);
                         rw2.MyMouseClick(m_PtSetValue);
                         break;
-                    case 3:
+                    case (int)RegWin.REG_DOUT_WIN:
                         rw3.m_pointlib = m_pointlib;
                         rw3.WinRect = r1;
                         rw3.PointName = ptName[i];
@@ -260,7 +226,7 @@ namespace IxreVio
                         rw3.DrawWindow(dc);
                         rw3.MyMouseClick(m_PtSetValue);
                         break;
-                    case 4:
+                    case (int)RegWin.REG_SMALLD_WIN:
                         rw4.m_pointlib = m_pointlib;
                         rw4.WinRect = r2;
                         rw4.PointName = ptName[i];
@@ -268,7 +234,7 @@ namespace IxreVio
                         rw4.DrawWindow(dc);
                         rw4.MyMouseClick(m_PtSetValue);
                         break;
-                    case 5:
+                    case (int)RegWin.REG_SMALL_ON_WIN:
                         rw5.m_pointlib = m_pointlib;
                         rw5.WinRect = r2;
                         rw5.PointName = ptName[i];
@@ -276,7 +242,7 @@ namespace IxreVio
                         rw5.DrawWindow(dc);
                         rw5.MyMouseClick(m_PtSetValue);
                         break;
-                    case 6:
+                    case (int)RegWin.REG_SMALL_OFF_WIN:
                         rw6.m_pointlib = m_pointlib;
                         rw6.WinRect = r2;
                         rw6.PointName = ptName[i];
@@ -290,28 +256,28 @@ namespace IxreVio
                 // receive the pending click from the lower slot.
                 switch (Convert.ToInt32(ptType[i + 8]))
                 {
-                    case 1:
+                    case (int)RegWin.REG_CTRL_WIN:
                         rw1.m_pointlib = m_pointlib;
                         rw1.WinRect = r1;
                         rw1.PointName = ptName[i + 8];
                         rw1.m_pointindex = ptIndex[i + 8];
                         rw1.DrawWindow(dc);
                         break;
-                    case 2:
+                    case (int)RegWin.REG_DIN_WIN:
                         rw2.m_pointlib = m_pointlib;
                         rw2.WinRect = r1;
                         rw2.PointName = ptName[i + 8];
                         rw2.m_pointindex = ptIndex[i + 8];
                         rw2.DrawWindow(dc);
                         break;
-                    case 3:
+                    case (int)RegWin.REG_DOUT_WIN:
                         rw3.m_pointlib = m_pointlib;
                         rw3.WinRect = r1;
                         rw3.PointName = ptName[i + 8];
                         rw3.m_pointindex = ptIndex[i + 8];
                         rw3.DrawWindow(dc);
                         break;
-                    case 4:
+                    case (int)RegWin.REG_SMALLD_WIN:
                         rw4.m_pointlib = m_pointlib;
                         rw4.WinRect = r3;
                         rw4.PointName = ptName[i + 8];
@@ -319,7 +285,7 @@ namespace IxreVio
                         rw4.DrawWindow(dc);
                         rw4.MyMouseClick(m_PtSetValue);
                         break;
-                    case 5:
+                    case (int)RegWin.REG_SMALL_ON_WIN:
                         rw5.m_pointlib = m_pointlib;
                         rw5.WinRect = r3;
                         rw5.PointName = ptName[i + 8];
@@ -327,7 +293,7 @@ namespace IxreVio
                         rw5.DrawWindow(dc);
                         rw5.MyMouseClick(m_PtSetValue);
                         break;
-                    case 6:
+                    case (int)RegWin.REG_SMALL_OFF_WIN:
                         rw6.m_pointlib = m_pointlib;
                         rw6.WinRect = r3;
                         rw6.PointName = ptName[i + 8];
@@ -425,7 +391,7 @@ namespace IxreVio
                     int dy = (m_PtMoveValue.Y - e.Y) * 100;
                     m_PtMoveValue.Y = e.Y;
                     m_fPtSPValue += dy;
-                    fsetvalue = Convert.ToSingle(m_fPtSPValue);
+                    fsetvalue = m_fPtSPValue;
                     m_pointlib.POss_realSP(index, fsetvalue);
                     Refresh();
                 }

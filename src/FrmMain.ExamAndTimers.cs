@@ -201,7 +201,7 @@ namespace IxreVio
 
         /// <summary>
         /// Runs the exam countdown. Time left is wall-clock time since m_begintime minus paused
-        /// seconds. Example: 1000 s elapsed, 60 s paused and 1800 s required give cc = 940 and
+        /// seconds. Example: 1000 s elapsed, 60 s paused and 1800 s required give examseconds = 940 and
         /// m_curlefttime = 860.
         /// </summary>
         private void examtimer_Tick(object sender, System.EventArgs e)
@@ -215,8 +215,8 @@ namespace IxreVio
             DateTime nt = DateTime.Now;
             TimeSpan span = nt.Subtract(m_exampaer.m_begintime);
             m_exampaer.m_curspendtime = span.TotalSeconds;
-            double cc = span.TotalSeconds - m_exampaer.m_pausesections;
-            m_exampaer.m_curlefttime = m_exampaer.m_curtimerequire - (int)(cc);
+            double examseconds = span.TotalSeconds - m_exampaer.m_pausesections;
+            m_exampaer.m_curlefttime = m_exampaer.m_curtimerequire - (int)(examseconds);
             // m_curlefttime is clamped at 0 so the countdown never shows a negative value while
             // the close-down steps run.
             if (m_exampaer.m_curlefttime < 0) m_exampaer.m_curlefttime = 0;
@@ -225,7 +225,7 @@ namespace IxreVio
             // math timer stops; after more than 2 s the hotkey hook is removed and the form is
             // disabled; after more than 5 s the form closes. Each stage runs once, because it
             // needs the previous step value.
-            if (cc > m_exampaer.m_curtimerequire && examtimer_step == 0)
+            if (examseconds > m_exampaer.m_curtimerequire && examtimer_step == 0)
             {
                 if (m_bwaittochangeexam != true)
                 {
@@ -236,7 +236,7 @@ namespace IxreVio
                 examtimer_step = 1;			
             }
 
-            if (cc > m_exampaer.m_curtimerequire + 2 && examtimer_step == 1)
+            if (examseconds > m_exampaer.m_curtimerequire + 2 && examtimer_step == 1)
             {
                 // kh may be null when no keyboard hook was installed.
                 if (kh != null)
@@ -250,7 +250,7 @@ namespace IxreVio
    
             }
 
-            if (cc > m_exampaer.m_curtimerequire + 5 && examtimer_step == 2)
+            if (examseconds > m_exampaer.m_curtimerequire + 5 && examtimer_step == 2)
             {
                 examtimer.Enabled = false;
                 m_bwaittochangeexam = true;
@@ -832,18 +832,18 @@ namespace IxreVio
                 string CommStr = "";
 
                 m_pointlib.MathGetComm2(i, ref CommStr);
-                string[] sc = CommStr.Split('|');
-                if (sc.Length < 7) continue;
+                string[] fields = CommStr.Split('|');
+                if (fields.Length < 7) continue;
 
-                object[] kk = new object[7];
-                kk[0] = i;
-                kk[1] = sc[1];
-                kk[2] = sc[2];
-                kk[3] = sc[3];
-                kk[4] = sc[4];
-                kk[5] = sc[5];
-                kk[6] = sc[6];
-                ds.Tables["BLJS"].Rows.Add(kk);
+                object[] rowvalues = new object[7];
+                rowvalues[0] = i;
+                rowvalues[1] = fields[1];
+                rowvalues[2] = fields[2];
+                rowvalues[3] = fields[3];
+                rowvalues[4] = fields[4];
+                rowvalues[5] = fields[5];
+                rowvalues[6] = fields[6];
+                ds.Tables["BLJS"].Rows.Add(rowvalues);
 
             }
             return ds;
@@ -950,27 +950,23 @@ namespace IxreVio
         {
             if (this.InvokeRequired)
             {
-                CommandHandler3 py = new CommandHandler3(ConfirmCurAlams);
-                this.Invoke(py);
+                this.Invoke(new CommandHandler3(ConfirmCurAlams));
             }
             else
             {
                 if (m_pointlib == null) return;
                 m_pointlib.ALAMGetCurrentAlam(out m_curalamstr);
-                string shouquanxinxi = m_curalamstr;
-                string[] PwordList = shouquanxinxi.Split('@');
+                string[] alamStrs = m_curalamstr.Split('@');
 
-                for (int i = 0; i < PwordList.Length; i++)
+                for (int i = 0; i < alamStrs.Length; i++)
                 {
-                    if (PwordList[i] != "")
+                    if (alamStrs[i] != "")
                     {
-                        string tmpstr = PwordList[i];
+                        string[] alamFields = alamStrs[i].Split('|');
 
-                        string[] cPwordList = tmpstr.Split('|');
-
-                        if (cPwordList.Length > 5)
+                        if (alamFields.Length > 5)
                         {
-                            string ss = cPwordList[2].Trim().ToUpper();
+                            string ss = alamFields[2].Trim().ToUpper();
 
                             if (ss != "")
                             {
@@ -998,29 +994,26 @@ namespace IxreVio
             if (m_pointlib == null) return;
             m_pointlib.ALAMGetCurrentAlam(out m_curalamstr);
 
-            string shouquanxinxi = m_curalamstr;
-            string[] PwordList = shouquanxinxi.Split('@');
+            string[] alamStrs = m_curalamstr.Split('@');
 
             m_pointlib.ALMGetVanishAlam(out m_HistoryAlarmStr);
 
-            for (int i = 0; i < PwordList.Length; i++)
+            for (int i = 0; i < alamStrs.Length; i++)
             {
-                if (PwordList[i] != "")
+                if (alamStrs[i] != "")
                 {
-                    string tmpstr = PwordList[i];
+                    string[] alamFields = alamStrs[i].Split('|');
 
-                    string[] cPwordList = tmpstr.Split('|');
-
-                    if (cPwordList.Length > 5)
+                    if (alamFields.Length > 5)
                     {
-                        string ss = cPwordList[2].Trim().ToUpper();
+                        string ss = alamFields[2].Trim().ToUpper();
 
                         if (ss != "")
                         {
                             hd = 3;
-                            float cc = 0;
-                            m_pointlib.POgs_getrealnew(ss + ".PVALDB", -1, ref cc);
-                            if (cc < 1)
+                            float pvaldb = 0;
+                            m_pointlib.POgs_getrealnew(ss + ".PVALDB", -1, ref pvaldb);
+                            if (pvaldb < 1)
                             {
                                 hd = 1;
                                 m_curalamstate = 1;
@@ -1257,7 +1250,7 @@ namespace IxreVio
             string pathname = GetGFilePath(strfilename);
             if (pathname == "")
             {
-                FrmInfomation fi = new FrmInfomation("错误", "流程图不存在！", 3);
+                FrmInfomation fi = new FrmInfomation("错误", "流程图不存在！", FrmInfomation.MODE_3_SURE);
                 fi.Show();
                 return "";
             }
