@@ -39,8 +39,7 @@ namespace IxreVio
 
         public void BufferPointPlus()
         {
-            XmlNodeList aa = ESDXml_Doc.GetElementsByTagName("Name");
-            foreach (XmlNode node in aa)
+            foreach (XmlNode node in ESDXml_Doc.GetElementsByTagName("Name"))
             {
                 PointLibPlus.GetPoint(node.InnerText);
             }
@@ -49,7 +48,7 @@ namespace IxreVio
         //处理
         public void Check()
         {
-            XmlNodeList list0 = null;
+            XmlNodeList conditions = null;
             C_Point_Plus point;
             C_Point_Plus point1;
             string PTName = "";
@@ -60,7 +59,7 @@ namespace IxreVio
 
             foreach (XmlNode node in ESDList)
             {
-                list0 = null;
+                conditions = null;
                 point = null;
 
                 // Children are read by position, not by tag. In an ESD element the first child is
@@ -69,7 +68,7 @@ namespace IxreVio
                 PTName = node.ChildNodes[0].InnerText;
                 
                 point = PointLibPlus.GetPoint(PTName);
-                list0 = node.SelectNodes("Conditions");
+                conditions = node.SelectNodes("Conditions");
 
                 // Points with ESD already 1 or 2 are skipped, so a rule that has fired is not
                 // applied again.
@@ -80,7 +79,7 @@ namespace IxreVio
 
                 // Any matching condition trips the point. All its conditions are still checked, so
                 // the last match sets OP.
-                foreach (XmlNode node1 in list0)
+                foreach (XmlNode node1 in conditions)
                 {
                     
                     ConditionPTName = node1.ChildNodes[0].InnerText;
