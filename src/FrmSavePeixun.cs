@@ -120,33 +120,33 @@ namespace IxreVio
             // A section header is a line starting with "*". Its first ';' field must equal "*"
             // followed by the process name, and the lines after it belong to that section until
             // the next header.
-            string v1 = "*"+gongyiname;
+            string sectionhead = "*"+gongyiname;
             using (StreamReader rd = new StreamReader(IniFileName,Encoding.GetEncoding("GB2312")))
             {
                 string line = "";
-                bool v2 = false;
+                bool insection = false;
                 while ((line = rd.ReadLine())!=null)
                 {
-                    string pp = line.Trim();
-                    if (pp != string.Empty)
+                    string trimmed = line.Trim();
+                    if (trimmed != string.Empty)
                     {
                         // The line is trimmed and non-empty at this point, so Substring(0,1)
                         // cannot throw.
-                        if (pp.Substring(0, 1) == "*")
+                        if (trimmed.Substring(0, 1) == "*")
                         {
-                            string[] v = pp.Split(';');
-                            if (v[0] == v1)
+                            string[] v = trimmed.Split(';');
+                            if (v[0] == sectionhead)
                             {
-                                v2 = true;
+                                insection = true;
                             }
                             else
                             {
-                                v2 = false ;
+                                insection = false ;
                             }
                         }
-                        else if (v2)
+                        else if (insection)
                         {
-                            string[] v = pp.Split(';');
+                            string[] v = trimmed.Split(';');
                             // The first entry in the section whose name matches the combo text is
                             // used. v[1] must exist, or an IndexOutOfRange error is thrown.
                             if (v[0] == comboBox1.Text)
@@ -180,34 +180,34 @@ namespace IxreVio
             string gongyiname = GongyiName;
             if (!File.Exists(IniFileName))
                 return;
-            string v1 = "*" + gongyiname;
+            string sectionhead = "*" + gongyiname;
             // The file is read with the same GB2312 parsing as the click handler, so the combo
             // list and the lookup match the same section.
             using (StreamReader rd = new StreamReader(IniFileName,Encoding.GetEncoding("GB2312")))
             {
                 string line;
-                bool v2 = false;
+                bool insection = false;
                 int ioption = -1;
                 while ((line = rd.ReadLine()) != null)
                 {
-                    string pp = line.Trim();
-                    if (pp != string.Empty)
+                    string trimmed = line.Trim();
+                    if (trimmed != string.Empty)
                     {
-                        if (pp.Substring(0, 1) == "*")
+                        if (trimmed.Substring(0, 1) == "*")
                         {
-                            string[] v = pp.Split(';');
-                            if (v[0] == v1)
+                            string[] v = trimmed.Split(';');
+                            if (v[0] == sectionhead)
                             {
-                                v2 = true;
+                                insection = true;
                             }
                             else
                             {
-                                v2 = false;
+                                insection = false;
                             }
                         }
-                        else if (v2)
+                        else if (insection)
                         {
-                            string[] v = pp.Split(';');
+                            string[] v = trimmed.Split(';');
                             int i = comboBox1.Items.Add(v[0]);
                             // The entry named by PeixunName is preselected; when several lines
                             // match, the last one wins.
