@@ -55,8 +55,8 @@ namespace PISPReport
             PrintLine(MM / XScale, MM / YScale, 20 * MM / XScale, MM / YScale);
             // Computed in double: 0.55 * 567 / 16 = 19.49, which rounds to 19 and is written as
             // 304.
-            PrintTextInLeft("成绩报表", Convert.ToInt32(MM / XScale), Convert.ToInt32((0.55) * MM / YScale), "Arial", 8, false);
-            PrintTextInRight("教学系统ES", Convert.ToInt32(20 * MM / XScale), Convert.ToInt32((0.55) * MM / YScale), "Arial", 8, false);
+            PrintTextInLeft("成绩报表", MM / XScale, Convert.ToInt32((0.55) * MM / YScale), "Arial", 8, false);
+            PrintTextInRight("教学系统ES", 20 * MM / XScale, Convert.ToInt32((0.55) * MM / YScale), "Arial", 8, false);
             // Leaves the font at 12-point regular Arial after the 8-point header text.
             SetFontSize(12);
             SetFontName("Arial");
@@ -72,9 +72,9 @@ namespace PISPReport
             SetColor(0, 0, 0);
             // Footer rule at 28 cm: 28 * 567 / 16 = 992, written as 15872.
             PrintLine(MM / XScale, 28 * MM / YScale, 20 * MM / XScale, 28 * MM / YScale);
-            PrintTextInLeft("http://www.report.example", Convert.ToInt32(MM / XScale), Convert.ToInt32(28.1 * MM / YScale), "Arial", 8, false);
-            PrintTextInLeft("第" + Convert.ToString(pagecode) + "页", Convert.ToInt32((10) * MM / XScale), Convert.ToInt32(28.1 * MM / YScale), "Arial", 8, false);
-            PrintTextInRight("000-00000000", Convert.ToInt32(20 * MM / XScale), Convert.ToInt32(28.1 * MM / YScale), "Arial", 8, false);
+            PrintTextInLeft("http://www.report.example", MM / XScale, Convert.ToInt32(28.1 * MM / YScale), "Arial", 8, false);
+            PrintTextInLeft("第" + Convert.ToString(pagecode) + "页", (10) * MM / XScale, Convert.ToInt32(28.1 * MM / YScale), "Arial", 8, false);
+            PrintTextInRight("000-00000000", 20 * MM / XScale, Convert.ToInt32(28.1 * MM / YScale), "Arial", 8, false);
             TmpPrint("#endpage");
         }
         #region 画图
