@@ -23,7 +23,7 @@ namespace IxreVio.History_Review
 		/// <summary>
 		/// 数据点分类标志
 		/// </summary>
-		private short PVTail = (short)57;      
+		private short PVTail = 57;      
 		/// <summary>
 		/// 历史回顾数据没一列对应数据点索引
 		/// </summary>
